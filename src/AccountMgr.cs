@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using Facebook.Unity;
 using Facebook.MiniJSON;
 
-using Boomlagoon.JSON;
 
 /// <summary>
 /// Links the current player to a Facebook, Google or Game Center login. The old ID and name are

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using JsonFx.Json;
-using AssetBundles;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Analytics;
 
@@ -594,7 +593,7 @@ public class DailyAlbum : MonoBehaviour
 	{
 		// The mission is re-checked only on the battle result screen, and only when quest-complete
 		// popups are allowed.
-		if(ShowCatchFish && GameMain.Instance().CurrentScene == GameMain.SceneNum.Battle && StateManager.Instance() != null && StateManager.Instance().gameState == StateManager.GameState.RESULT) {
+		if(ShowCatchFish && GameMain.Instance().CurrentScene == GameMain.SceneNum.Battle && StateManager.Instance() != null && StateManager.Instance().gameState == eState.state_Result) {
 		    if (RF2UI_Control.instance().IsPossQeustCompletePop() == true)
             {
                 CheckDailyAlbum(-1);

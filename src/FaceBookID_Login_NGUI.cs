@@ -8,7 +8,6 @@ using IGroupJoinResult   = Facebook.Unity.IGroupJoinResult;
 using HttpMethod = Facebook.Unity.HttpMethod;
 using IGraphResult   = Facebook.Unity.IGraphResult;
 using IResult = Facebook.Unity.IResult;
-using FacebookDelegate = Facebook.Unity.FacebookDelegate;
 using FB = Facebook.Unity.FB;
 using Json = Facebook.MiniJSON.Json;
 

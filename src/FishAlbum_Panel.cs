@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using MyPackage.GotchaClass;
 /// <summary>
 /// The album screen. It has a static instance for outside callbacks, and it refreshes the detail
 /// view, the 3D model, the quest reward button and the ranking for the selected species.

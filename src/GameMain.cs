@@ -20,7 +20,9 @@ public class GameMain : MonoBehaviour
         Logo = 0,
         Title,
         MapSelect,
-        Battle
+        Battle,
+        Login = Title,
+        Lobby = MapSelect
     }
 
     static GameMain inst = null;

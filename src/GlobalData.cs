@@ -5,7 +5,6 @@ using System;
 using System.Text;
 
 using CodeStage.AntiCheat.ObscuredTypes;
-using CodeStage.AntiCheat.Storage;
 
 public class GlobalData : MonoBehaviour
 {

@@ -99,6 +99,7 @@ public class HelpMgr : MonoBehaviour, TouchObject
 		return inst;
 	}
 
+	public enum Help { selectMap = 8 }
 	public GameObject Help_Panel;
 	public bool[] isCompleteHelp;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Result;
 
 public static class FPTimeZone
 {

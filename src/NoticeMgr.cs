@@ -1,8 +1,6 @@
 using UnityEngine;
-using CodeStage.AntiCheat.Storage;
 using System.Collections;
 using System.Collections.Generic;
-using Boomlagoon.JSON;
 using JsonFx.Json;
 using System;
 

@@ -10,7 +10,6 @@ using LitJson;
 using System.Linq;
 using JsonFx.Json;
 
-using Vectrosity;
 
 
 public partial class RF2Facebook_Json : MonoBehaviour {

@@ -1,4 +1,3 @@
-using AssetBundles;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Facebook.MiniJSON;
 using JsonFx.Json;

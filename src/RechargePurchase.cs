@@ -27,6 +27,7 @@ public class RechargePurchase : MonoBehaviour {
 	
 	public GameObject goBlock; 
 	public const int INAPP_PURCHASE_COUNT          	= 8;
+	public enum RECHARGE_ID { RECHARGE_ID_MEMBERSHIP_30 = 6, RECHARGE_ID_MEMBERSHIP_07 = 7 }
 	
 	[HideInInspector]
 	public int storeVer;

@@ -746,7 +746,7 @@ public class RivalBattleUI : MonoBehaviour
 
                     // If the reel was turning when paused, its release sound is started again on
                     // resume. Any error while reading the reel is ignored.
-                    if(control.ReelState == ReelControl.ReelState.ROTATE)
+                    if(control.ReelState == 2)
                     {
                         SoundManager.Instance().PlaySnd(SoundManager.eSoundIndex.ReelRelease, true);
                     }

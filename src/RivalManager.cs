@@ -19,6 +19,11 @@ public enum RivalViewKind
 	RivalLog,
 	Result,
 	Desc,
+	WorldRank,
+	LastBattle,
+	ChangeLeague,
+	TodayLeague,
+	WaitRsult,
 }
 
 public class RivalManager : MonoBehaviour {

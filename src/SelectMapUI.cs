@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.Advertisements;
 
-using GameDataEnums;
 
 public class SelectMapUI : MonoBehaviour, TouchObject 
 {

@@ -816,6 +816,7 @@ public class ShopInven : MonoBehaviour {
     #region Sell
 
     private SellEquipment_Panel Sell_Panel = null;
+    public enum SELL_TYPE { ROD, LINE, LURE }
     public int SellItemType = 0; // 0.Rod 1.Line 2.Lure
     public int SellItemID = 0;
     public int SellItemCount = 0;
@@ -1022,7 +1023,7 @@ public class ShopInven : MonoBehaviour {
     /// kind 0 unlocks. kind 1 locks by rank, and rod and line tabs (index below 2) use their own
     /// rank group. Any other kind shows the gotcha lock.
     /// </summary>
-    public void SetLock(int kind, int rank) {
+    public void SetLock(int kind, int rank = 0) {
         if (kind == 0) {// open
             goLockGrp.SetActive(false);
         }

@@ -1,5 +1,4 @@
 using CodeStage.AntiCheat.ObscuredTypes;
-using PaperPlaneTools;
 using UnityEngine;
 
 /// <summary>

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using JsonFx.Json;
 using UnityEngine;
-using PaperPlaneTools;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 public class SpecialPackageMgr : MonoBehaviour

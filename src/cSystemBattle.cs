@@ -50,7 +50,7 @@ public class cSystemBattle : GameSystem
 
 		FlickActionManager.Instance().ExMaxFlickTime = (float)LureManager.Instance().lureData.flickTimePlus + RF2UI_Control.instance().GetReelPlus(3);
 		RodManager.Instance().SetRodAnimLevel(1);
-		BattleUI.Instance().SetMsgManager(2);
+		BattleUI.Instance().SetMsgManager(2, true);
 		ParticleManager.Instance().fishBattle.Show();
 		if (player.UseReelItem)
 		{
@@ -134,7 +134,7 @@ public class cSystemBattle : GameSystem
 		{
 			return;
 		}
-		RF2UI_Control.instance().facebook_json.BattleLogReeling((double)rollDelta);
+		RF2UI_Control.instance().facebook_json.BattleLogReeling(rollDelta);
 		GameData gameData = GameData.Instance();
 		// Win and loss are checked before this frame's input is applied. A distance pushed to zero
 		// or past the snap limit is therefore acted on in the following frame.

@@ -188,7 +188,7 @@ public class cSystemLure : GameSystem
         
         RF2UI_Control.instance().SetLineFeetMeter((int)GameData.Instance().Distance);
 
-        LureManager.Instance().lureCon.SetLurePosition(0);
+        LureManager.Instance().lureCon.SetLurePosition(0, 0f);
     }
     
     public override void End(eState nextState)

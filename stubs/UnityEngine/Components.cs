@@ -468,6 +468,11 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public string text { get; internal set; } = "";
+
+        public override string ToString()
+        {
+            return text;
+        }
     }
 
     public class Camera : Behaviour

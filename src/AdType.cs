@@ -1,0 +1,7 @@
+/// <summary>
+/// Ad network asked for by AdManager.ShowAd.
+/// </summary>
+public enum AdType
+{
+    VUNGLE
+}
