@@ -17,10 +17,13 @@ public class GameServer : IDisposable
     private readonly HttpListener listener = new HttpListener();
     private readonly byte[] key;
 
-    public GameServer(int port, string aesKey)
+    public GameServer(string aesKey, params int[] ports)
     {
         key = Encoding.UTF8.GetBytes(aesKey);
-        listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        foreach (int port in ports)
+        {
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        }
         listener.Start();
         new Thread(Serve) { IsBackground = true }.Start();
     }

@@ -469,6 +469,15 @@ namespace UnityEngine
     {
         public string text { get; internal set; } = "";
 
+        public TextAsset()
+        {
+        }
+
+        public TextAsset(string text)
+        {
+            this.text = text;
+        }
+
         public override string ToString()
         {
             return text;

@@ -70,6 +70,15 @@ namespace UnityEngine
         // Scenes asked for through SceneManager, in order ("LoadScene 2", "LoadSceneAsync 1", "UnloadScene Map"...).
         public static readonly List<string> SceneLog = new List<string>();
 
+        // The content the build holds, by Resources path or asset name: none ships, so it holds only what the host adds.
+        public static readonly Dictionary<string, Object> Content = new Dictionary<string, Object>();
+
+        internal static Object FindContent(string name)
+        {
+            Object found;
+            return name != null && Content.TryGetValue(name, out found) ? found : null;
+        }
+
         // One frame: Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate, end-of-frame coroutines, Destroy.
         public static void Step()
         {
@@ -118,6 +127,7 @@ namespace UnityEngine
             invokes.Clear();
             pendingDestroy.Clear();
             SceneLog.Clear();
+            Content.Clear();
             PlayerPrefs.DeleteAll();
             Time.Reset();
         }

@@ -172,22 +172,22 @@ namespace UnityEngine
     {
         public Object LoadAsset(string name, Type type)
         {
-            return null;
+            return EngineLoop.FindContent(name);
         }
 
         public T LoadAsset<T>(string name) where T : Object
         {
-            return null;
+            return EngineLoop.FindContent(name) as T;
         }
 
         public AssetBundleRequest LoadAssetAsync(string name, Type type)
         {
-            return new AssetBundleRequest();
+            return new AssetBundleRequest { asset = EngineLoop.FindContent(name) };
         }
 
         public AssetBundleRequest LoadAssetAsync<T>(string name)
         {
-            return new AssetBundleRequest();
+            return new AssetBundleRequest { asset = EngineLoop.FindContent(name) };
         }
 
         public void Unload(bool unloadAllLoadedObjects)
@@ -198,7 +198,7 @@ namespace UnityEngine
 
     public class AssetBundleRequest : AsyncOperation
     {
-        public Object asset { get { return null; } }
+        public Object asset { get; internal set; }
     }
 
     public class AssetBundleManifest : Object
@@ -215,17 +215,17 @@ namespace UnityEngine
         }
     }
 
-    // No assets ship with this build: Load answers null.
+    // No assets ship with this build: Load answers what EngineLoop.Content holds, else null.
     public static class Resources
     {
         public static Object Load(string path)
         {
-            return null;
+            return EngineLoop.FindContent(path);
         }
 
         public static T Load<T>(string path) where T : Object
         {
-            return null;
+            return EngineLoop.FindContent(path) as T;
         }
 
         public static AsyncOperation UnloadUnusedAssets()
