@@ -531,6 +531,24 @@ public class Inventory
 	{
 		return rodList.Count;
 	}
+
+	public void RemoveRodFromIndex(int index)
+	{
+		if (index < 0 || index >= rodList.Count)
+			return;
+		rodList.RemoveAt(index);
+		if (m_iEquipRodID > 0)
+			m_iEquipRodIndex = rodList.FindIndex(x => x.id == m_iEquipRodID);
+	}
+
+	public void RemoveLineFromIndex(int index)
+	{
+		if (index < 0 || index >= lineList.Count)
+			return;
+		lineList.RemoveAt(index);
+		if (m_iEquipLineID > 0)
+			m_iEquipLineIndex = lineList.FindIndex(x => x.id == m_iEquipLineID);
+	}
 	
 	/// <summary>
 	/// This overwrites the owned state with stored values, unlike AddRodByID, which accumulates

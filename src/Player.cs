@@ -318,16 +318,11 @@ public class Player
     }
 
     /// <summary>
-    /// Adds delta to the bucks when they stay at 0 or more, and tells whether it did.
+    /// Tells whether the bucks would stay at 0 or more after delta; the server's reply changes them.
     /// </summary>
     public bool Change_Bucks(int delta)
     {
-        if ((int)Bucks + delta < 0)
-        {
-            return false;
-        }
-        Bucks = (int)Bucks + delta;
-        return true;
+        return (int)Bucks + delta >= 0;
     }
 
     /// <summary>
@@ -434,45 +429,17 @@ public class Player
     }
 
     /// <summary>
-    /// Takes a sold rod out of the inventory list, so the list stays index-aligned with the grid
-    /// the inventory screen shows. Inventory keeps its lists private, so the list is reached by
-    /// its field name.
+    /// Takes a sold rod or line out of the inventory list, so the list stays index-aligned with
+    /// the grid the inventory screen shows.
     /// </summary>
     public void RemoveRodFromIndex(int index)
     {
-        List<RodData> rodList = InventoryList<RodData>("rodList");
-        if (index < 0 || index >= rodList.Count)
-        {
-            return;
-        }
-        rodList.RemoveAt(index);
-
-        if (Inventory.m_iEquipRodID > 0)
-        {
-            Inventory.m_iEquipRodIndex = rodList.FindIndex(x => x.id == Inventory.m_iEquipRodID);
-        }
+        Inventory.RemoveRodFromIndex(index);
     }
 
     public void RemoveLineFromIndex(int index)
     {
-        List<LineData> lineList = InventoryList<LineData>("lineList");
-        if (index < 0 || index >= lineList.Count)
-        {
-            return;
-        }
-        lineList.RemoveAt(index);
-
-        if (Inventory.m_iEquipLineID > 0)
-        {
-            Inventory.m_iEquipLineIndex = lineList.FindIndex(x => x.id == Inventory.m_iEquipLineID);
-        }
-    }
-
-    List<T> InventoryList<T>(string fieldName)
-    {
-        System.Reflection.FieldInfo field = typeof(Inventory).GetField(fieldName,
-            System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-        return (List<T>)field.GetValue(Inventory);
+        Inventory.RemoveLineFromIndex(index);
     }
 
     //------------------------------------------------------------------ item use state
