@@ -252,7 +252,7 @@ public class BattleUI : MonoBehaviour, TouchObject
 
 	private void CheckPivotCamera()
 	{
-		if (StateManager.Instance().gameState != eState.state_Catch)
+		if (StateManager.Instance().gameState != eState.state_Idle)
 		{
 			if (this.Swpie_prf.activeSelf)
 			{
@@ -504,7 +504,7 @@ public class BattleUI : MonoBehaviour, TouchObject
 	{
 		this.CameraPivot.SetActive(true);
 		MapManager.Instance().mapSetting.PlaySound();
-		if (StateManager.Instance().gameState == eState.state_Catch && !RF2UI_Control.instance().NoUIBattle)
+		if (StateManager.Instance().gameState == eState.state_Idle && !RF2UI_Control.instance().NoUIBattle)
 		{
 			this.Quest_window_grp.gameObject.SetActive(true);
 			this.EquipmentWindow_grp.gameObject.SetActive(true);

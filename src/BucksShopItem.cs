@@ -124,7 +124,7 @@ public class BucksShopItem : MonoBehaviour {
 	/// and disables both buy buttons.
 	/// </summary>
 	public void SetTodayRemain( int remainCount ){
-		if( labTodayRemain != null ){
+		if( m_iTabID != 3 ){
 			labTodayRemain.gameObject.SetActive(false);
 		} else {
 		

@@ -38,13 +38,14 @@ public class FishTank
     }
 
     /// <summary>
-    /// One permanent upgrade; the level stops at MaxLevel.
+    /// One permanent upgrade bought: its reply (5008) has already set the new level with SetLevel,
+    /// and the capacity follows the level, so only a level past MaxLevel is held back here.
     /// </summary>
     public void Upgrade()
     {
-        if (level < MaxLevel)
+        if (level > MaxLevel)
         {
-            level++;
+            level = MaxLevel;
         }
     }
 

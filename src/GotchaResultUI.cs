@@ -804,7 +804,7 @@ public class GotchaResultUI : MonoBehaviour {
 				"from",		new Vector2(0f, bar_value_from),
 					"to",		new Vector2(0f, bar_value_to),
 					"time",		0.15f,
-					" delay",	0.1f,
+					"delay",	0.1f,
 				"onupdate",	"ChangeBarValue",
 				"oncomplete","OnEndChangeBarValue"));
 		}

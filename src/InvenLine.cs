@@ -449,7 +449,7 @@ public class InvenLine : MonoBehaviour
 		{
 			// "onupdate" calls ChangeBarValue by name, which passes the tweened Vector2; only its
 			// y component is used.
-			iTween.ValueTo(this.gameObject, iTween.Hash("from", new Vector2( 0.0f, before ), "to", new Vector2( 0.0f, after ), "time", 0.4f, " delay", 0.1f, "onupdate", "ChangeBarValue"));			
+			iTween.ValueTo(this.gameObject, iTween.Hash("from", new Vector2( 0.0f, before ), "to", new Vector2( 0.0f, after ), "time", 0.4f, "delay", 0.1f, "onupdate", "ChangeBarValue"));			
 		}
 	}
 	//------------------------------------------------------------------------

@@ -153,10 +153,10 @@ public class LineData : System.IComparable<LineData>
 		tension = getTensionByLevel (upgradeLevel);
 
 		// The level was raised just above, so this fires on every upgrade that reaches 9 or more,
-		// and the achievement count rises each time, not once per line.
+		// and the level-10 line achievement count rises each time, not once per line.
 		if (upgradeLevel >= 9)
 		{
-			GameCenterData.lv10RodCount++;
+			GameCenterData.lv10LineCount++;
 			GameCenterData.CheckAchievement();
 		}
 		return true;

@@ -79,7 +79,7 @@ public class PackageInnerItem : MonoBehaviour
             GlobalData.Instance().SetLayerRecursively(_model, Rod_grp.rodPos.layer);
 
             Rod_grp.sprGrade.spriteName =  GlobalData.Instance().getGradeSmallIconName( _temp.RodGrade);
-            Rod_grp.labName.text =  _temp.rodname;
+            Rod_grp.labName.text =  _temp.RodName_lang;
             {
                 // RodGradeStar is stored in tenths of a star. A remainder of 5 or more adds one
                 // half star, e.g. 35 gives 3 full and 1 half, and 34 gives 3 full only.
@@ -157,7 +157,7 @@ public class PackageInnerItem : MonoBehaviour
             _model.GetComponent<VFX_LureParticle>()._isBattle = false;
         }
 
-        Lure_grp.labName.text =  _temp.lurename;
+        Lure_grp.labName.text =  _temp.LureName_lang;
         Lure_grp.sprGrade.spriteName =  GlobalData.Instance().getGradeSmallIconName(_temp.LureGrade);
         Lure_grp.labCount.text = "X " + count.ToString();
         {
@@ -271,7 +271,7 @@ public class PackageInnerItem : MonoBehaviour
             GlobalData.Instance().SetLayerRecursively(_model, Line_grp.linePos.layer);
             // Removes the model's Animation so the line preview stays still.
             Destroy(_model.GetComponent<Animation>());
-            Line_grp.labName.text =  _temp.linename;
+            Line_grp.labName.text =  _temp.LineName_lang;
              Line_grp.sprGrade.spriteName =  GlobalData.Instance().getGradeSmallIconName( _temp.LineGrade);
              {
                  int _temp2 = _temp.LineGradeStar; int _tempValue1 = _temp2 / 10;

@@ -35,13 +35,14 @@ public class Player
 
         /// <summary>
         /// Rank change during play: the exp values are set with it and a rank quest of the level
-        /// type is checked against the new level at once.
+        /// type is checked against the new level at once (QuestCheck_Type1 takes the rank and
+        /// counts it as level rank + 1).
         /// </summary>
         public void SetCurRank(int rank, int curExp, int totalExp)
         {
             SetCurRank4001(rank, curExp, totalExp);
 
-            RF2UI_Control.instance().rankQuest_Mamanger.QuestCheck_Type1(curRank + 1);
+            RF2UI_Control.instance().rankQuest_Mamanger.QuestCheck_Type1(curRank);
         }
 
         /// <summary>
@@ -56,7 +57,7 @@ public class Player
         }
     }
 
-    public const int MAX_MAP = 7;           // maps per mode; the server's map7..map13 are the expert ones
+    public const int MAX_MAP = 10;          // maps per mode (SelectMapControl_New.MAX_STAGE)
     public const float BOOSTER_RATE = 1.2f; // strength / tension booster items (413 / 414) for one battle
 
     static Player instance;
@@ -255,13 +256,30 @@ public class Player
         get
         {
             long remain = EnergyTime - ServerNowMilliseconds();
-            if (remain < 0)
+            if (remain <= 0)
             {
                 remain = 0;
+                AskRecoveredEnergy();
             }
             System.TimeSpan ts = System.TimeSpan.FromMilliseconds(remain);
             return string.Format("{0:D2}:{1:D2}", (int)ts.TotalMinutes, ts.Seconds);
         }
+    }
+
+    /// <summary>
+    /// Once logged in (CheckEnergy), a countdown run out below the maximum means a point came in on
+    /// the server: it is asked for once (4000), whose reply clears RF2UI_Control.bCheck_Energy and
+    /// restarts the countdown.
+    /// </summary>
+    void AskRecoveredEnergy()
+    {
+        RF2UI_Control ui = RF2UI_Control.instance();
+        if (!CheckEnergy || (int)Energy >= MaxEnergy || ui == null || ui.bCheck_Energy)
+        {
+            return;
+        }
+        ui.bCheck_Energy = true;
+        ui.facebook_json.Energy_Sync();
     }
 
     /// <summary>
@@ -278,8 +296,9 @@ public class Player
         }
 
         // Support.setAlarm sets nothing on the title screen, where the UI holding the alarm text
-        // is not loaded yet.
-        if (GameMain.Instance().CurrentScene == GameMain.SceneNum.Title)
+        // is not loaded yet. At boot GameMain still says Logo there; it says Title only after a
+        // return from the lobby.
+        if ((int)GameMain.Instance().CurrentScene <= (int)GameMain.SceneNum.Title)
         {
             return;
         }

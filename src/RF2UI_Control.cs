@@ -223,6 +223,25 @@ public class RF2UI_Control : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Loads the texts in the app language chosen on the title screen; the labels wait for it
+    /// (UI_SystemFont.bLoadEnd).
+    /// </summary>
+    void Start()
+    {
+        LoadTexts();
+    }
+
+    /// <summary>
+    /// The UI texts and the help dialogue's lines in the app language.
+    /// </summary>
+    void LoadTexts()
+    {
+        m_UI_SystemFont.ChangeLangeUIFontText();
+        if (HelpMgr.Instance() != null)
+            HelpMgr.Instance().ChangeLang();
+    }
+
     void OnDestroy()
     {
         inst = null;
@@ -533,7 +552,7 @@ public class RF2UI_Control : MonoBehaviour
     {
         GlobalData.AppLanguage = lang;
         EncryptedPlayerPrefs.SetInt("APPLanguage", lang);
-        m_UI_SystemFont.ChangeLangeUIFontText();
+        LoadTexts();
     }
 
     /// <summary>

@@ -146,7 +146,8 @@ public class RF2UI_Popup_Control : MonoBehaviour
 
     /// <summary>
     /// A mail reward message: rewardType below 0 shows the message alone, otherwise the reward's
-    /// name and amount under it.
+    /// name and amount under it. A currency claimed from the mail (900 coins, 901 bucks, 902
+    /// energy, 903 friendship points) is credited here, as the gotcha result does.
     /// </summary>
     public void ShowGeneralPopup_Mail(int msgNum, PopupType type, int rewardType, int amount)
     {
@@ -155,6 +156,11 @@ public class RF2UI_Popup_Control : MonoBehaviour
         {
             ShowRewardLine(rewardType, "x " + amount);
         }
+        Player player = Player.Instance();
+        if (rewardType == 900) player.Coins += amount;
+        else if (rewardType == 901) player.Bucks += amount;
+        else if (rewardType == 902) player.Energy += amount;
+        else if (rewardType == 903) RF2UI_Control.instance().firend_Manager.SetFriendship_Point((int)player.FriendPoint + amount);
     }
 
     /// <summary>
@@ -219,11 +225,11 @@ public class RF2UI_Popup_Control : MonoBehaviour
     {
         UI_SystemFont font = RF2UI_Control.instance().m_UI_SystemFont;
         string name;
-        if (rewardType == 0)
+        if (rewardType == 900)
             name = font.GetCoins();
-        else if (rewardType == 1)
+        else if (rewardType == 901)
             name = font.GetBucks();
-        else if (rewardType == 7)
+        else if (rewardType == 902)
             name = font.GetEnergy();
         else
             name = font.GetItem();

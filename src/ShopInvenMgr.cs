@@ -221,8 +221,17 @@ public class ShopInvenMgr : MonoBehaviour
 		json.SetJsonData(6016, false, null);
 	}
 
+	/// <summary>
+	/// The 6016 reply: the package store list that the shop's package tab shows.
+	/// </summary>
 	public void SetPackageList(string wwwdata)
 	{
+		Result_6016 result = JsonReader.Deserialize<Result_6016>(wwwdata);
+		if (result.ret == 1)
+		{
+			packageList = result.data.packageStoreList;
+		}
+		RF2UI_Control.instance().blockPanel.SetActive(false);
 	}
 
 	/// <summary>

@@ -45,29 +45,42 @@ public class GameServer : IDisposable
             {
                 return;
             }
-            int code = int.Parse(context.Request.Url.AbsolutePath.Trim('/'));
-            string body = new StreamReader(context.Request.InputStream).ReadToEnd();
-            bool pkcs7;
-            string request = Decrypt(body, out pkcs7);
-            string reply;
-            lock (Requests)
+            try
             {
-                Requests.Add(new KeyValuePair<int, string>(code, request));
-                if (!Replies.TryGetValue(code, out reply))
-                {
-                    reply = null;
-                }
+                Answer(context);
             }
-            if (reply == null)
+            catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException || e is IOException)
             {
-                context.Response.StatusCode = 404;
-                context.Response.Close();
-                continue;
+                // The game gave up on the request, or the listener closed while answering.
             }
+        }
+    }
+
+    private void Answer(HttpListenerContext context)
+    {
+        int code = int.Parse(context.Request.Url.AbsolutePath.Trim('/'));
+        string body = new StreamReader(context.Request.InputStream).ReadToEnd();
+        bool pkcs7;
+        string request = Decrypt(body, out pkcs7);
+        string reply;
+        lock (Requests)
+        {
+            Requests.Add(new KeyValuePair<int, string>(code, request));
+            if (!Replies.TryGetValue(code, out reply))
+            {
+                reply = null;
+            }
+        }
+        if (reply == null)
+        {
+            context.Response.StatusCode = 404;
+        }
+        else
+        {
             byte[] answer = Encoding.UTF8.GetBytes(Encrypt(reply, pkcs7));
             context.Response.OutputStream.Write(answer, 0, answer.Length);
-            context.Response.Close();
         }
+        context.Response.Close();
     }
 
     public List<string> RequestsFor(int code)

@@ -657,7 +657,7 @@ namespace UnityEngine
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject copy = CopyTree(root, map);
             copy.name = root.name + "(Clone)";
-            foreach (object o in map.Values)
+            foreach (object o in new List<object>(map.Values))
             {
                 if (o is Component c && !(c is Transform))
                 {
@@ -710,8 +710,27 @@ namespace UnityEngine
 
         static readonly Type[] engineBases = { typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour) };
 
+        // Unity copies the [Serializable] groups a component holds (and arrays of them) with the
+        // component, so the copy's group points at the copy's objects.
+        static bool IsGroup(object v)
+        {
+            Type t = v.GetType();
+            return !(v is Object) && !(v is Delegate) && t.IsClass && !t.IsArray && t.IsSerializable && t.Assembly != typeof(object).Assembly;
+        }
+
+        static object CopyGroup(object v, Dictionary<object, object> map)
+        {
+            if (!map.TryGetValue(v, out object copy))
+            {
+                copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
+                map[v] = copy;
+                Remap(copy, map);
+            }
+            return copy;
+        }
+
         // Fields pointing into the copied tree point at the copy; arrays and lists are copied (as Unity's serializer does).
-        static void Remap(Component c, Dictionary<object, object> map)
+        static void Remap(object c, Dictionary<object, object> map)
         {
             for (Type t = c.GetType(); t != null && Array.IndexOf(engineBases, t) < 0; t = t.BaseType)
             {
@@ -726,6 +745,10 @@ namespace UnityEngine
                     {
                         f.SetValue(c, n);
                     }
+                    else if (IsGroup(v))
+                    {
+                        f.SetValue(c, CopyGroup(v, map));
+                    }
                     else if (v is Array arr && arr.Rank == 1)
                     {
                         Array a = (Array)arr.Clone();
@@ -735,6 +758,10 @@ namespace UnityEngine
                             if (e is Object && map.TryGetValue(e, out object ne))
                             {
                                 a.SetValue(ne, i);
+                            }
+                            else if (e != null && IsGroup(e))
+                            {
+                                a.SetValue(CopyGroup(e, map), i);
                             }
                         }
                         f.SetValue(c, a);
