@@ -129,6 +129,7 @@ namespace UnityEngine
             SceneLog.Clear();
             Content.Clear();
             PlayerPrefs.DeleteAll();
+            WWW.AbortAll();
             Time.Reset();
         }
 
@@ -370,7 +371,7 @@ namespace UnityEngine
             return pick;
         }
 
-        // SendMessage / BroadcastMessage to one behaviour; false when it has no such method.
+        // SendMessage to one behaviour; false when it has no such method.
         internal static bool CallMessage(MonoBehaviour mb, string name, object value)
         {
             if (!mb.go.activeInHierarchy)
@@ -538,11 +539,6 @@ namespace UnityEngine
                     e.cancelled = true;
                 }
             }
-        }
-
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        {
-            return invokes.Exists(e => !e.cancelled && e.owner == (object)mb && (method == null || e.method == method));
         }
 
         static void RunInvokes()

@@ -247,27 +247,6 @@ namespace UnityEngine
             }
         }
 
-        public void BroadcastMessage(string methodName)
-        {
-            BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            bool received = false;
-            CollectInChildren(this, false, c =>
-            {
-                if (c is MonoBehaviour mb)
-                {
-                    received |= EngineLoop.CallMessage(mb, methodName, parameter);
-                }
-            });
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-            }
-        }
-
         // Finds an active object by name, or by a path "a/b/c" from a root object.
         public static GameObject Find(string name)
         {

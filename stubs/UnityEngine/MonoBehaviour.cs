@@ -75,16 +75,6 @@ namespace UnityEngine
             return EngineLoop.StartCoroutine(this, routine, methodName);
         }
 
-        public void StopCoroutine(string methodName)
-        {
-            EngineLoop.StopCoroutines(this, co => co.methodName == methodName);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            EngineLoop.StopCoroutines(this, co => co.routine == routine);
-        }
-
         public void StopAllCoroutines()
         {
             EngineLoop.StopCoroutines(this, co => true);
@@ -95,29 +85,5 @@ namespace UnityEngine
             EngineLoop.AddInvoke(this, methodName, time, 0f);
         }
 
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            EngineLoop.AddInvoke(this, methodName, time, repeatRate);
-        }
-
-        public void CancelInvoke()
-        {
-            EngineLoop.CancelInvokes(this, null);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            EngineLoop.CancelInvokes(this, methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return EngineLoop.IsInvoking(this, null);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return EngineLoop.IsInvoking(this, methodName);
-        }
     }
 }

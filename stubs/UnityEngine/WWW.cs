@@ -13,8 +13,12 @@ namespace UnityEngine
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(60) };
 
+        // The running engine's requests: EngineLoop.Reset aborts those still in flight, so none
+        // reaches a server started after the reset.
+        static CancellationTokenSource engineRun = new CancellationTokenSource();
+
         readonly Task task;
-        readonly CancellationTokenSource cancel = new CancellationTokenSource();
+        readonly CancellationTokenSource cancel = CancellationTokenSource.CreateLinkedTokenSource(engineRun.Token);
         readonly bool wantsBundle;
         byte[] data = new byte[0];
         string failure;
@@ -35,6 +39,11 @@ namespace UnityEngine
             this.url = url;
             this.wantsBundle = wantsBundle;
             task = Task.Run(() => Send(url, postData, headers));
+        }
+
+        internal static void AbortAll()
+        {
+            Interlocked.Exchange(ref engineRun, new CancellationTokenSource()).Cancel();
         }
 
         public static WWW LoadFromCacheOrDownload(string url, int version)

@@ -1253,7 +1253,8 @@ public class BattleTests : GameTest
     [Fact]
     public void StartFishingCastsOnlyFromIdle()
     {
-        Scene();
+        // No fish on this map: nothing bites at random (2 in 1000 every sixth frame) while the lure waits.
+        Scene(() => Table("Data/ItemData/Fish", "{}"));
         EngineLoop.Run(1f);
 
         state.StartFishing();

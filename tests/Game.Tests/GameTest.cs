@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -20,6 +21,9 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         EngineLoop.Reset();
+        // The player (rank, energy, map quest tables and steps...) is a static of the game: each
+        // test starts with a new one, as a new run of the app does, not with the last test's.
+        typeof(Player).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         GlobalData.Str_Server_Ip = "127.0.0.1";
     }
 

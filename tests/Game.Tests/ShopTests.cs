@@ -1046,4 +1046,19 @@ public class ShopTests : GameTest
         Assert.Equal(100, (int)Player.Instance().Bucks);
         Assert.False(Inven.IsExistRod(101));
     }
+
+    [Fact]
+    public void AStalePackageListIsReplacedByTheServersListAndTheShopUnblocks()
+    {
+        Lobby();
+        Owned();
+        server.Replies[6018] = J("{'ret':-1,'error':0,'data':null}");
+        server.Replies[6016] = J("{'ret':1,'error':0,'data':{'packageStoreList':[{'packageID':8,'rodID':101,'bucks':50}],'storeVer':2,'eventFlag':0}}");
+        mgr.packageList.Add(new PackageData { packageID = 7, rodID = 101, bucks = 60 });
+
+        mgr.BuyPackage(0);
+
+        Assert.True(RunUntil(() => mgr.packageList.Count == 1 && mgr.packageList[0].packageID == 8));
+        Assert.False(RF2UI_Control.instance().blockPanel.activeSelf);
+    }
 }

@@ -670,7 +670,12 @@ public class UiTests : UiAreaTest
         const int draws = 200000;
         int hits = Enumerable.Range(0, draws).Count(_ => ExtRandom<int>.Chance(count, total));
 
-        Assert.InRange(hits / (double)draws, count / (double)total * 0.9, count / (double)total * 1.1);
+        // Five standard deviations either side: a fair draw misses it about once in two million
+        // runs, while one count more or less on the small odds (3 or 1 in 1000, 6 or 4 in 100)
+        // still falls outside.
+        double odds = count / (double)total;
+        double spread = 5 * Math.Sqrt(odds * (1 - odds) / draws);
+        Assert.InRange(hits / (double)draws, odds - spread, odds + spread);
     }
 
     [Fact]
