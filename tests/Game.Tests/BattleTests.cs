@@ -142,11 +142,6 @@ public class BattleTests : GameTest
         }
     }
 
-    static void Table(string path, string json)
-    {
-        EngineLoop.Content[path] = new TextAsset(json);
-    }
-
     /// <summary>
     /// A fish table row: index, level, str, ccStr, hp, size (the table holds twice the base size),
     /// price, recover, speed, guard, scale, name, the preview and album placements, daily reward.
@@ -192,10 +187,10 @@ public class BattleTests : GameTest
         {
             items.Add(new ItemData { id = id, quantity = 0 });
         }
-        Set(inv, "rodList", new List<RodData> { rodData });
-        Set(inv, "lineList", new List<LineData> { lineData });
-        Set(inv, "lureList", new List<LureData> { lureData });
-        Set(inv, "itemList", items);
+        SetField(inv, "rodList", new List<RodData> { rodData });
+        SetField(inv, "lineList", new List<LineData> { lineData });
+        SetField(inv, "lureList", new List<LureData> { lureData });
+        SetField(inv, "itemList", items);
         inv.m_iEquipRodIndex = 0;
         inv.m_iEquipLineIndex = 0;
         inv.m_iEquipLureIndex = 0;
@@ -212,11 +207,6 @@ public class BattleTests : GameTest
         player.PlusLimit = 0;
         player.PowerUpDistanceKeepTime = 0f;
         player.IsVIP = player.IsFreeVIP = false;
-    }
-
-    static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
     }
 
     /// <summary>
@@ -315,7 +305,7 @@ public class BattleTests : GameTest
         hub.firend_Manager = friends;
         hub.m_SourceTextData = hubGo.AddComponent<SourceTextData>();
         hub.m_UI_SystemFont = hubGo.AddComponent<UI_SystemFont>();
-        Set(hub.m_UI_SystemFont, "dicTxtFish", new Dictionary<string, object> { { "1", "Carp" }, { "2", "Bass" }, { "900", "Can" }, { "901", "Pearl" }, { "902", "Box" } });
+        SetField(hub.m_UI_SystemFont, "dicTxtFish", new Dictionary<string, object> { { "1", "Carp" }, { "2", "Bass" }, { "900", "Can" }, { "901", "Pearl" }, { "902", "Box" } });
         hub.Root_Battle_Pause_Btn = Node("Pause_Btn", scenery);
         hub.Root_Battle_Pause_Btn.AddComponent<BoxCollider>();
         hub.mReelData = Node("ReelData", scenery);
@@ -1424,10 +1414,6 @@ public class BattleTests : GameTest
     [Fact]
     public void APheromoneCastIsReportedWithTheRunAndShowsItsBonus()
     {
-        // A new run of the app: the analytics singleton a last test's engine reset destroyed is
-        // made afresh.
-        typeof(MonoSingleton<Analytics.Adbrix>).GetField("s_IsDestroyed", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-        typeof(MonoSingleton<Analytics.Adbrix>).GetField("s_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Scene(() =>
         {
             Player.Instance().UsePeromon = true;

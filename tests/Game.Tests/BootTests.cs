@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -18,23 +17,12 @@ public abstract class BootSceneTest : GameTest
     {
         GlobalData.AppLanguage = 1;
         GlobalData.BuildServerKind = 0;
-        // MonoSingleton remembers that an instance was destroyed (the last test's engine reset)
-        // and then answers null for good; a new run of the app starts without that.
-        foreach (Type t in typeof(GameMain).Assembly.GetTypes())
-        {
-            Type b = t.BaseType;
-            if (b != null && b.IsGenericType && b.GetGenericTypeDefinition() == typeof(MonoSingleton<>))
-            {
-                b.GetField("s_IsDestroyed", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-                b.GetField("s_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            }
-        }
         AssetBundleMgr.bundle = new AssetBundle();
     }
 
     protected static string Reply(int ret, string data = "{}")
     {
-        return "{\"ret\":" + ret + ",\"error\":0,\"data\":" + data + "}";
+        return Reply(data, ret);
     }
 
     /// <summary>Adds T to a new object while it is inactive, so the scene's fields can be set before Awake.</summary>
@@ -43,18 +31,6 @@ public abstract class BootSceneTest : GameTest
         go = new GameObject(name ?? typeof(T).Name);
         go.SetActive(false);
         return go.AddComponent<T>();
-    }
-
-    protected static UILabel Label(string name = "label")
-    {
-        return new GameObject(name).AddComponent<UILabel>();
-    }
-
-    protected static GameObject Hidden(string name)
-    {
-        GameObject go = new GameObject(name);
-        go.SetActive(false);
-        return go;
     }
 
     /// <summary>
@@ -149,12 +125,6 @@ public abstract class BootSceneTest : GameTest
         "FriendshipPoint", "Tournament", "SpotAlbumQuest", "SpecialDaily7", "Login", "Champ", "DailyAlbum",
         "Aquarium", "RivalLeague", "RainbowPoint"
     };
-
-    protected static bool PopupShows(RF2UI_Control ui, string text)
-    {
-        Class_Popup_General_Panel general = ui.popup_control.Popup_General_Panel;
-        return general.Root.activeSelf && general.text_Label.text == text;
-    }
 
     /// <summary>The login screen of the title scene, with the settings object it reads at Awake.</summary>
     protected static FaceBookID_Login_NGUI LoginScreen()

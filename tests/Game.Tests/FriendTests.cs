@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using UnityEngine;
 using Xunit;
@@ -22,14 +20,6 @@ public abstract class SocialTest : GameTest
     protected SocialTest()
     {
         GlobalData.AppLanguage = 1;
-        // MonoSingleton answers null for good once an instance was destroyed (the last test's
-        // engine reset); a new run of the app starts without that.
-        foreach (Type t in new[] { typeof(ReddotManager), typeof(Analytics.Adbrix), typeof(SocialMgr) })
-        {
-            Type single = typeof(MonoSingleton<>).MakeGenericType(t);
-            single.GetField("s_IsDestroyed", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-            single.GetField("s_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        }
         AssetBundleMgr.bundle = new AssetBundle();
     }
 
@@ -89,123 +79,6 @@ public abstract class SocialTest : GameTest
         return "[" + string.Join(",", Enumerable.Range(0, count).Select(k => Json(Text(name, k)))) + "]";
     }
 
-    /// <summary>
-    /// Sets every unset public field of the scene kinds (NGUI widgets, GameObject, Transform, arrays
-    /// of them, the inspector groups) to a new child object, as the scene would.
-    /// </summary>
-    protected static void Wire(object target, GameObject parent, int count = 40)
-    {
-        foreach (FieldInfo f in target.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            if (f.IsDefined(typeof(HideInInspector)))
-            {
-                continue;
-            }
-            if (f.GetValue(target) is object current && !(current is UnityEngine.Object o && o == null))
-            {
-                if (IsGroup(f.FieldType))
-                {
-                    Wire(current, parent, count);
-                }
-                continue;
-            }
-            Type t = f.FieldType;
-            if (t.IsArray && Makeable(t.GetElementType()))
-            {
-                Array a = Array.CreateInstance(t.GetElementType(), count);
-                for (int i = 0; i < count; i++)
-                {
-                    a.SetValue(Child(t.GetElementType(), parent, f.Name + i), i);
-                }
-                f.SetValue(target, a);
-            }
-            else if (t.IsArray && typeof(Component).IsAssignableFrom(t.GetElementType()))
-            {
-                f.SetValue(target, Array.CreateInstance(t.GetElementType(), 0));
-            }
-            else if (Makeable(t))
-            {
-                f.SetValue(target, Child(t, parent, f.Name));
-            }
-            else if (IsGroup(t))
-            {
-                object group = Activator.CreateInstance(t);
-                Wire(group, parent, count);
-                f.SetValue(target, group);
-            }
-        }
-    }
-
-    static bool IsGroup(Type t)
-    {
-        return t.IsClass && t.IsSerializable && t.Assembly == typeof(Player).Assembly && !typeof(UnityEngine.Object).IsAssignableFrom(t)
-            && t.GetConstructor(Type.EmptyTypes) != null;
-    }
-
-    static bool Makeable(Type t)
-    {
-        return t == typeof(GameObject) || t == typeof(Transform)
-            || (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t.Assembly == typeof(UILabel).Assembly && t != typeof(UIAtlas)
-                && t.Namespace == null);
-    }
-
-    static object Child(Type t, GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        if (t == typeof(GameObject))
-        {
-            return go;
-        }
-        if (t == typeof(Transform))
-        {
-            return go.transform;
-        }
-        if (typeof(UITweener).IsAssignableFrom(t))
-        {
-            go.AddComponent<UISprite>();
-        }
-        Component c = go.AddComponent(t);
-        if (c is UITweener tween)
-        {
-            tween.enabled = false;
-        }
-        if (c is UIInput input)
-        {
-            input.label = go.AddComponent<UILabel>();
-        }
-        return c;
-    }
-
-    /// <summary>Adds T on a new inactive object, wires its scene fields, then wakes it.</summary>
-    protected static T Scene<T>(string name = null, GameObject parent = null) where T : Component
-    {
-        GameObject go = new GameObject(name ?? typeof(T).Name);
-        go.SetActive(false);
-        if (parent != null)
-        {
-            go.transform.parent = parent.transform;
-        }
-        T c = go.AddComponent<T>();
-        Wire(c, go);
-        go.SetActive(true);
-        return c;
-    }
-
-    /// <summary>
-    /// A prefab in the asset bundle at path + name: an object under an inactive holder, so it wakes
-    /// only when instantiated.
-    /// </summary>
-    protected static GameObject Prefab(string path, string name)
-    {
-        GameObject holder = new GameObject("prefabs");
-        holder.SetActive(false);
-        GameObject go = new GameObject(name);
-        go.transform.parent = holder.transform;
-        EngineLoop.Content[path + name + ".prefab"] = go;
-        return go;
-    }
-
     /// <summary>A child object of the given path ("a/b/c") under parent, made as needed.</summary>
     protected static GameObject Node(GameObject parent, string path)
     {
@@ -244,22 +117,7 @@ public abstract class SocialTest : GameTest
         Make<SettingData>();
         Make<SoundManager>();
 
-        RF2UI_Popup_Control popup = Scene<RF2UI_Popup_Control>();
-        popup.mPopupManager = popup.gameObject.AddComponent<PopupManager>();
-        popup.Popup_General_Panel.Root.SetActive(false);
-        popup.PopupPoint.transform.parent = new GameObject("UI Root_prefab_Popup").transform;
-
-        UI_SystemFont font = Make<UI_SystemFont>();
-        font.mResultFPandPT = Scene<ResultFPandPT>();
-        font.mResultFPandPT.gameObject.SetActive(false);
-        font.mFriend_Panel = Scene<Friend_Panel>();
-        font.mPopup_Message = Scene<Popup_Message>();
-        font.mPopup_Exit = Scene<Popup_Message>("Popup_Exit");
-        font.mReayd_Prepare = Scene<Ready_Prepare>();
-        font.mRechargePurchase = Scene<RechargePurchase>();
-        font.mTournamentMgr = Scene<TournamentMgr>();
-        Make<SourceTextData>();
-        Scene<DailyMissionEvent>();
+        LobbyPopupsAndTexts();
         GameObject rivalGo = new GameObject("RivalManager");
         rivalGo.SetActive(false);
         rivalGo.AddComponent<AudioSource>();
@@ -287,13 +145,7 @@ public abstract class SocialTest : GameTest
 
     protected bool PopupShows(string text)
     {
-        Class_Popup_General_Panel general = ui.popup_control.Popup_General_Panel;
-        return general.Root.activeSelf && general.text_Label.text == text;
-    }
-
-    protected static string Reply(string data, int ret = 1)
-    {
-        return "{\"ret\":" + ret + ",\"error\":0,\"data\":" + data + "}";
+        return PopupShows(ui, text);
     }
 }
 

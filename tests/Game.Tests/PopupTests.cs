@@ -19,7 +19,7 @@ public class PopupTests : UiAreaTest
 
         popups.ShowPopup(PopupWindowUI.WindowType.PW_SHORT, PopupWindowUI.ButtonType.PB_OK, 12);
 
-        Assert.True(GeneralPopupShows(ui, Text("Popup", 13)));
+        Assert.True(PopupShows(ui, Text("Popup", 13)));
         Assert.Equal(new[] { false, false, true }, general.btn_grp.Take(3).Select(b => b.activeSelf));
         EngineLoop.Step();
         Assert.Equal((int)PopupWindowUI.PopupResult.PR_NONE, popups.CheckResult());
@@ -173,7 +173,7 @@ public class PopupTests : UiAreaTest
         Player.Instance().Bucks = 100;
 
         RechargePurchase.Instance.PurchaseItemByBucks(3, 11, 30);
-        Assert.True(GeneralPopupShows(ui, Text("Purchase", "")));
+        Assert.True(PopupShows(ui, Text("Purchase", "")));
         Press(ui, "2_negative_btn");
         EngineLoop.Run(0.5f);
 
@@ -187,7 +187,7 @@ public class PopupTests : UiAreaTest
     public void APopupButtonComesBackAtFullSizeAndPressableWhenThePopupReopens(GameMain.SceneNum scene, int kind, bool pressable)
     {
         Lobby();
-        typeof(GameMain).GetField("curScene", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(GameMain.Instance(), scene);
+        SetField(GameMain.Instance(), "curScene", scene);
         GameObject button = new GameObject("2_positive_btn");
         button.AddComponent<BoxCollider>();
         button.AddComponent<YesNoPopupBtnResetScale>().btnKind = kind;

@@ -165,7 +165,7 @@ public class SettingsTests : UiAreaTest
         panel.couponInput.value = "AB12-CD34";
         Click(panel, "CouponInputBtn");
 
-        Assert.True(GeneralPopupShows(ui, Text("Popup", 10112)));
+        Assert.True(PopupShows(ui, Text("Popup", 10112)));
     }
 
     [Fact]

@@ -21,9 +21,9 @@ public class ShopTests : GameTest
         return s.Replace('\'', '"');
     }
 
-    private static void Table(string path, string json)
+    private static new void Table(string path, string json)
     {
-        EngineLoop.Content[path] = new TextAsset(J(json));
+        GameTest.Table(path, J(json));
     }
 
     private static string Keys(string prefix, int count)
@@ -136,32 +136,6 @@ public class ShopTests : GameTest
     }
 
     /// <summary>
-    /// A prefab in the bundle, kept under an inactive holder so it neither wakes nor is found.
-    /// </summary>
-    private static GameObject Prefab(string path, string name, params Type[] components)
-    {
-        GameObject holder = new GameObject("prefabs");
-        holder.SetActive(false);
-        GameObject prefab = new GameObject(name);
-        prefab.transform.parent = holder.transform;
-        foreach (Type t in components)
-        {
-            prefab.AddComponent(t);
-        }
-        EngineLoop.Content[path + name + ".prefab"] = prefab;
-        return prefab;
-    }
-
-    private static void ResetSingleton<T>() where T : MonoBehaviour
-    {
-        foreach (string name in new[] { "s_Instance", "s_IsDestroyed" })
-        {
-            FieldInfo f = typeof(MonoSingleton<T>).GetField(name, BindingFlags.NonPublic | BindingFlags.Static);
-            f.SetValue(null, name == "s_IsDestroyed" ? (object)false : null);
-        }
-    }
-
-    /// <summary>
     /// The lobby scene's managers with the item catalogue: rods 100 (coins 100) and 101 (coins
     /// 1000, bucks 50), rod 116 (bucks only), line 200, lures 300 and 337 (bucks), reels 800 and 801.
     /// </summary>
@@ -170,8 +144,6 @@ public class ShopTests : GameTest
         server = Server();
         GlobalData.AppLanguage = 1;
         AssetBundleMgr.bundle = new AssetBundle();
-        ResetSingleton<ReddotManager>();
-        ResetSingleton<Analytics.Adbrix>();
 
         Table("Data/ItemData/Rod", "{'100':[0,0,0,100,0,20,10,2,'r',150],'101':[1,3,0,1000,50,20,20,5,'r',150],'116':[2,0,0,0,70,20,30,5,'r',150]}");
         Table("Data/ItemData/Line", "{'200':[0,0,0,100,0,20,10,2,'l',1,2,30,1,300]}");
@@ -207,8 +179,7 @@ public class ShopTests : GameTest
         // The full language load needs every panel of the UI; the shop's sections go through the
         // font's own loaders.
         UI_SystemFont font = Make<UI_SystemFont>();
-        typeof(UI_SystemFont).GetField("txtSystemFontRoot", BindingFlags.NonPublic | BindingFlags.Instance)
-            .SetValue(font, FileIO.Instance().loadJsonData("Data/UI_SystemFont/"));
+        SetField(font, "txtSystemFontRoot", FileIO.Instance().loadJsonData("Data/UI_SystemFont/"));
         foreach (string load in new[] { "ChangeLang_Store_Equip", "ChangeLang_FishTank", "ChangeLang_Message", "ChangeLang_SellFish", "ChangeLang_PlayerInfo", "ChangeLang_Pause", "ChangeItemName" })
         {
             typeof(UI_SystemFont).GetMethod(load, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(font, null);

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using UnityEngine;
 using Xunit;
@@ -30,16 +29,6 @@ public abstract class UiAreaTest : GameTest
     protected UiAreaTest()
     {
         GlobalData.AppLanguage = 1;
-        // MonoSingleton answers null for good once an instance was destroyed (the last test's
-        // engine reset); a new run of the app starts without that.
-        FreshSingleton<Analytics.Adbrix>();
-        FreshSingleton<ReddotManager>();
-    }
-
-    static void FreshSingleton<T>() where T : MonoBehaviour
-    {
-        typeof(MonoSingleton<T>).GetField("s_IsDestroyed", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-        typeof(MonoSingleton<T>).GetField("s_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
     /// <summary>Text of a generated table entry: section, key and language, e.g. "Setting3.En".</summary>
@@ -86,109 +75,6 @@ public abstract class UiAreaTest : GameTest
     }
 
     /// <summary>
-    /// Sets every unset public field of the scene kinds (NGUI widgets, tweens, GameObject,
-    /// Transform, arrays of them, the inspector groups) to a new child object, as the scene would.
-    /// Arrays get `count` entries; arrays of the game's own components are left empty.
-    /// </summary>
-    protected static void Wire(object target, GameObject parent, int count = 40)
-    {
-        foreach (FieldInfo f in target.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            if (f.GetValue(target) is object current && !(current is UnityEngine.Object o && o == null))
-            {
-                if (IsGroup(f.FieldType))
-                {
-                    Wire(current, parent, count);
-                }
-                continue;
-            }
-            Type t = f.FieldType;
-            if (t.IsArray && (Makeable(t.GetElementType()) || IsGameComponent(t.GetElementType())))
-            {
-                Array a = Array.CreateInstance(t.GetElementType(), Makeable(t.GetElementType()) ? count : 0);
-                for (int i = 0; i < a.Length; i++)
-                {
-                    a.SetValue(Child(t.GetElementType(), parent, f.Name + i), i);
-                }
-                f.SetValue(target, a);
-            }
-            else if (Makeable(t))
-            {
-                f.SetValue(target, Child(t, parent, f.Name));
-            }
-            else if (IsGroup(t))
-            {
-                object group = Activator.CreateInstance(t);
-                Wire(group, parent, count);
-                f.SetValue(target, group);
-            }
-        }
-    }
-
-    static bool IsGroup(Type t)
-    {
-        return t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly == typeof(Player).Assembly && !typeof(UnityEngine.Object).IsAssignableFrom(t)
-            && t.GetConstructor(Type.EmptyTypes) != null;
-    }
-
-    static bool IsGameComponent(Type t)
-    {
-        return typeof(Component).IsAssignableFrom(t) && t.Assembly == typeof(Player).Assembly;
-    }
-
-    static readonly Type[] EngineParts = { typeof(Camera), typeof(AudioSource), typeof(ParticleSystem), typeof(Animation), typeof(BoxCollider) };
-
-    static bool Makeable(Type t)
-    {
-        return t == typeof(GameObject) || t == typeof(Transform) || EngineParts.Contains(t)
-            || (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t.Assembly == typeof(UILabel).Assembly && t != typeof(UIAtlas)
-                && t.Namespace == null);
-    }
-
-    static object Child(Type t, GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        if (t == typeof(GameObject))
-        {
-            return go;
-        }
-        if (t == typeof(Transform))
-        {
-            return go.transform;
-        }
-        if (typeof(UITweener).IsAssignableFrom(t))
-        {
-            go.AddComponent<UISprite>();
-        }
-        Component c = go.AddComponent(t);
-        if (c is UITweener tween)
-        {
-            tween.enabled = false;
-        }
-        if (c is UIInput input)
-        {
-            input.label = go.AddComponent<UILabel>();
-        }
-        return c;
-    }
-
-    /// <summary>Adds T on a new inactive object, wires its scene fields, then wakes it.</summary>
-    protected static T Scene<T>(string name = null, GameObject parent = null) where T : Component
-    {
-        GameObject go = new GameObject(name ?? typeof(T).Name);
-        go.SetActive(false);
-        if (parent != null)
-        {
-            go.transform.parent = parent.transform;
-        }
-        T c = go.AddComponent<T>();
-        Wire(c, go);
-        go.SetActive(true);
-        return c;
-    }
-
-    /// <summary>
     /// A prefab: an active object under an inactive holder, so it wakes only when instantiated.
     /// </summary>
     protected static T Prefab<T>(string name = null) where T : Component
@@ -216,23 +102,7 @@ public abstract class UiAreaTest : GameTest
         Make<SoundManager>();
         MonoSingleton<Analytics.Adbrix>.Instance.ToString();
 
-        RF2UI_Popup_Control popup = Scene<RF2UI_Popup_Control>();
-        popup.mPopupManager = popup.gameObject.AddComponent<PopupManager>();
-        popup.Popup_General_Panel.Root.SetActive(false);
-        popup.Popup_Reward_Panel.SetActive(false);
-        popup.PopupPoint.transform.parent = new GameObject("UI Root_prefab_Popup").transform;
-
-        UI_SystemFont font = Make<UI_SystemFont>();
-        font.mResultFPandPT = Scene<ResultFPandPT>();
-        font.mResultFPandPT.gameObject.SetActive(false);
-        font.mFriend_Panel = Scene<Friend_Panel>();
-        font.mPopup_Message = Scene<Popup_Message>();
-        font.mPopup_Exit = Scene<Popup_Message>("Popup_Exit");
-        font.mReayd_Prepare = Scene<Ready_Prepare>();
-        font.mRechargePurchase = Scene<RechargePurchase>();
-        font.mTournamentMgr = Scene<TournamentMgr>();
-        Make<SourceTextData>();
-        Scene<DailyMissionEvent>();
+        LobbyPopupsAndTexts().Popup_Reward_Panel.SetActive(false);
         Scene<RivalManager>();
         Scene<SpecialPackageMgr>();
 
@@ -249,12 +119,6 @@ public abstract class UiAreaTest : GameTest
         AudioClip clip = new AudioClip { name = name };
         typeof(AudioClip).GetProperty("length").GetSetMethod(true).Invoke(clip, new object[] { seconds });
         return clip;
-    }
-
-    protected static bool GeneralPopupShows(RF2UI_Control ui, string text)
-    {
-        Class_Popup_General_Panel general = ui.popup_control.Popup_General_Panel;
-        return general.Root.activeSelf && general.text_Label.text == text;
     }
 }
 
@@ -530,7 +394,7 @@ public class UiTests : UiAreaTest
 
         Assert.Equal(recorded, help.isCompleteHelp[17]);
         Assert.Equal(!recorded, help.Help_Panel.activeSelf);
-        Assert.Equal(!recorded, GeneralPopupShows(ui, Text("Popup", 32)));
+        Assert.Equal(!recorded, PopupShows(ui, Text("Popup", 32)));
     }
 
     [Theory]
