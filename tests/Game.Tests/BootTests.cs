@@ -276,8 +276,8 @@ public class BootTests : BootSceneTest
     static void ServerIpsForBuildKinds()
     {
         GlobalData.SERVER_IP[0] = "127.0.0.1";
-        GlobalData.SERVER_IP[1] = "192.0.2.1";
-        GlobalData.SERVER_IP[2] = "192.0.2.2";
+        GlobalData.SERVER_IP[1] = "127.0.0.2";
+        GlobalData.SERVER_IP[2] = "127.0.0.3";
         GlobalData.Str_Server_Ip = string.Empty;
     }
 

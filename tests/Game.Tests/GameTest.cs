@@ -31,6 +31,11 @@ public abstract class GameTest : IDisposable
         // The player (rank, energy, map quest tables and steps...) is a static of the game: each
         // test starts with a new one, as a new run of the app does, not with the last test's.
         typeof(Player).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        // The game server's address is a setting pointed at this machine, as the start does.
+        for (int i = 0; i < GlobalData.SERVER_IP.Length; i++)
+        {
+            GlobalData.SERVER_IP[i] = "127.0.0.1";
+        }
         GlobalData.Str_Server_Ip = "127.0.0.1";
         // MonoSingleton answers null for good once an instance was destroyed (the last test's
         // engine reset); a new run of the app starts without that.
