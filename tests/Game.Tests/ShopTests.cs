@@ -137,7 +137,7 @@ public class ShopTests : GameTest
 
     /// <summary>
     /// The lobby scene's managers with the item catalogue: rods 100 (coins 100) and 101 (coins
-    /// 1000, bucks 50), rod 116 (bucks only), line 200, lures 300 and 337 (bucks), reels 800 and 801.
+    /// 1000, bucks 50), rod 116 (bucks only), lines 200 and 216 (bucks, rank 5), lures 300 and 337 (bucks), reels 800 and 801.
     /// </summary>
     private void Lobby()
     {
@@ -146,11 +146,11 @@ public class ShopTests : GameTest
         AssetBundleMgr.bundle = new AssetBundle();
 
         Table("Data/ItemData/Rod", "{'100':[0,0,0,100,0,20,10,2,'r',150],'101':[1,3,0,1000,50,20,20,5,'r',150],'116':[2,0,0,0,70,20,30,5,'r',150]}");
-        Table("Data/ItemData/Line", "{'200':[0,0,0,100,0,20,10,2,'l',1,2,30,1,300]}");
+        Table("Data/ItemData/Line", "{'200':[0,0,0,100,0,20,10,2,'l',1,2,30,1,300],'216':[1,5,0,0,40,20,16,2,'l',1,2,45,1,300]}");
         string lure = "[0,0,0,10,0,0,0,0,0,0,0,0,0,'u',0,0,0,50,100,100,100,100,100,100,'d',0,0,0,0,1]";
         Table("Data/ItemData/Lure", "{'300':" + lure + ",'337':" + lure + "}");
         Table("Data/ItemData/Item", "{'408':[0,'i',0,0,0,'null'],'409':[1,'i',0,0,0,'null'],'410':[2,'i',0,0,0,'null']}");
-        string names = "{'100':['Rod A','0','3.5'],'101':['Rod B','3','2'],'116':['Rod C','0','1'],'200':['Line','0','1'],'300':['Lure','0','1'],'337':['Lure X','0','1']}";
+        string names = "{'100':['Rod A','0','3.5'],'101':['Rod B','3','2'],'116':['Rod C','0','1'],'200':['Line','0','1'],'216':['Line S','1','2.5'],'300':['Lure','0','1'],'337':['Lure X','0','1']}";
         Table("Data/RodName/En", names);
         Table("Data/LineName/En", names);
         Table("Data/LureName/En", names);
@@ -1031,5 +1031,81 @@ public class ShopTests : GameTest
 
         Assert.True(RunUntil(() => mgr.packageList.Count == 1 && mgr.packageList[0].packageID == 8));
         Assert.False(RF2UI_Control.instance().blockPanel.activeSelf);
+    }
+
+    // ------------------------------------------------------------------ line and lure panels
+
+    private FishingShop OpenShopTab(int tab, string item)
+    {
+        new GameObject("root").transform.parent = Prefab("Assets/AB_Prefab/prefabs/ShopItem/", item).transform;
+        FishingShop shop = Screen<FishingShop>();
+        foreach (GameObject grid in shop.Shop_Scroll_Grid)
+        {
+            grid.AddComponent<UIGrid>();
+        }
+        if (tab == 1) Screen<ShopLine>(shop.goDisplay[1]);
+        else Screen<ShopLure>(shop.goDisplay[2]);
+        shop.ChangeShopTab(tab);
+        return shop;
+    }
+
+    [Fact]
+    public void ShopLinePanelShowsGradeTensionDiffSnapDistanceAndTheBuyStateOfTheLine()
+    {
+        Lobby();
+        Owned();
+        FishingShop shop = OpenShopTab(1, "ShopItemLine");
+        ShopLine line = shop.goDisplay[1].GetComponent<ShopLine>();
+        Assert.True(line.goImpossible.activeSelf);
+        Assert.Equal("s18", line.labLimitBuy.text);
+
+        shop.Panel_Scroll_View[1].transform.localPosition = new Vector3(-372f, 0f, 0f);
+        shop.ChangedScrollBarValue();
+
+        Assert.Equal(216, (int)line.getSelectLine().id);
+        Assert.Equal("2/2", line.labItemIndex.text);
+        Assert.Equal("grade_d", line.sprGrade.spriteName);
+        Assert.Equal(new[] { true, true, true, false, false }, line.sprStar.Take(5).Select(s => s.gameObject.activeSelf));
+        Assert.Equal("shop_star_half", line.sprStar[2].spriteName);
+        Assert.Equal("[00D900]+6[-]", line.labCompareValue.text);
+        Assert.Equal("25", line.labDur.text);
+        Assert.Equal("045 ft", line.labMaxDistance.text);
+        Assert.Equal("40", line.labCostBucks.text);
+        Assert.True(line.goPurchase.activeSelf && line.Btn_Purchase_Bucks.activeSelf);
+        Assert.False(line.Btn_Purchase_Coin.activeSelf);
+        Assert.False(line.Btn_Purchase_Bucks.GetComponent<Collider>().enabled);
+        Assert.Equal("f1 6", shop.labUnlockRankValue.text);
+    }
+
+    [Fact]
+    public void ShopLurePanelShowsTheCatchableGradesOwnedCountFirstBonusAndPriceButton()
+    {
+        Lobby();
+        Owned();
+        Screen<VFX_LureParticle>((GameObject)EngineLoop.Content["Assets/AB_Prefab/Lure_prefab/u.prefab"]);
+        LureData bucksLure = Inven.GetLureDataFromID(337);
+        bucksLure.reelPerfPlus = 0.25f;
+        bucksLure.powerPlus = 3;
+        bucksLure.rank = 5;
+        FishingShop shop = OpenShopTab(2, "ShopItemLure");
+        ShopLure lure = shop.goDisplay[2].GetComponent<ShopLure>();
+        Assert.Equal("60", lure.labOwnedValue.text);
+        Assert.Equal("s32", lure.labBonusValue.text);
+        Assert.True(lure.Btn_Purchase.gameObject.activeSelf);
+
+        shop.Panel_Scroll_View[2].transform.localPosition = new Vector3(-420f, 0f, 0f);
+        shop.ChangedScrollBarValue();
+
+        Assert.Equal(337, (int)lure.getSelectLure().id);
+        Assert.Equal(new[] { true, false }, lure.sprStar.Take(2).Select(s => s.gameObject.activeSelf));
+        Assert.Equal("grade_e", lure.sprMinGrade.spriteName);
+        Assert.Equal("grade_d", lure.sprMaxGrade.spriteName);
+        Assert.Equal("50%)", lure.labMaxRatio.text);
+        Assert.Equal("0", lure.labOwnedValue.text);
+        Assert.Equal("r +25%", lure.labBonusValue.text);
+        Assert.True(lure.Btn_PurchaseBucks.gameObject.activeSelf);
+        Assert.False(lure.Btn_Purchase.gameObject.activeSelf);
+        Assert.False(lure.Btn_PurchaseBucks.GetComponent<Collider>().enabled);
+        Assert.Equal("f1 6", shop.labUnlockRankValue.text);
     }
 }
