@@ -5,22 +5,8 @@ public class Result_6023 : Result_JsonBase
 {
     public Result_6023_Data data = new Result_6023_Data();
 
-    public class Result_6023_Data
+    public class Result_6023_Data : Result_6004.Result_6004_Data
     {
-        public int myLv { get; set; }
-        public int uExp { get; set; }
-        public int nExp { get; set; }
-        public int tExp { get; set; }
-        public int SC { get; set; }
-        public int bucks { get; set; }
-        public int album { get; set; }
-        public int worldRank { get; set; }
-        public int[] itemAmount;
-        public int myEnergy { get; set; }
-        /// <summary>
-        /// Kept as the raw reply value; the handler parses it to a long.
-        /// </summary>
-        public object myEnergyTime { get; set; }
         public int rivalRank { get; set; }
         public int rivalPoint { get; set; }
         public int curRivalPoint { get; set; }
