@@ -13,8 +13,7 @@ namespace UnityEngine
         OSXEditor = 0,
         WindowsEditor = 7,
         IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13
+        Android = 11
     }
 
     public enum NetworkReachability
@@ -36,7 +35,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        public static RuntimePlatform platform { get { return RuntimePlatform.WindowsEditor; } }
         public static bool isEditor { get { return false; } }
         public static int targetFrameRate = -1;
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }

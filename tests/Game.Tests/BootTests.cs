@@ -236,6 +236,18 @@ public class BootTests : BootSceneTest
         Assert.True(RunUntil(() => GameObject.Find("LoadingScreen") == null, 1f));
     }
 
+    [Fact]
+    public void TheLogoFadesOutAndLoadsTheTitle()
+    {
+        csLogoPlayer logo = Inactive<csLogoPlayer>(out GameObject go);
+        logo.m_SpriteLogo = new GameObject("logo").AddComponent<UISprite>();
+        logo.m_SprFadeOut = new GameObject("fade").AddComponent<UISprite>();
+        go.SetActive(true);
+
+        Assert.True(RunUntil(() => Logs("LoadScene 1"), 5f));
+        Assert.Equal(1f, logo.m_SprFadeOut.alpha);
+    }
+
     // ---- title ----
 
     const string TitleTexts = "{\"check_version\":\"checking\",\"0\":\"download {0} MB?\",\"1\":\"use mobile data?\",\"2\":\"network error\"," +
@@ -282,14 +294,15 @@ public class BootTests : BootSceneTest
     }
 
     /// <summary>
-    /// The title once its animation is over and the bundle check (2081) is out: the server's reply
-    /// reaches the title's reply handler. (The request itself carries the app signature, a device call.)
+    /// The title once its animation is over: its bundle check (2081) reaches the game server and
+    /// the reply opens the title's popup.
     /// </summary>
-    static Title TitleAnswered(string reply)
+    static Title TitleAnswered(GameServer server, string reply)
     {
+        server.Replies[2081] = reply;
         Title title = TitleScreen();
-        Assert.True(RunUntil(() => title.labProgress.text == "checking", 5f));
-        title.GetResult_Json(2081, reply);
+        Assert.True(RunUntil(() => title.PopupPanel.activeSelf, 10f));
+        Assert.Single(server.RequestsFor(2081));
         return title;
     }
 
@@ -304,7 +317,7 @@ public class BootTests : BootSceneTest
         LoginScreen();
         Make<ShopInvenMgr>();
         Asset("Assets/AB_Prefab/prefabs/ShopItem/Shop_Inven_new.prefab").AddComponent<ShopInven>();
-        Title title = TitleAnswered(Reply(1, TwoBundles));
+        Title title = TitleAnswered(server, Reply(1, TwoBundles));
 
         Assert.Equal("Ver 1.0.0 (D43)", title.labVer.text);
         Assert.True(title.PopupPanel.activeSelf);
@@ -384,7 +397,7 @@ public class BootTests : BootSceneTest
     [Fact]
     public void RefusedBundleCheckOffersOnlyOkAndOkQuits()
     {
-        Title title = TitleAnswered(Reply(0));
+        Title title = TitleAnswered(Server(), Reply(0));
 
         Assert.True(title.PopupPanel.activeSelf);
         Assert.Equal("network error", title.PopupMsg.text);
@@ -403,7 +416,7 @@ public class BootTests : BootSceneTest
         GameServer server = Server();
         server.Replies[9001] = "bundle";
         server.Replies[9002] = "scenes";
-        Title title = TitleAnswered(Reply(1, TwoBundles));
+        Title title = TitleAnswered(server, Reply(1, TwoBundles));
         title.ShowPopup(kind);
 
         string log = Logged(() =>
