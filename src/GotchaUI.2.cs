@@ -633,7 +633,9 @@ public class GotchaUI : MonoBehaviour {
 		// ret 2 means the player lacked the currency on the server side, so the same shortfall
 		// prompts as the local checks are shown; any other ret shows nothing.
 		if (objResult.ret == 0) {				
+			waitPacket = false;
 		} else if (objResult.ret == 2) {
+			waitPacket = false;
 			if (currentGotchaType == GOTCHA_TYPE.NORMAL || currentGotchaType == GOTCHA_TYPE.NORMAL10)
 			{
 				PopupManager.Instance().ShowPopup(PopupWindowUI.WindowType.PW_LONG, PopupWindowUI.ButtonType.PB_YESNO, 27);

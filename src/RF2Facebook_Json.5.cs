@@ -492,7 +492,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
     }
 
     /// <summary>
-    /// Reports quest progress (6020). qType is -1 for the main quest, map × 100 + mode for a map
+    /// Reports quest progress (6020). qType is -1 for the main quest, mode × 100 + map for a map
     /// quest and 1000 and above for a daily mission; qEnd 1 claims the reward.
     /// </summary>
     public void Game_ChangeQuestInfo(int qType, int qID, int qCount, int qEnd, int qNext)

@@ -1267,7 +1267,6 @@ public partial class RF2Facebook_Json : MonoBehaviour
                     // current time.
                     Player.Instance().EnergyDeltaTime = 0f;
                     Player.Instance().EnergyReccoverMinute = result_Json_4000.data.e_charge_time / 60;
-                    Player.Instance().EnergyReccoverMinute = result_Json_4000.data.e_charge_time % 60;
                     this.mFriendEvent.mRF2UI_Control.bCheck_Energy = false;
                     // Root_grp[8] is the group whose prepare window shows the energy cost, so it
                     // is refreshed only while that group is active.

@@ -25,7 +25,6 @@ public class RF2UI_Control : MonoBehaviour
         PrepareRoot = 8,
         FishTankRoot = 11,
         BattleResultRoot = 12,
-        TournamentRoot = 13,
     }
 
     /// <summary>
@@ -43,10 +42,7 @@ public class RF2UI_Control : MonoBehaviour
     /// </summary>
     public enum TimeName
     {
-        TN_DAY = 0,
-        TN_HOUR = 1,
         TN_MINUTE = 2,
-        TN_SECOND = 3,
     }
 
     /// <summary>
@@ -1097,7 +1093,7 @@ public class RF2UI_Control : MonoBehaviour
     }
 
     /// <summary>
-    /// Bonus of the equipped reel: 0 power, 1 tension, 2 flick action, 3 flick time, 4 reel speed, 5 exp.
+    /// Bonus of the equipped reel: 2 flick action, 3 flick time, 4 reel speed.
     /// </summary>
     public float GetReelPlus(int kind)
     {
@@ -1106,12 +1102,9 @@ public class RF2UI_Control : MonoBehaviour
             return 0f;
         switch (kind)
         {
-            case 0: return reel.powerPlus;
-            case 1: return reel.tensionPlus;
             case 2: return reel.flickActionPlus;
             case 3: return reel.flickTimePlus;
             case 4: return reel.reelPerfPlus;
-            case 5: return reel.expGetPlus;
         }
         return 0f;
     }

@@ -11,7 +11,6 @@ public class RodData : System.IComparable<RodData>
     public ObscuredInt id;
     public ObscuredInt index;
     public ObscuredInt rangeIndex;                  // order by strength in the shop (0 is the weakest rod)
-    public string rodname;
     public ObscuredInt coins;
     public ObscuredInt bucks;
     public ObscuredFloat duration;

@@ -5,8 +5,6 @@ namespace GooglePlayGames
     {
         private static PlayGamesPlatform instance;
 
-        public static bool Activated { get; private set; }
-
         public static PlayGamesPlatform Instance
         {
             get
@@ -19,17 +17,13 @@ namespace GooglePlayGames
             }
         }
 
-        public bool IsAuthenticated { get; private set; }
-
         public static PlayGamesPlatform Activate()
         {
-            Activated = true;
             return Instance;
         }
 
         public void SignOut()
         {
-            IsAuthenticated = false;
         }
     }
 }

@@ -13,14 +13,10 @@ namespace UnityEngine
         internal static double unscaledD;
 
         public static float timeScale = 1f;
-        public static float fixedDeltaTime = 0.02f;
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float time { get { return (float)timeD; } }
-        public static float unscaledTime { get { return (float)unscaledD; } }
-        public static float realtimeSinceStartup { get { return (float)unscaledD; } }
-        public static float timeSinceLevelLoad { get { return (float)timeD; } }
 
         internal static void Advance()
         {

@@ -79,11 +79,6 @@ namespace UnityEngine
             Console.WriteLine(message);
         }
 
-        public static void LogWarning(object message)
-        {
-            Console.WriteLine("Warning: " + message);
-        }
-
         public static void LogError(object message)
         {
             Console.WriteLine("Error: " + message);
@@ -96,21 +91,14 @@ namespace UnityEngine
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
         public static void SetInt(string key, int value) { values[key] = value; }
-        public static void SetFloat(string key, float value) { values[key] = value; }
         public static void SetString(string key, string value) { values[key] = value; }
 
         public static int GetInt(string key) { return GetInt(key, 0); }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static string GetString(string key) { return GetString(key, ""); }
 
         public static int GetInt(string key, int defaultValue)
         {
             return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
         }
 
         public static string GetString(string key, string defaultValue)
@@ -119,7 +107,6 @@ namespace UnityEngine
         }
 
         public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); }
         public static void DeleteAll() { values.Clear(); }
 
         public static void Save()
@@ -157,7 +144,6 @@ namespace UnityEngine
         public static Vector3 acceleration { get { return Vector3.zero; } }
 
         public static Touch GetTouch(int index) { return default(Touch); }
-        public static bool GetKeyDown(KeyCode key) { return false; }
         public static bool GetKeyUp(KeyCode key) { return false; }
     }
 

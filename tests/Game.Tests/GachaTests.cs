@@ -259,6 +259,22 @@ public class GachaTests : StoreAreaTest
     }
 
     [Fact]
+    public void TheBackKeyClosesTheGachaAfterARefusedDraw()
+    {
+        Gacha();
+        Open();
+        Reply(5022, 0);
+        Player.Instance().Coins = 5000;
+
+        gotcha.OnGotcha(new GameObject("NormalGotchaBtn10"));
+
+        Assert.True(Answered(5022));
+        Assert.True(gotcha.CheckBackKey());
+        EngineLoop.Step();
+        Assert.True(gotcha == null);
+    }
+
+    [Fact]
     public void TheBonusDrawSpendsAFullGaugeThrough5019AndRevealsItsPrize()
     {
         Gacha();
