@@ -307,13 +307,14 @@ public class RF2UI_Popup_Control : MonoBehaviour
     /// <summary>
     /// What a numbered YES/NO question asks for: 4 too few bucks, 27 and the inventory's
     /// need-coins too few coins, 71 too little energy, 9 and 28 a broken rod or line, 10122 a
-    /// paid daily album renewal, 10127 replacing the account, 70 a Facebook login, 81 quitting.
+    /// paid daily album renewal, 10126 a new account link and 10127 replacing the account (both
+    /// answered by the account popup), 70 a Facebook login, 81 quitting.
     /// </summary>
     void AnswerNumberPopup(int msgNum, bool bYes)
     {
         RF2UI_Control ui = RF2UI_Control.instance();
 
-        if (msgNum == 10127)
+        if (msgNum == 10126 || msgNum == 10127)
         {
             popup_AccountMgr.OnPopupYes(bYes);
             return;

@@ -63,7 +63,7 @@ public abstract class BootSceneTest : GameTest
     {
         // Popup texts are keyed by message number + 1.
         EngineLoop.Content["Data/Popup/En"] = new TextAsset(
-            "{\"25\":\"update to #.#.# now\",\"26\":\"an update is out\",\"32\":\"network error\",\"86\":\"server closed\"}");
+            "{\"25\":\"update to #.#.# now\",\"26\":\"an update is out\",\"32\":\"network error\",\"86\":\"server closed\",\"10127\":\"linked\"}");
         EngineLoop.Content["Data/SourceText/En"] = new TextAsset(
             "{\"MapName\":[],\"RankName\":[],\"EquipTxt\":[],\"TimeFormat\":[\"d\",\"h\",\"m\",\"s\"]," +
             "\"InputNick\":\"enter a name\",\"ErrorNick\":\"2 to 10 letters\",\"SpecialNick\":\"letters and digits only\"," +

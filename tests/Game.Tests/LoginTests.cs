@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -193,16 +194,12 @@ public class LoginTests : BootSceneTest
         Assert.Empty(server.RequestsFor(5017));
     }
 
-    [Theory]
-    [InlineData("GooglePlus_Btn")]
-    [InlineData("FaceBook_Btn")]
-    public void LinkingTheAccountWithoutASignedInServiceDropsTheWaitAndKeepsTheGuestLogin(string button)
+    /// <summary>The account popup of the lobby, opened by a guest.</summary>
+    static AccountMgr AccountPopup(out GameObject go)
     {
-        GameServer server = Server();
-        Ui();
         GlobalData.Instance().login_SocialType = -1;
         GlobalData.Instance().SaveLoginInfo();
-        AccountMgr account = Inactive<AccountMgr>(out GameObject go);
+        AccountMgr account = Inactive<AccountMgr>(out go);
         account.labInfoUp = Label();
         account.labInfoDown = Label();
         account.labClose = Label();
@@ -210,6 +207,38 @@ public class LoginTests : BootSceneTest
         account.GoogleLoginBtn = new GameObject("GoogleLoginBtn");
         account.GameCenterLoginBtn = new GameObject("GameCenterLoginBtn");
         account.OpnePopup();
+        return account;
+    }
+
+    [Fact]
+    public void ANewLinkIsSavedAndClosesTheAccountPopupOnceItsMessageIsConfirmed()
+    {
+        GameServer server = Server();
+        server.Replies[4024] = Reply(1);
+        RF2UI_Control ui = Ui();
+        ui.firend_Manager.goBtnConnectAccount = new GameObject("goBtnConnectAccount");
+        AccountMgr account = AccountPopup(out GameObject go);
+        ui.popup_control.popup_AccountMgr = account;
+
+        // The step a finished Google sign-in takes (no service signs in on this machine).
+        typeof(AccountMgr).GetMethod("SendChangeToGoogle", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(account, null);
+        Assert.True(RunUntil(() => PopupShows(ui, "linked")));
+        ui.popup_control.OnClickGeneralPopup(new GameObject("2_positive_btn"));
+
+        Assert.Contains("\"socialType\":2", server.RequestsFor(4024).Single());
+        Assert.False(go.activeSelf);
+        Assert.Equal(2, EncryptedPlayerPrefs.GetInt("LOGIN_TYPE", -2));
+        Assert.False(ui.firend_Manager.goBtnConnectAccount.activeSelf);
+    }
+
+    [Theory]
+    [InlineData("GooglePlus_Btn")]
+    [InlineData("FaceBook_Btn")]
+    public void LinkingTheAccountWithoutASignedInServiceDropsTheWaitAndKeepsTheGuestLogin(string button)
+    {
+        GameServer server = Server();
+        Ui();
+        AccountMgr account = AccountPopup(out GameObject go);
         Assert.True(go.activeSelf);
         Assert.Equal("text23", account.labInfoUp.text);
 
