@@ -232,7 +232,7 @@ public class FishingShop : MonoBehaviour
 			ChangeShopTab(3);
 			break;
 		case "185_4_Tacklebox_deActive":
-			ChangeShopTab(4);
+			ShopInvenMgr.Instance.ShowPackageTab();
 			break;
 		case "185_5_Etc_deActive":
 				// This name does not switch tabs. It opens the currency recharge screen instead.

@@ -366,6 +366,10 @@ public class RF2UI_Popup_Control : MonoBehaviour
                 ShopInvenMgr.Instance.ChangeCurrentReelInfo();
                 break;
             }
+            if (FishingShop.Instance != null)
+            {
+                FishingShop.Instance.ReflashItemInfo();
+            }
         }
 
         if (m_iBuyKind >= 0)

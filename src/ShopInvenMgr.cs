@@ -222,7 +222,16 @@ public class ShopInvenMgr : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The 6016 reply: the package store list that the shop's package tab shows.
+	/// The shop's package tab opens once its list (6016) is back.
+	/// </summary>
+	public void ShowPackageTab()
+	{
+		StartCoroutine(GetPackageList());
+	}
+
+	/// <summary>
+	/// The 6016 reply: the package store list that the shop's package tab shows, with the store
+	/// version and event flag that the next list request and purchase (6018) send.
 	/// </summary>
 	public void SetPackageList(string wwwdata)
 	{
@@ -230,8 +239,14 @@ public class ShopInvenMgr : MonoBehaviour
 		if (result.ret == 1)
 		{
 			packageList = result.data.packageStoreList;
+			storeVer = result.data.storeVer;
+			eventFlag = result.data.eventFlag;
 		}
 		RF2UI_Control.instance().blockPanel.SetActive(false);
+		if (FishingShop.Instance != null)
+		{
+			FishingShop.Instance.ChangeShopTab(4);
+		}
 	}
 
 	/// <summary>

@@ -357,6 +357,13 @@ public class ShopTests : GameTest
         Assert.Equal(0, (int)Player.Instance().Coins);
         Assert.Equal("m10106", Popup);
         Assert.Equal("555", Field(server.RequestsFor(5003).Single(), "rIndex"));
+        Assert.True(shopRod.goPurchase.activeSelf);
+        Make<SoundManager>();
+
+        ui.popup_control.OnClickGeneralPopup(new GameObject("2_positive_btn"));
+
+        Assert.False(shopRod.goPurchase.activeSelf);
+        Assert.True(shop.goImpossibleBuy.activeSelf);
     }
 
     [Fact]
@@ -963,11 +970,11 @@ public class ShopTests : GameTest
         Assert.Equal(rods, GameCenterData.lv10RodCount);
     }
     [Fact]
-    public void PackageTabShowsTheSelectedPackageWithTheNamesOfItsItems()
+    public void PackageTabShowsTheListItAsksForWithTheNamesOfItsItemsAndKeepsTheStoreVersionForThePurchase()
     {
         Lobby();
         Owned();
-        mgr.packageList.Add(new PackageData { packageID = 7, packageName = "Starter", rodID = 101, lineID = 200, lureID = 300, lureCount = 20, bucks = 60, sale = 10 });
+        server.Replies[6016] = Ok("'packageStoreList':[{'packageID':7,'packageName':'Starter','rodID':101,'lineID':200,'lureID':300,'lureCount':20,'bucks':60,'sale':10}],'storeVer':5,'eventFlag':1");
         string path = "Assets/AB_Prefab/prefabs/ShopItem/";
         Screen<PackageItem>(Prefab(path, "PackageItem"));
         GameObject inner = Prefab(path, "PackageInner", typeof(UIScrollView));
@@ -983,9 +990,10 @@ public class ShopTests : GameTest
         }
         ShopPackage package = Screen<ShopPackage>(shop.goDisplay[4]);
 
-        shop.ChangeShopTab(4);
+        shop.OnClickSideTab(new GameObject("185_4_Tacklebox_deActive"));
 
-        Assert.Equal("Starter", package.labPackageName.text);
+        Assert.True(RunUntil(() => package.labPackageName.text == "Starter"));
+        Assert.Equal("0", Field(server.RequestsFor(6016).Single(), "storeVer"));
         Assert.Equal("60", package.labPrice.text);
         Assert.Equal("10%", package.labDiscountValue.text);
         Assert.Equal(1, shop.Shop_Scroll_Grid[4].transform.childCount);
@@ -995,6 +1003,10 @@ public class ShopTests : GameTest
         Assert.Equal("Line", items[1].Line_grp.labName.text);
         Assert.Equal("Lure", items[2].Lure_grp.labName.text);
         Assert.Equal("X 20", items[2].Lure_grp.labCount.text);
+        shop.OnClickBuy();
+        Assert.True(RunUntil(() => server.RequestsFor(6018).Count == 1));
+        Assert.Equal("5", Field(server.RequestsFor(6018)[0], "storeVer"));
+        Assert.Equal("1", Field(server.RequestsFor(6018)[0], "eventFlag"));
     }
     [Theory]
     [InlineData(0, 0)]
