@@ -16,8 +16,12 @@ public class VFX_GetCoin : MonoBehaviour
 
     int landed;
 
+    /// <summary>
+    /// coin is the sale reply's coins (SC), which the player keeps as the coin balance.
+    /// </summary>
     public void ShowEffect(Vector3 pos, int coin)
     {
+        Player.Instance().GetTempCoins = coin;
         labCoin.text = "+" + coin.ToString();
         labCoin.transform.position = pos;
         landed = 0;

@@ -150,7 +150,7 @@ public class AquariumTests : StoreAreaTest
     }
 
     [Fact]
-    public void SellingAGrownFishFromItsCardFliesTheCoinsAndEmptiesTheSlot()
+    public void SellingAGrownFishFromItsCardFliesTheCoinsKeepsTheBalanceAndEmptiesTheSlot()
     {
         Aquarium();
         Open();
@@ -167,6 +167,7 @@ public class AquariumTests : StoreAreaTest
         VFX_GetCoin effect = ui.VFX_GetReward_Coin.transform.parent.GetComponentInChildren<VFX_GetCoin>();
         Assert.NotNull(effect);
         Assert.Equal("+2500", effect.labCoin.text);
+        Assert.Equal(2500, (int)Player.Instance().Coins);
         EngineLoop.Run(1.2f);
         Assert.True(Card(1).goEmpty.activeSelf);
         Assert.True(effect == null);
