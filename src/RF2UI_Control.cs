@@ -233,6 +233,49 @@ public class RF2UI_Control : MonoBehaviour
     }
 
     /// <summary>
+    /// The device back key after the login (the login screen reads it itself), as the login does
+    /// for its popups: an open message is answered (OK, or NO), else the screen on top closes,
+    /// and with nothing open the game asks to quit (81).
+    /// </summary>
+    void Update()
+    {
+        if (!Input.GetKeyUp(KeyCode.Escape) || GameMain.Instance().CurrentScene <= GameMain.SceneNum.Login)
+            return;
+
+        RF2UI_Popup_Control popups = popup_control;
+        if (popups.Popup_General_Panel.Root.activeSelf)
+        {
+            popups.SetPopup_KeyPressEvent(popups.Popup_General_Panel.btn_grp[2].activeSelf ? "2_positive_btn" : "2_negative_btn");
+            return;
+        }
+        Setting_Phone_Panel setting = FindObjectOfType(typeof(Setting_Phone_Panel)) as Setting_Phone_Panel;
+        bool closed = popups.CheckGooglePopupBackKey()
+            || itemPurchasePopup.CheckBackKey()
+            || popups.popup_AccountMgr.CheckBackKey()
+            || (setting != null && setting.CheckBackKey())
+            || popups.popup_FriendEquip.checkBackKey()
+            || popups.CheckBackKeyTournament()
+            || popups.CheckBackKeyQuest_030()
+            || firend_Manager.CheckBackKeyFriendshipPoints_Popup()
+            || firend_Manager.CheckBackKeyInBox()
+            || firend_Manager.CheckBackKeyFriendPanel()
+            || NoticeMgr.Instance().CheckBackKey()
+            || SpecialPackageMgr.Instance().CheckBackKey()
+            || (GetItemUI.Instance != null && GetItemUI.Instance.CheckBackKey())
+            || (GotchaUI.Instance != null && GotchaUI.Instance.CheckBackKey())
+            || (ChampionShipPopup.Instance != null && ChampionShipPopup.Instance.CheckBackKey())
+            || (AquariumUI.Instance != null && AquariumUI.Instance.CheckBackKey())
+            || DailyAlbum.Instance.CheckBackKey()
+            || (RivalPopup.Instance != null && RivalPopup.Instance.checkBackKey())
+            || rival_Manager.CheckBackKey()
+            || (GameMain.Instance().CurrentScene == GameMain.SceneNum.Battle && BattleUI.Instance().rivalBattleUI.CheckBackKey())
+            || CheckBackKeyFishAlbum()
+            || CheckBackKeyFishTank();
+        if (!closed)
+            popups.ShowGeneralPopup(81, RF2UI_Popup_Control.PopupType.PB_YESNO);
+    }
+
+    /// <summary>
     /// The UI texts and the help dialogue's lines in the app language.
     /// </summary>
     void LoadTexts()

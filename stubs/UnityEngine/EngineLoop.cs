@@ -100,6 +100,13 @@ namespace UnityEngine
             RunCoroutines(true);
             RunDestroys();
             objects.RemoveAll(g => g.destroyed);
+            Input.keyUp = KeyCode.None;
+        }
+
+        // Releases a key of the device: Input.GetKeyUp reports it during the next frame.
+        public static void ReleaseKey(KeyCode key)
+        {
+            Input.keyUp = key;
         }
 
         // Runs frames until `seconds` of simulated (unscaled) time have passed.
@@ -112,7 +119,7 @@ namespace UnityEngine
             }
         }
 
-        // Destroys every object and clears coroutines, Invoke, PlayerPrefs, the scene log and the time.
+        // Destroys every object and clears coroutines, Invoke, PlayerPrefs, the scene log, a released key and the time.
         public static void Reset()
         {
             foreach (GameObject g in objects.ToArray())
@@ -130,6 +137,7 @@ namespace UnityEngine
             Content.Clear();
             PlayerPrefs.DeleteAll();
             WWW.AbortAll();
+            Input.keyUp = KeyCode.None;
             Time.Reset();
         }
 

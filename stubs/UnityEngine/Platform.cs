@@ -150,16 +150,19 @@ namespace UnityEngine
         Escape = 27
     }
 
-    // No touch screen, keyboard or mouse here: nothing is ever pressed.
+    // No touch screen, keyboard or mouse here: nothing is pressed but a key that the host
+    // releases (EngineLoop.ReleaseKey), which is up during the next frame.
     public static class Input
     {
+        internal static KeyCode keyUp;
+
         public static int touchCount { get { return 0; } }
         public static Touch[] touches { get { return new Touch[0]; } }
         public static Vector3 acceleration { get { return Vector3.zero; } }
 
         public static Touch GetTouch(int index) { return default(Touch); }
         public static bool GetKeyDown(KeyCode key) { return false; }
-        public static bool GetKeyUp(KeyCode key) { return false; }
+        public static bool GetKeyUp(KeyCode key) { return key != KeyCode.None && key == keyUp; }
     }
 
     public static class Screen

@@ -558,6 +558,42 @@ public class UiTests : UiAreaTest
     }
 
     [Fact]
+    public void TheBackKeyClosesTheScreenOnTopAndWithNothingOpenAsksToQuit()
+    {
+        RF2UI_Control ui = Lobby();
+        SetField(GameMain.Instance(), "curScene", GameMain.SceneNum.MapSelect);
+        // The lobby's popups and screens, closed as the scene holds them.
+        RF2UI_Popup_Control popups = ui.popup_control;
+        ui.itemPurchasePopup = Hidden("ItemPurchasePopup").AddComponent<ItemPurchasePopup>();
+        popups.popup_AccountMgr = Hidden("AccountMgr").AddComponent<AccountMgr>();
+        popups.popup_FriendEquip = Hidden("Friend_Equip").AddComponent<Friend_Equip>();
+        popups.popup_TournamentPrize = Hidden("TournamentPrize").AddComponent<TournamentPrizePopup>();
+        popups.popup_TournamentRanking = Hidden("TournamentRanking").AddComponent<TournamentRankingPopup>();
+        popups.Popup_googlePlay.Root.SetActive(false);
+        popups.Popup_030_Queset_Panel.Root.SetActive(false);
+        Make<NoticeMgr>().NoticePopupPanel = Hidden("NoticePopupPanel").AddComponent<UIPanel>();
+        Make<DailyAlbum>().DailyAlbumPanel = Hidden("DailyAlbumPanel");
+        SpecialPackageMgr.Instance().PackagePopupPanel.gameObject.SetActive(false);
+        ui.rival_Manager.rivalBattleWinLose = Hidden("WinLose").AddComponent<RivalBattlFinalResult>();
+        GameObject tank = ui.Root_grp[(int)RF2UI_Control.eRoot_grp.FishTankRoot];
+        ui.ReOpenFishTank();
+        ui.ShowFriendPointPopup();
+
+        EngineLoop.ReleaseKey(KeyCode.Escape);
+        EngineLoop.Step();
+        Assert.False(ui.firend_Manager.Friend_Panel_Popup[0].activeSelf);
+        Assert.True(tank.activeSelf);
+        EngineLoop.ReleaseKey(KeyCode.Escape);
+        EngineLoop.Step();
+        Assert.False(tank.activeSelf);
+        Assert.False(popups.Popup_General_Panel.Root.activeSelf);
+        EngineLoop.ReleaseKey(KeyCode.Escape);
+        EngineLoop.Step();
+
+        Assert.True(PopupShows(ui, Text("Popup", 82)));
+    }
+
+    [Fact]
     public void AchievementCountersSavedAreLoadedBackAtTheNextLogin()
     {
         GameCenterData.fishingCount = 12;
