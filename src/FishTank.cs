@@ -55,6 +55,14 @@ public class FishTank
     }
 
     /// <summary>
+    /// Price of the next permanent upgrade, while Level is below MaxLevel.
+    /// </summary>
+    public int GetUpgradeCost()
+    {
+        return upgradeCost[level];
+    }
+
+    /// <summary>
     /// Adds a fish saved on the server. The caller may pass a shared template object, so the tank
     /// keeps its own copy.
     /// </summary>
@@ -75,6 +83,14 @@ public class FishTank
         {
             SetBestSize((int)fishData.index, fishData.Size);
         }
+    }
+
+    /// <summary>
+    /// A fish that left the tank (moved to the aquarium).
+    /// </summary>
+    public void RemoveFish(int index)
+    {
+        fishList.RemoveAt(index);
     }
 
     public int GetFishCount()

@@ -149,7 +149,7 @@ public class RF2UI_Control : MonoBehaviour
     public List<TournamentData> TournamentResultList = new List<TournamentData>();
     public List<TournamentPrizeData> TournamentPrizeList = new List<TournamentPrizeData>();
     public TournamentData CurrentTournament;
-    public TournamentRankData TournamentRanking;
+    public TournamentRankData TournamentRanking = new TournamentRankData();
     public List<AlbumRankingData> AlbumRankingList;
     public List<Result_6006.Result_6006_Data> result_RankList_friend;
     public List<Result_6006.Result_6006_Data> result_RankList_rival;
@@ -583,14 +583,31 @@ public class RF2UI_Control : MonoBehaviour
     }
 
     /// <summary>
-    /// Like CheckOpenMap, but tells the player when the map is still locked.
+    /// Like CheckOpenMap, but a locked map is offered for bucks at its shop price (1000800 + map,
+    /// 100 more at night); YES buys it (BuyMap).
     /// </summary>
     public bool CheckOpenTournamentMap(int mapIndex, int mode)
     {
         if (CheckOpenMap(mapIndex, mode))
             return true;
-        popup_control.ShowGeneralPopup(96, RF2UI_Popup_Control.PopupType.PB_OK);
+        facebook_json.m_Equip_shopIndex = 1000800 + mode * 100 + mapIndex;
+        popup_control.ShowGeneralPopup(96, RF2UI_Popup_Control.PopupType.PB_YESNO);
         return false;
+    }
+
+    /// <summary>
+    /// YES of the locked map's offer: the map is bought (5018) when the bucks cover the price that
+    /// its lock shows (4008).
+    /// </summary>
+    public void BuyMap()
+    {
+        int price = facebook_json.result_Json_4008.GetStoreInfo_Sales_Price(facebook_json.m_Equip_shopIndex)[1];
+        if (!Player.Instance().Change_Bucks(-price))
+        {
+            popup_control.ShowGeneralPopup(4, RF2UI_Popup_Control.PopupType.PB_YESNO);
+            return;
+        }
+        facebook_json.SetJsonData(5018, false);
     }
 
     /// <summary>
@@ -648,6 +665,9 @@ public class RF2UI_Control : MonoBehaviour
         Prepare_grp.go_btn_gofishing.SetActive(!isRival);
         Prepare_grp.go_btn_gofishing_rival.SetActive(isRival);
         Prepare_grp.m_PrepareWindow.ShowPrepareWindow();
+        // After the quest talk (8) the tutorial goes on with the bait lesson on a map's window.
+        if (!isRival)
+            HelpMgr.Instance().StartTalk(9);
     }
 
     /// <summary>
@@ -697,6 +717,15 @@ public class RF2UI_Control : MonoBehaviour
     #endregion
 
     #region Tournament
+    /// <summary>
+    /// Tournament button: the list is asked again (7200); its chain (7105, 7106) opens the screen.
+    /// </summary>
+    public void ShowTournament()
+    {
+        blockPanel.SetActive(true);
+        facebook_json.SetJsonData(7200, false);
+    }
+
     /// <summary>
     /// Marks the tournaments that are running now (times are local HHMM).
     /// </summary>
@@ -880,6 +909,37 @@ public class RF2UI_Control : MonoBehaviour
         FishTank_grp.Capacity_Value.text = tank.MaxFishCount.ToString();
         FishTank_grp.goMaxUpgrade.SetActive(tank.Level >= tank.MaxLevel);
         FishTank_grp.goUpgradeInfo.SetActive(tank.Level < tank.MaxLevel);
+        if (tank.Level < tank.MaxLevel)
+            FishTank_grp.Upgrade_Bucks_Value.text = tank.GetUpgradeCost().ToString();
+    }
+
+    /// <summary>
+    /// Upgrade button of the tank screen: the upgrade popup with the next upgrade's bucks price.
+    /// </summary>
+    public void ShowFishTankUpgrade()
+    {
+        Class_Popup_Upgrade_Panel panel = popup_control.Popup_Upgrade_Panel;
+        panel.Bucks_Sprite_gob.SetActive(true);
+        panel.Coins_Sprite_gob.SetActive(false);
+        panel.Bucks_value.text = Player.Instance().FishTanks.GetUpgradeCost().ToString();
+        panel.Root.SetActive(true);
+        popup_control.Popup_Back.SetActive(true);
+    }
+
+    /// <summary>
+    /// OK of the upgrade popup: the next permanent upgrade (1001000 + level) is bought (5008) when
+    /// the bucks cover it; the reply raises the tank and plays the popup's effect.
+    /// </summary>
+    public void BuyFishTankUpgrade()
+    {
+        FishTank tank = Player.Instance().FishTanks;
+        if (!Player.Instance().Change_Bucks(-tank.GetUpgradeCost()))
+        {
+            popup_control.ShowGeneralPopup(4, RF2UI_Popup_Control.PopupType.PB_YESNO);
+            return;
+        }
+        facebook_json.m_Equip_shopIndex = 1001000 + tank.Level;
+        facebook_json.SetJsonData(5008, false);
     }
 
     public void CloseFishTankToAqua()
@@ -956,11 +1016,12 @@ public class RF2UI_Control : MonoBehaviour
     }
 
     /// <summary>
-    /// Shop index of a prepare item: 1000700 (408), 1000701 (409), 1000702 (410), ...
+    /// Shop index of a prepare item: 1000700 (408), 1000701 (409), 1000702 (410); the quick items
+    /// (kinds 3, 4) 1003000 and 1003001.
     /// </summary>
     public int GetPrepareItemNindex(int kind)
     {
-        return 1000700 + kind;
+        return kind < 3 ? 1000700 + kind : 1003000 + kind - 3;
     }
 
     public string Get_Consumables_Info(int itemID)
@@ -969,7 +1030,8 @@ public class RF2UI_Control : MonoBehaviour
     }
 
     /// <summary>
-    /// Buy button of the prepare window: the count popup for the focused item (0..2 items, 3..4 quick items).
+    /// Buy button of the prepare window: the count popup for the focused item (0..2 items, 3..4 quick
+    /// items) when the bucks cover one, else the question whether to recharge (4).
     /// </summary>
     public void Purchase_PrepareItem(int focusIndex)
     {
@@ -980,6 +1042,12 @@ public class RF2UI_Control : MonoBehaviour
             price = Player.Instance().QuickItemPrice417;
         else
             price = Player.Instance().QuickItemPrice418;
+        // The bait lesson's item is free (ItemPurchasePopup).
+        if (!HelpMgr.Instance().CheckPlayingTalk(9) && !Player.Instance().Change_Bucks(-price))
+        {
+            popup_control.ShowGeneralPopup(4, RF2UI_Popup_Control.PopupType.PB_YESNO);
+            return;
+        }
         itemPurchasePopup.ShowPopup(focusIndex, price);
     }
 

@@ -335,6 +335,8 @@ public class RF2UI_Popup_Control : MonoBehaviour
             Support.LoginFacebookInGame();
         else if (msgNum == 81)
             Application.Quit();
+        else if (msgNum == 96)
+            ui.BuyMap();    // a locked map offered for bucks
     }
 
     /// <summary>

@@ -473,32 +473,38 @@ public class AquariumTests : StoreAreaTest
     }
 
     [Fact]
-    public void ATankUpgradeTakesTheServerLevelAndBalancesAndPlaysItsEffect()
+    public void TheTanksUpgradeButtonOffersTheNextUpgradeAtItsPriceAndBuyingItRaisesTheTank()
     {
         Lobby();
         Reply(5008, 1, "{\"fishTank\":2,\"tempUpgrade\":0,\"SC\":100,\"bucks\":5}");
-        GameObject effect = Hidden("Upgade_ani");
+        Wire(popups.Popup_Upgrade_Panel, new GameObject("Popup_Upgrade"));
+        GameObject effect = popups.Popup_Upgrade_Panel.Upgade_ani;
+        effect.SetActive(false);
         iTween_FishTankUpgrade upgrade = effect.AddComponent<iTween_FishTankUpgrade>();
         upgrade._AlphaTarget = new[] { Make<UISprite>().gameObject };
         upgrade._TransformTarget = Objects(2, "tank");
         upgrade._SFXclip = new[] { new AudioClip() };
-        popups.Popup_Upgrade_Panel.Upgade_ani = effect;
-        popups.Popup_Upgrade_Panel.Root = new GameObject("Popup_Upgrade");
-        ui.Root_grp[11].SetActive(true);
-        ui.Root_grp[12].SetActive(false);
+        FishTank tank = Player.Instance().FishTanks;
+        tank.SetUpgradeCost(0, 30);
+        tank.SetUpgradeCost(1, 60);
+        Player.Instance().Bucks = 35;
+        ui.ReOpenFishTank();
+        Assert.Equal("30", ui.FishTank_grp.Upgrade_Bucks_Value.text);
 
-        ui.facebook_json.m_Equip_shopIndex = 1001000;
-        ui.facebook_json.SetJsonData(5008, false);
+        ui.ShowFishTankUpgrade();
+        Assert.True(popups.Popup_Upgrade_Panel.Root.activeSelf);
+        Assert.Equal("30", popups.Popup_Upgrade_Panel.Bucks_value.text);
+        ui.BuyFishTankUpgrade();
 
         Assert.True(Answered(5008));
         Assert.Contains("\"shopindex\":1001000", Sent(5008)[0]);
-        FishTank tank = Player.Instance().FishTanks;
         Assert.Equal(1, tank.Level);
         Assert.Equal(15, tank.MaxFishCount);
         Assert.Equal(100, (int)Player.Instance().Coins);
         Assert.Equal(5, (int)Player.Instance().Bucks);
         Assert.Equal("2", ui.FishTank_grp.Level_Value.text);
         Assert.Equal("15", ui.FishTank_grp.Capacity_Value.text);
+        Assert.Equal("60", ui.FishTank_grp.Upgrade_Bucks_Value.text);
         Assert.True(effect.activeSelf);
         EngineLoop.Run(1.5f);
         Assert.False(effect.activeSelf);
@@ -564,6 +570,20 @@ public class AquariumTests : StoreAreaTest
         Assert.Equal(offer ? "msg 129" : string.Empty, panel.labMessage.text);
     }
 
+    /// <summary>
+    /// The tank's to-aquarium panel, opened.
+    /// </summary>
+    FishTankToAquaPanel ToAquaPanel()
+    {
+        ui.FishTank_grp.goToAqua.SetActive(false);
+        FishTankToAquaPanel panel = ui.FishTank_grp.goToAqua.AddComponent<FishTankToAquaPanel>();
+        panel.labMessage = Make<UILabel>();
+        panel.goOpenSlotBtn = new GameObject("goOpenSlotBtn");
+        panel.goFull = new GameObject("goFull");
+        ui.FishTank_grp.goToAqua.SetActive(true);
+        return panel;
+    }
+
     [Fact]
     public void BuyingASlotFromTheTankPanelOpensItThere()
     {
@@ -573,12 +593,7 @@ public class AquariumTests : StoreAreaTest
         Answered(9001);
         Reply(9006, 1, "{\"bucks\":70}");
         Player.Instance().Bucks = 100;
-        ui.FishTank_grp.goToAqua.SetActive(false);
-        FishTankToAquaPanel panel = ui.FishTank_grp.goToAqua.AddComponent<FishTankToAquaPanel>();
-        panel.labMessage = Make<UILabel>();
-        panel.goOpenSlotBtn = new GameObject("goOpenSlotBtn");
-        panel.goFull = new GameObject("goFull");
-        ui.FishTank_grp.goToAqua.SetActive(true);
+        FishTankToAquaPanel panel = ToAquaPanel();
         Assert.True(panel.goOpenSlotBtn.activeSelf);
 
         panel.OnClickOpenSlot();
@@ -589,5 +604,30 @@ public class AquariumTests : StoreAreaTest
         Assert.Equal(3, aqua.GetCurrentSlotCount());
         Assert.False(panel.goOpenSlotBtn.activeSelf);
         Assert.Equal(0, aqua.mGrid.transform.childCount);
+    }
+
+    [Fact]
+    public void MovingTheTanksFishToTheAquariumPutsItThereAndTakesItOutOfTheTank()
+    {
+        Aquarium();
+        ui.facebook_json.bEnd4008 = true;
+        Reply(9001, 1, Info(2, 5, Grown(1)));
+        Answered(9001);
+        Player.Instance().FishTanks.LaodFishData(Catch());
+        Reply(9002, 1, "{\"energy\":25,\"aqua_list\":[" + Growing(2) + "]}");
+        ui.ReOpenFishTank();
+        FishTankToAquaPanel panel = ToAquaPanel();
+
+        panel.OnClickMove();
+
+        Assert.True(Answered(9002));
+        Assert.Contains("\"f_id\":5", Sent(9002)[0]);
+        Assert.Contains("\"f_base_we\":\"3.25\"", Sent(9002)[0]);
+        Assert.Contains("\"fishtank_position\":0", Sent(9002)[0]);
+        Assert.Equal(new[] { 1, 2 }, aqua.aquaInfoData.data.aqua_list.Select(f => f.position));
+        Assert.Equal(0, Player.Instance().FishTanks.GetFishCount());
+        Assert.Equal(25, (int)Player.Instance().Energy);
+        Assert.Equal("0/10", ui.FishTank_grp.Gauge_value.text);
+        Assert.False(ui.FishTank_grp.goToAqua.activeSelf);
     }
 }

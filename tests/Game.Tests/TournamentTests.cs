@@ -36,6 +36,7 @@ public class TournamentTests : SocialTest
         Assert.Equal(Text("MapName", 3), rows[1].labPlaceValue.text);
         Assert.Equal(new[] { "\"type\":0", "\"type\":1" }, server.RequestsFor(7105).Select(r => r.Contains("\"type\":0") ? "\"type\":0" : "\"type\":1"));
         Assert.Equal(4, ui.TournamentList[0].myRanking);
+        Assert.False(ui.blockPanel.activeSelf);
         Assert.True(ui.tournamentMgr.deActive_result.activeSelf);
         Assert.Equal(Text("Tournament", 12), ui.tournamentMgr.labEmptySchedule.text);
         ui.tournamentMgr.ViewTargetFish(true);
@@ -128,6 +129,21 @@ public class TournamentTests : SocialTest
         Assert.Equal("2th", popup.labRanking.text);
         Assert.Equal("88", popup.labRecord.text);
         Assert.True(popup.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void AFailedFirstRankingShowsTheRankingEmpty()
+    {
+        Tournaments();
+        server.Replies[7104] = Reply("{}", 0);
+        OpenTournaments();
+
+        Rows<TournamentItem>(ui.tournamentMgr.mGridSchedule)[1].OnclickButton(new GameObject("10_BTN_ranking"));
+
+        TournamentRankingPopup popup = ui.popup_control.popup_TournamentRanking;
+        Assert.True(RunUntil(() => popup.gameObject.activeSelf));
+        Assert.True(popup.labEmptyRanking.gameObject.activeSelf);
+        Assert.True(popup.labNoMyRank.gameObject.activeSelf);
     }
 
     [Fact]
@@ -382,10 +398,10 @@ public class TournamentTests : SocialTest
         ui.popup_control.popup_TournamentPrize = prize;
     }
 
-    /// <summary>The tournament screen as the 7200 chain (7105, 7106, 7105) opens it.</summary>
+    /// <summary>The tournament screen as its button and the 7200 chain (7105, 7106, 7105) open it.</summary>
     void OpenTournaments()
     {
-        ui.facebook_json.SetJsonData(7200, false);
+        ui.ShowTournament();
         Assert.True(RunUntil(() => ui.Root_grp[13].activeSelf && server.RequestsFor(7105).Count == 2));
         EngineLoop.Step();
     }
