@@ -31,6 +31,13 @@ public abstract class GameTest : IDisposable
         // The player (rank, energy, map quest tables and steps...) is a static of the game: each
         // test starts with a new one, as a new run of the app does, not with the last test's.
         typeof(Player).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        // The game's random numbers come from one generator seeded by the clock: each test starts
+        // it from the same seed, so a test's rolls (a bite while the lure rests...) are the same every run.
+        WellRandom seeded = new WellRandom(1);
+        foreach (FieldInfo f in typeof(WellRandom).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
+        {
+            f.SetValue(WellRandom.Well512, f.GetValue(seeded));
+        }
         // The game server's address is a setting pointed at this machine, as the start does.
         for (int i = 0; i < GlobalData.SERVER_IP.Length; i++)
         {
