@@ -423,6 +423,11 @@ public class RF2UI_Control : MonoBehaviour
         {
             facebook_json.ReqAlbumQuest();
         }
+        else if (go.name == "Keep_btn" || go == BattleResult_grp.Btn_Share || go.name == "Close_btn" || go.transform == BattleResult_grp.TrReleaseBtn)
+        {
+            // The result screen's choices, as cSystemResult reads them: 1 keep, 2 photo, 3 close, 4 release.
+            m_iBattle_Result_index = go.name == "Keep_btn" ? 1 : go == BattleResult_grp.Btn_Share ? 2 : go.name == "Close_btn" ? 3 : 4;
+        }
         else if (AquariumUI.Instance != null && AquariumUI.Instance.IsActive())
         {
             AquariumUI.Instance.OnClickAquarium(go);
@@ -869,6 +874,7 @@ public class RF2UI_Control : MonoBehaviour
         BattleResult_grp.goMaxLevel.SetActive(tank.Level >= tank.MaxLevel);
         BattleResult_grp.goUpgrade.SetActive(tank.Level < tank.MaxLevel);
         BattleResult_grp.goTankFull.SetActive(tank.GetFishCount() >= tank.MaxFishCount);
+        m_UI_SystemFont.mResultFPandPT.CheckAllSellBtn();
     }
 
     public void SetPlayerFishTankInfo()
@@ -917,6 +923,22 @@ public class RF2UI_Control : MonoBehaviour
         packet.f_base_we = string.Format("{0:f2}", fish.Size);
         packet.fishtank_position = position;
         return packet;
+    }
+
+    /// <summary>
+    /// Sell-all (6005): the coins of the tank's fish, each priced as the battle log prices a catch.
+    /// </summary>
+    public void SellAllFish()
+    {
+        FishTank tank = Player.Instance().FishTanks;
+        int coins = 0;
+        for (int i = 0; i < tank.GetFishCount(); i++)
+        {
+            FishData fish = tank.GetFishDataFromIndex(i);
+            coins += Mathf.RoundToInt((float)fish.priceRatio * fish.Size * GlobalData.Instance().TStoreRatio) * ((int)fish.id < 500 ? 1 : 2);
+        }
+        facebook_json.mGame_FishSell_Coin = coins;
+        facebook_json.SetJsonData(6005, false);
     }
 
     /// <summary>
@@ -1374,6 +1396,23 @@ public class RF2UI_Control : MonoBehaviour
         GameData gameData = GameData.Instance();
         FishData fish = gameData.fishData;
         SetCatchResult((int)fish.id, gameData.FishSize, (int)fish.level, (fish.baseSize < fish.Size) ? 1 : 0);
+
+        // What the catch hands on: the daily album, the rank quests and the map quest of this map.
+        int fishID = (int)fish.id, map = gameData.mapIndex, mode = gameData.mapMode;
+        if (DailyAlbum.Instance.isDailyFish(fishID, (int)fish.level))
+            DailyAlbum.Instance.CheckDailyAlbum(fishID);
+        rankQuest_Mamanger.QuestCheck_Type2(map, mode, (int)fish.level);
+        rankQuest_Mamanger.QuestCheck_Type3(map, mode);
+        rankQuest_Mamanger.QuestCheck_Type4(map, mode, fishID, fish.baseSize < fish.Size);
+        rankQuest_Mamanger.QuestCheck_Type5(map, mode, gameData.FishSize);
+        rankQuest_Mamanger.QuestCheck_Type8(map, mode, fishID);
+        Player player = Player.Instance();
+        if (player.GetMapQuestData(map, 1, mode) == fishID.ToString() && !player.CheckMapQuestMax(map, mode))
+        {
+            int[] caught = (mode == 0) ? player.MapQuest_FishEA_Normal : player.MapQuest_FishEA_Ex;
+            int questID = popup_control.GetMapQuestID(map, mode);
+            facebook_json.Game_ChangeQuestInfo(mode * 100 + map, questID, ++caught[map], 0, questID);
+        }
     }
 
     public void CheckNextExp_Item(int fishID)
@@ -1449,6 +1488,7 @@ public class RF2UI_Control : MonoBehaviour
         facebook_json.m_Fish_Lbs = gameData.FishSize;
         facebook_json.m_bResult_Rank = true;
         facebook_json.SetJsonData(6006, false);
+        DailyAlbum.Instance.CheckShowAlbum();
     }
 
     /// <summary>
@@ -1507,6 +1547,16 @@ public class RF2UI_Control : MonoBehaviour
         BattleResult_grp.goTankFull.SetActive(false);
         Success_grp.SetActive(false);
         bResultEnd = false;
+        Player player = Player.Instance();
+        if (player.IsLevelUp)
+        {
+            // The catch's reply raised the rank: the rank-up panel shows the new level and energy.
+            player.IsLevelUp = false;
+            popup_control.Popup_RankUp_Panel.RankLV_Label.text = (player.Rank + 1).ToString();
+            popup_control.Popup_RankUp_Panel.labEnergyValue.text = player.Energy.ToString();
+            popup_control.Popup_Back.SetActive(true);
+            popup_control.Popup_RankUp_Panel.Root.SetActive(true);
+        }
     }
 
     /// <summary>

@@ -279,6 +279,10 @@ public class RF2UI_Popup_Control : MonoBehaviour
             FinishPurchase();
 
         m_iPopupComplete = -1;
+
+        // The lost fight's message or offer (cSystemFailed's popup states 1 and 4) was closed.
+        if (m_iPopupState > 0 && StateManager.Instance() != null && StateManager.Instance().gameState == eState.state_Failed)
+            StateManager.Instance().ChangeState(eState.state_Idle);
     }
 
     /// <summary>
@@ -566,7 +570,7 @@ public class RF2UI_Popup_Control : MonoBehaviour
     /// The map quest tables are keyed by quest id; the current quest is the row with the map
     /// index, fish and catch count (columns 0 to 2) that Player reports.
     /// </summary>
-    int GetMapQuestID(int mapIndex, int mapMode)
+    public int GetMapQuestID(int mapIndex, int mapMode)
     {
         Player player = Player.Instance();
         Dictionary<string, object> table = FileIO.Instance().loadJsonDataTxt(mapMode == 0 ? "Data/MapQuest_N/Data" : "Data/MapQuest_E/Data");
@@ -670,9 +674,17 @@ public class RF2UI_Popup_Control : MonoBehaviour
         Popup_SellFish_Panel.Root.SetActive(false);
 
         if (btn.name == "2_positive_btn" && m_iSellFishKind == 0)
+        {
+            // Asked by the result screen's sell-all (JustSellFish): the tank's fish are sold on the way back.
+            if (BattleUI.Instance().JustSellFish)
+                RF2UI_Control.instance().SellAllFish();
             BattleUI.Instance().BattleUI_BackBTN();
+        }
         else
+        {
+            BattleUI.Instance().JustSellFish = false;
             BattleUI.Instance().BackClick = true;
+        }
     }
 
     public void OnClickPresent(GameObject btn)

@@ -23,7 +23,7 @@ public class ResultFPandPT : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
     {
-
+        mPlayer = Player.Instance();
         mValue_Coins_Bucks[0].text = mPlayer.Coins.ToString();
         mValue_Coins_Bucks[1].text = mPlayer.Bucks.ToString();
 

@@ -183,7 +183,7 @@ public class BattleTests : GameTest
         };
         lureData.Quantity = lures;
         List<ItemData> items = new List<ItemData>();
-        foreach (int id in new[] { 408, 409, 410, 411, 412, 413, 414 })
+        foreach (int id in new[] { 408, 409, 410, 411, 412, 413, 414, 416 })
         {
             items.Add(new ItemData { id = id, quantity = 0 });
         }
@@ -306,6 +306,16 @@ public class BattleTests : GameTest
         hub.m_SourceTextData = hubGo.AddComponent<SourceTextData>();
         hub.m_UI_SystemFont = hubGo.AddComponent<UI_SystemFont>();
         SetField(hub.m_UI_SystemFont, "dicTxtFish", new Dictionary<string, object> { { "1", "Carp" }, { "2", "Bass" }, { "900", "Can" }, { "901", "Pearl" }, { "902", "Box" } });
+        // The result screen's bar (its frame update reads the aquarium, which this scene leaves
+        // out), its sell-all button holding the label, and the daily album.
+        ResultFPandPT bar = Add<ResultFPandPT>("ResultFPandPT", root);
+        bar.enabled = false;
+        bar.allSellLabel = Add<UILabel>("allSellLabel", Node("AllSellBtn", scenery));
+        Fill(bar, 1);
+        hub.m_UI_SystemFont.mResultFPandPT = bar;
+        DailyAlbum album = Add<DailyAlbum>("DailyAlbum", root);
+        Fill(album, 1);
+        album.dailyAlbumQuest = new DailyAlbumData();
         hub.Root_Battle_Pause_Btn = Node("Pause_Btn", scenery);
         hub.Root_Battle_Pause_Btn.AddComponent<BoxCollider>();
         hub.mReelData = Node("ReelData", scenery);
@@ -564,6 +574,14 @@ public class BattleTests : GameTest
         EngineLoop.Step();
     }
 
+    /// <summary>Idle to Result: a fish hooked on a line that holds any tension and reeled in.</summary>
+    void Land()
+    {
+        Player.Instance().GetEquippedLineData().tension = 100000;
+        Hook();
+        Assert.True(RunUntil(() => state.gameState == eState.state_Result, 15f));
+    }
+
     #endregion
 
     [Fact]
@@ -803,14 +821,10 @@ public class BattleTests : GameTest
     public void ClosingTheResultOfTheCouponBoxOpensTheRewardAndClosingThatGoesBackToIdle()
     {
         Scene();
-        server.Replies[6023] = Reply("\"myLv\":6,\"uExp\":10,\"nExp\":100,\"tExp\":500,\"SC\":1234,\"bucks\":55,\"album\":0,\"worldRank\":3,"
-            + "\"itemAmounts\":[0,0,0],\"myEnergy\":30,\"myEnergyTime\":0,\"rivalRank\":1,\"rivalPoint\":2,\"curRivalPoint\":3");
-        Player.Instance().GetEquippedLineData().tension = 100000;
-        Hook();
-        Assert.True(RunUntil(() => state.gameState == eState.state_Result, 15f));
+        Land();
 
         FishManager.Instance().fishId = 902;
-        hub.m_iBattle_Result_index = 3;
+        hub.OnClickBTN(Button("Close_btn"));
         EngineLoop.Run(0.2f);
 
         Assert.Equal(eState.state_Reward, state.gameState);
@@ -820,18 +834,93 @@ public class BattleTests : GameTest
         Assert.Equal(eState.state_Idle, state.gameState);
     }
 
-    [Fact]
-    public void KeepingTheCaughtFishPutsItInTheTankAndEndsTheResult()
+    [Theory]
+    [InlineData("Keep_btn", 1)]
+    [InlineData("Btn_Share", 0)]
+    [InlineData("TrReleaseBtn", 0)]
+    public void TheResultsKeepPhotoAndReleaseShowTheExpAndEndItAndOnlyKeepPutsTheFishInTheTank(string button, int kept)
     {
         Scene();
-        Player.Instance().GetEquippedLineData().tension = 100000;
-        Hook();
-        Assert.True(RunUntil(() => state.gameState == eState.state_Result, 15f));
+        Land();
+        Class_BattleResult_grp result = hub.BattleResult_grp;
 
-        hub.m_iBattle_Result_index = 1;
+        hub.OnClickBTN(button == "Keep_btn" ? Button(button) : button == "Btn_Share" ? result.Btn_Share : result.TrReleaseBtn.gameObject);
 
         Assert.True(RunUntil(() => state.gameState == eState.state_Idle, 3f));
-        Assert.Contains("\"fishid\":\"1\"", server.RequestsFor(6007).Single());
+        Assert.Equal("+" + hub.facebook_json.mGame_GetExp, result.Exp_Value.text);
+        Assert.Equal(kept, Player.Instance().FishTanks.GetFishCount());
+        Assert.Equal(kept, server.RequestsFor(6007).Count(r => r.Contains("\"fishid\":\"1\"")));
+    }
+
+    [Fact]
+    public void ARankUpInTheCatchsReplyOpensTheRankUpPanelWhenTheResultEnds()
+    {
+        Scene();
+        server.Replies[6023] = Reply("\"myLv\":7,\"uExp\":10,\"nExp\":100,\"tExp\":500,\"SC\":1234,\"bucks\":55,\"album\":0,\"worldRank\":3,"
+            + "\"itemAmounts\":[0,0,0],\"myEnergy\":28,\"myEnergyTime\":0,\"rivalRank\":1,\"rivalPoint\":2,\"curRivalPoint\":3");
+        Land();
+        Assert.True(RunUntil(() => Player.Instance().IsLevelUp, 5f));
+
+        hub.OnClickBTN(hub.BattleResult_grp.TrReleaseBtn.gameObject);
+
+        Assert.True(RunUntil(() => state.gameState == eState.state_Idle, 3f));
+        EngineLoop.Step();
+        Class_Popup_RankUp_Panel rankUp = hub.popup_control.Popup_RankUp_Panel;
+        Assert.True(rankUp.Root.activeSelf);
+        Assert.Equal("7", rankUp.RankLV_Label.text);
+        Assert.Equal("28", rankUp.labEnergyValue.text);
+        Assert.False(Player.Instance().IsLevelUp);
+    }
+
+    [Fact]
+    public void AFullTanksSellAllSellsItsFishOnTheWayBackToTheHarbourAndKeepsTheCoins()
+    {
+        Scene();
+        server.Replies[6005] = Reply("\"SC\":900,\"item416\":2");
+        FishData tankFish = Add<FishData>("TankFish", scenery);
+        tankFish.id = 1;
+        tankFish.priceRatio = 2f;
+        tankFish.Size = 10f;
+        for (int i = 0; i < 10; i++)
+        {
+            Player.Instance().FishTanks.LaodFishData(tankFish);
+        }
+        Land();
+        Assert.True(RunUntil(() => Player.Instance().Coins == 1234, 5f));
+        ResultFPandPT bar = hub.m_UI_SystemFont.mResultFPandPT;
+        Assert.True(bar.allSellLabel.transform.parent.gameObject.activeSelf);
+        Assert.False(hub.BattleResult_grp.Tank_ProgressBar.gameObject.activeSelf);
+
+        bar.SendMessage("OnBtn", bar.allSellLabel.transform.parent.gameObject);
+        hub.popup_control.OnClickSellFish(Button("2_positive_btn"));
+
+        Assert.True(RunUntil(() => Player.Instance().Coins == 900, 3f));
+        Assert.Contains("\"getSC\":200,", server.RequestsFor(6005).Single());
+        Assert.Equal(2, Player.Instance().Inventory.GetItemCountFromID(416));
+    }
+
+    [Fact]
+    public void CatchingADailyAlbumFishOnTheQuestsMapMovesTheDailyAlbumTheRankQuestAndTheMapQuest()
+    {
+        Scene(() => Table("Data/MapQuest_N/Data", "{\"10001\":[0,1,3,100,0,\"\",\"kr\",\"Catch fish 1\"]}"));
+        server.Replies[6022] = "{\"ret\":1,\"error\":0,\"data\":{\"album_list\":[{\"f_id1\":1,\"f_count1\":1,\"f_id2\":1,\"f_count2\":0,\"f_id3\":1,\"f_count3\":0,"
+            + "\"resetTimer\":0,\"endDay\":0,\"endCount\":3,\"f1_reType\":900,\"f1_reValue\":100,\"f2_reType\":900,\"f2_reValue\":100,\"f3_reType\":900,\"f3_reValue\":100,"
+            + "\"f_catch1\":1,\"f_catch2\":0,\"f_catch3\":0}]}}";
+        server.Replies[6020] = Reply("\"SC\":1000,\"bucks\":90,\"myLv\":6,\"uExp\":0,\"nextExp\":100,\"totalExp\":0,\"item408\":0,\"item409\":0,\"item410\":0,\"fPoint\":0,\"myEnergy\":20,\"myEnergyTime\":0");
+        hub.firend_Manager.m_Friendship_Points = new[] { Label() };
+        DailyAlbum.Instance.dailyAlbumQuest.dailyFish[0].fishID = 1;
+        Class_RankQuest_grp quest = new Class_RankQuest_grp { QuestNo = 1001, Quest_Type = 8, parameter1 = GlobalData.Instance().GetMapID(0, 0), parameter2 = 1, parameter3 = 3 };
+        hub.rankQuest_Mamanger.RankQuest_Data = new[] { quest };
+
+        Land();
+
+        Assert.True(RunUntil(() => DailyAlbum.Instance.dailyAlbumQuest.catchFishCount == 1 && server.RequestsFor(6020).Count == 2, 5f));
+        Assert.True(DailyAlbum.Instance.dailyAlbumQuest.dailyFish[0].isCatch);
+        Assert.Equal(1, quest.parameter3_player);
+        Assert.Contains("\"qID\":1001,\"qCount\":1,\"qEnd\":0", server.RequestsFor(6020)[0]);
+        Assert.Equal(1, Player.Instance().MapQuest_FishEA_Normal[0]);
+        Assert.Contains("\"qID\":10001,\"qCount\":1,\"qEnd\":0", server.RequestsFor(6020)[1]);
+        Assert.True(RunUntil(() => Player.Instance().Coins == 1000, 2f));
     }
 
     [Theory]
@@ -1161,31 +1250,29 @@ public class BattleTests : GameTest
     }
 
     [Theory]
-    [InlineData(2, 4, null)]
+    [InlineData(2, 4, "Popup10101")]
     [InlineData(2, 0, "Popup39")]
     [InlineData(7, 4, "Popup79")]
-    public void AfterALostFishTheLureIsRecoveredOrItsLossExplained(int popupState, int luresLeft, string popup)
+    public void AfterALostFishTheLureIsRecoveredOrItsLossExplainedAndTheOkGoesBackToIdle(int popupState, int luresLeft, string popup)
     {
-        Scene();
+        Scene(() => Table("Data/Popup/En", "{" + string.Join(",", Enumerable.Range(1, 100).Append(10101).Select(k => "\"" + k + "\":\"Popup" + k + "\"")) + "}"));
         server.Replies[6009] = Reply("\"rCount\":" + luresLeft);
+        server.Replies[5010] = Reply("\"coin\":40");
         Hook();
         ReleaseReel();
         Assert.True(RunUntil(() => state.gameState == eState.state_Failed, 5f));
         Assert.True(RunUntil(() => Player.Instance().GetEquippedLureData().Quantity == luresLeft, 2f));
 
+        // The player's answer to the lost fight's offer: no line of the game asks it yet.
         hub.popup_control.m_iPopupState = popupState;
-        EngineLoop.Step();
 
-        if (popup == null)
-        {
-            Assert.True(RunUntil(() => server.RequestsFor(5010).Count == 1, 2f));
-            Assert.Equal(LureIndex, hub.popup_control.LostLureIndex);
-        }
-        else
-        {
-            Assert.Equal(popup, hub.popup_control.Popup_General_Panel.text_Label.text);
-            Assert.Empty(server.RequestsFor(5010));
-        }
+        Assert.True(RunUntil(() => PopupShows(hub, popup), 2f));
+        bool recovered = popup == "Popup10101";
+        Assert.Equal(recovered ? 1 : 0, server.RequestsFor(5010).Count(r => r.Contains("\"lureIndex\":" + LureIndex)));
+        Assert.Equal(recovered ? 40 : 0, (int)Player.Instance().Bucks);
+        hub.popup_control.OnClickGeneralPopup(Button("2_positive_btn"));
+        EngineLoop.Step();
+        Assert.Equal(eState.state_Idle, state.gameState);
     }
 
     [Theory]

@@ -314,7 +314,6 @@ public class UiTests : UiAreaTest
     {
         RF2UI_Control ui = Lobby();
         ResultFPandPT result = ui.m_UI_SystemFont.mResultFPandPT;
-        result.mPlayer = Player.Instance();
         Player.Instance().Coins = 77;
         AquariumUI aquarium = Scene<AquariumUI>();
         aquarium.goAquariumPanel.SetActive(false);
