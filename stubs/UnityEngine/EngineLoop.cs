@@ -70,7 +70,7 @@ namespace UnityEngine
         // Scenes asked for through SceneManager, in order ("LoadScene 2", "LoadSceneAsync 1", "UnloadScene Map"...).
         public static readonly List<string> SceneLog = new List<string>();
 
-        // The content the build holds, by Resources path or asset name: none ships, so it holds only what the host adds.
+        // The content the host adds, by Resources path or asset name (Resources also reads the shipped text tables).
         public static readonly Dictionary<string, Object> Content = new Dictionary<string, Object>();
 
         internal static Object FindContent(string name)

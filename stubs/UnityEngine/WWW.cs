@@ -224,17 +224,24 @@ namespace UnityEngine
         }
     }
 
-    // No assets ship with this build: Load answers what EngineLoop.Content holds, else null.
+    // Load answers what EngineLoop.Content holds, else the text table shipped beside the program
+    // (Resources/<path>.txt, the project's src/Resources) as a TextAsset, else null.
     public static class Resources
     {
         public static Object Load(string path)
         {
-            return EngineLoop.FindContent(path);
+            Object found = EngineLoop.FindContent(path);
+            string file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
+            if (found == null && System.IO.File.Exists(file))
+            {
+                found = new TextAsset(System.IO.File.ReadAllText(file));
+            }
+            return found;
         }
 
         public static T Load<T>(string path) where T : Object
         {
-            return EngineLoop.FindContent(path) as T;
+            return Load(path) as T;
         }
 
         public static AsyncOperation UnloadUnusedAssets()

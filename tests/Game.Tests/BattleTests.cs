@@ -220,6 +220,11 @@ public class BattleTests : GameTest
         GlobalData.AppLanguage = 1;
         AssetBundleMgr.bundle = new AssetBundle();
         Table("Data/ItemData/Fish", "{" + FishRow(FishId, 1, 30, 110, 100, 50) + "}");
+        // Only the test's fish live here: no catch items, and no map quest names another fish.
+        foreach (string table in new[] { "ItemData/CatchItem", "MapQuest_N/Data", "MapQuest_E/Data" })
+        {
+            Table("Data/" + table, "{}");
+        }
         Table("Data/SourceText/En", "{\"MapName\":[],\"TimeFormat\":[],\"RankName\":[],\"EquipTxt\":[],\"Ft\":\"ft\",\"Lbs\":\"lbs\"}");
         Table("Data/UI_SystemFont/En", "{\"QuestAllClear\":\"All clear\",\"MainQuest_Info_1\":\"Catch #\",\"MainQuest_Map_All\":\"All maps\"}");
         Table("Data/Popup/En", "{" + string.Join(",", Enumerable.Range(1, 100).Select(k => "\"" + k + "\":\"Popup" + k + "\"")) + "}");

@@ -95,6 +95,11 @@ public abstract class BootSceneTest : GameTest
         font["Setting"] = Texts("15", "16");
         font["Membership"] = Texts("16", "17");
         EngineLoop.Content["Data/UI_SystemFont/En"] = new TextAsset(System.Text.Json.JsonSerializer.Serialize(font));
+        // No gear: the login reads none, and this text store loads no name tables.
+        foreach (string gear in new[] { "Rod", "Line", "Lure" })
+        {
+            EngineLoop.Content["Data/ItemData/" + gear] = new TextAsset("{}");
+        }
         Make<UI_SystemFont>();
         Make<SourceTextData>();
 
@@ -245,10 +250,10 @@ public class BootTests : BootSceneTest
     const string TwoBundles = "{\"asset_list\":[{\"assetVer\":3,\"fileID\":1,\"size\":3145728,\"URL\":\"http://127.0.0.1:13000/9001\"}," +
         "{\"assetVer\":3,\"fileID\":2,\"size\":1048576,\"URL\":\"http://127.0.0.1:13000/9002\"}]}";
 
-    /// <summary>The title scene's Title object with its inspector fields, and the title texts of every language.</summary>
-    static Title TitleScreen()
+    /// <summary>The title scene's Title object with its inspector fields, and the title texts of every language (else the shipped ones).</summary>
+    static Title TitleScreen(bool ownTexts = true)
     {
-        foreach (string lang in GlobalData.langStrPath)
+        foreach (string lang in ownTexts ? GlobalData.langStrPath : new string[0])
         {
             EngineLoop.Content["Data/Title/" + lang] = new TextAsset(TitleTexts);
         }
@@ -414,6 +419,35 @@ public class BootTests : BootSceneTest
 
         Assert.Equal(quits, log.Contains("[Application] Quit"));
         Assert.Equal(downloads, server.RequestsFor(9001).Count == 1);
+    }
+
+    [Fact]
+    public void TheHubAndTheTitleReadTheShippedTablesInEachLanguageChosen()
+    {
+        foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources"), "*.txt", SearchOption.AllDirectories)
+            .Where(f => Path.GetFileName(f) != "FishLocation.txt"))
+        {
+            Assert.IsType<Dictionary<string, object>>(Facebook.MiniJSON.Json.Deserialize(File.ReadAllText(file)));
+        }
+        Make<GlobalData>().fishLocation = Resources.Load("Data/FishLocation") as TextAsset;
+        RF2UI_Popup_Control popup = LobbyPopupsAndTexts();
+        Scene<RivalManager>();
+        Scene<HelpMgr>();
+        RF2UI_Control ui = Scene<FriendEvent>().gameObject.AddComponent<RF2UI_Control>();
+        Wire(ui, ui.gameObject, 16);
+        EngineLoop.Step();
+
+        foreach (int lang in new[] { 9, 1 })
+        {
+            ui.ChangeLanuage(lang);
+            popup.ShowGeneralPopup(31, RF2UI_Popup_Control.PopupType.PB_OK);
+            Title title = TitleScreen(false);
+
+            Assert.True(PopupShows(ui, "Network error. Please try again."));
+            Assert.Equal("Carbon Rod", ui.m_UI_SystemFont.GetRodName(101));
+            Assert.Equal("Lake (Expert)", GlobalData.Instance().GetFishAppearPlacesName(501));
+            Assert.True(RunUntil(() => title.labProgress.text == "Checking the version...", 5f));
+        }
     }
 
     // ---- request transport ----
