@@ -717,11 +717,19 @@ public class RF2UI_Popup_Control : MonoBehaviour
     }
 
     /// <summary>
-    /// End of the rank-up popups: the rank is kept as the one the next rank-up compares with.
+    /// End of the rank-up popups: the rank is kept as the one the next rank-up compares with, and
+    /// a map that the new rank opens is shown (its close calls CloseOpenMapPopup).
     /// </summary>
     public void AfterRankUp()
     {
-        popup_GotchaUp.beforeRank = Player.Instance().Rank;
+        int rank = Player.Instance().Rank;
+        int map = System.Array.FindIndex(RF2UI_Control.instance().aRequireRank, r => r > popup_GotchaUp.beforeRank && r <= rank);
+        popup_GotchaUp.beforeRank = rank;
+        if (map >= 0)
+        {
+            popup_OpenMap.ShowPopup(true, map);
+            return;
+        }
         Popup_Back.SetActive(false);
     }
 

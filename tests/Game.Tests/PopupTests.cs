@@ -137,6 +137,34 @@ public class PopupTests : UiAreaTest
     }
 
     [Fact]
+    public void ARankThatOpensAMapShowsItAfterTheRankUpAndItsCloseEndsThePopups()
+    {
+        RF2UI_Control ui = Lobby();
+        GotchaUpPopup gotchaUp = Scene<GotchaUpPopup>();
+        gotchaUp.gameObject.SetActive(false);
+        gotchaUp.beforeRank = 5;
+        ui.popup_control.popup_GotchaUp = gotchaUp;
+        OpenMapPopup opened = Make<OpenMapPopup>();
+        opened.objMapOpenWindow = new GameObject("window");
+        opened.sprMapThumnail = Make<UISprite>();
+        opened.labMapName = Label();
+        opened.gameObject.SetActive(false);
+        ui.popup_control.popup_OpenMap = opened;
+        ui.aRequireRank[2] = 6;
+        ui.popup_control.Popup_Back.SetActive(true);
+        RankUp_Panel rankUp = Scene<RankUp_Panel>();
+        Player.Instance().rankMan.SetCurRank4001(6, 0, 0);
+
+        rankUp.btn_message[0].gameObject.SendMessage("OnClick");
+
+        Assert.True(opened.gameObject.activeSelf);
+        Assert.Equal("stage_02", opened.sprMapThumnail.spriteName);
+        Assert.True(ui.popup_control.Popup_Back.activeSelf);
+        opened.OnClickClose();
+        Assert.False(ui.popup_control.Popup_Back.activeSelf);
+    }
+
+    [Fact]
     public void TheExitQuestionIsHiddenByAnyButtonButYes()
     {
         Lobby();

@@ -68,7 +68,7 @@ public abstract class UiAreaTest : GameTest
 
         EngineLoop.Content["Data/SourceText/" + l] = new TextAsset("{\"MapName\":" + List("MapName", lang, 8)
             + ",\"TimeFormat\":" + List("Time", lang, 4) + ",\"RankName\":" + List("RankName", lang, 41)
-            + ",\"EquipTxt\":" + List("Equip", lang, 10) + ",\"Purchase\":\"" + Text("Purchase", "", lang) + "\"}");
+            + ",\"EquipTxt\":" + List("Equip", lang, 10) + ",\"Purchase\":\"" + Text("Purchase", "", lang) + "\",\"Mode_Normal\":\"\"}");
         EngineLoop.Content["Data/Tip/" + l] = new TextAsset("{\"Normal\":" + List("Tip", lang, 64) + ",\"Name\":" + List("TipName", lang, 12)
             + ",\"Text\":" + List("TipText", lang, 12) + ",\"QuestTip\":" + List("QuestTip", lang, 4) + "}");
         EngineLoop.Content["Data/Lang"] = new TextAsset("{\"LanguageTxt\":" + List("LangTxt", 1, 10) + ",\"LanguageName\":" + List("LangName", 1, 10) + "}");
