@@ -1,4 +1,4 @@
-// Replacement for NGUI (Tasharen Entertainment): UIScrollView, SpringPanel, UICenterOnChild, UIGrid, UIWrapContent. A scroll view scrolls by moving its own transform.
+// Replacement for NGUI (Tasharen Entertainment): UIScrollView, SpringPanel, UICenterOnChild, UIGrid, UIWrapContent. A scroll view scrolls by moving its own transform and holds a SpringPanel, still until its target is set.
 using UnityEngine;
 
 public class UIScrollView : MonoBehaviour
@@ -8,6 +8,7 @@ public class UIScrollView : MonoBehaviour
     void Awake()
     {
         mStartPosition = transform.localPosition;
+        gameObject.AddComponent<SpringPanel>().enabled = false;
     }
 
     // Where the view sits when scrolled to its start.

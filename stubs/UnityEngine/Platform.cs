@@ -36,7 +36,7 @@ namespace UnityEngine
     public static class Application
     {
         public static RuntimePlatform platform { get { return RuntimePlatform.WindowsEditor; } }
-        public static bool isEditor { get { return false; } }
+        public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor; } }
         public static int targetFrameRate = -1;
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 

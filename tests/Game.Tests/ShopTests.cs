@@ -172,7 +172,7 @@ public class ShopTests : GameTest
         Make<GameMain>();
         Make<SettingData>();
         Make<RankQuestManager>();
-        Make<HelpMgr>().isCompleteHelp = new bool[30];
+        Screen<HelpMgr>().isCompleteHelp = new bool[30];
         Make<DailyMissionEvent>().missionItem = new DailyMissionItem[0];
         SourceTextData source = Make<SourceTextData>();
         source.changeSourceTextData();
@@ -321,9 +321,31 @@ public class ShopTests : GameTest
         {
             grid.AddComponent<UIGrid>();
         }
+        foreach (UIPanel panel in shop.Panel_Scroll_View)
+        {
+            panel.gameObject.AddComponent<UIScrollView>();
+        }
         Screen<ShopRod>(shop.goDisplay[0]);
         shop.ChangeShopTab(0);
         return shop;
+    }
+
+    [Fact]
+    public void OpeningAShopTabSpringsItsListToTheChosenItemAndStartsTheShopsHelpTalk()
+    {
+        Lobby();
+        Owned();
+        HelpMgr help = HelpMgr.Instance();
+        help.isCompleteHelp[8] = true;
+        help.ChangeLang();
+        mgr.selectShopRodID = 101;
+
+        FishingShop shop = OpenShopRods();
+
+        Assert.True(help.CheckPlayingTalk(18));
+        Assert.True(help.Help_Panel.activeSelf);
+        Assert.Equal("Tutorial 19, step 1.", help.labTextValueTalk.text);
+        Assert.True(RunUntil(() => shop.Panel_Scroll_View[0].transform.localPosition.x == -372f));
     }
 
     [Fact]
