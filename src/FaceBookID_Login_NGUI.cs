@@ -801,6 +801,7 @@ public class FaceBookID_Login_NGUI : MonoBehaviour
                 // The server's level and fish tank values are 1-based, while these setters take
                 // 0-based values. For example, userLv 5 becomes rank index 4.
                 player.rankMan.SetCurRank4001(json.result_Json_4020.data.userLv - 1, 0, 0);
+                RF2UI_Control.instance().popup_control.popup_GotchaUp.beforeRank = player.Rank;
                 
                 player.CurExp = json.result_Json_4020.data.userExp;
                 player.NextExp = json.result_Json_4020.data.nextExp;

@@ -86,7 +86,7 @@ public class FishTank
     }
 
     /// <summary>
-    /// A fish that left the tank (moved to the aquarium).
+    /// A fish that left the tank (moved to the aquarium, or sold with the rest).
     /// </summary>
     public void RemoveFish(int index)
     {

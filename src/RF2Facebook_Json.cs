@@ -3157,6 +3157,10 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         Player player29 = Player.Instance();
                         player29.Coins = result_Json_6005.data.SC;
                         player29.SetItem(416, result_Json_6005.data.item416);
+                        while (player29.FishTanks.GetFishCount() > 0)
+                        {
+                            player29.FishTanks.RemoveFish(0);
+                        }
                         break;
                 }
                 break;

@@ -467,6 +467,10 @@ public class RF2UI_Control : MonoBehaviour
             // The result screen's choices, as cSystemResult reads them: 1 keep, 2 photo, 3 close, 4 release.
             m_iBattle_Result_index = go.name == "Keep_btn" ? 1 : go == BattleResult_grp.Btn_Share ? 2 : go.name == "Close_btn" ? 3 : 4;
         }
+        else if (go == BattleResult_grp.TapFriendRankDeActive || go == BattleResult_grp.TapRivalRankDeActive)
+        {
+            ShowResultRank(go == BattleResult_grp.TapFriendRankDeActive);
+        }
         else if (AquariumUI.Instance != null && AquariumUI.Instance.IsActive())
         {
             AquariumUI.Instance.OnClickAquarium(go);
@@ -1511,7 +1515,7 @@ public class RF2UI_Control : MonoBehaviour
         rankQuest_Mamanger.QuestCheck_Type5(map, mode, gameData.FishSize);
         rankQuest_Mamanger.QuestCheck_Type8(map, mode, fishID);
         Player player = Player.Instance();
-        if (player.GetMapQuestData(map, 1, mode) == fishID.ToString() && !player.CheckMapQuestMax(map, mode))
+        if (player.GetMapQuestData(map, 1, mode) == fishID.ToString() && !player.CheckMapQuestMax(map, mode) && !player.GetMapQuestFishState_Clear(map, mode))
         {
             int[] caught = (mode == 0) ? player.MapQuest_FishEA_Normal : player.MapQuest_FishEA_Ex;
             int questID = popup_control.GetMapQuestID(map, mode);

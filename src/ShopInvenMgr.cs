@@ -246,6 +246,7 @@ public class ShopInvenMgr : MonoBehaviour
 		if (FishingShop.Instance != null)
 		{
 			FishingShop.Instance.ChangeShopTab(4);
+			FishingShop.Instance.ReflashItemInfo();
 		}
 	}
 

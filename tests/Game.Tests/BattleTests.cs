@@ -902,12 +902,14 @@ public class BattleTests : GameTest
         Assert.True(RunUntil(() => Player.Instance().Coins == 900, 3f));
         Assert.Contains("\"getSC\":200,", server.RequestsFor(6005).Single());
         Assert.Equal(2, Player.Instance().Inventory.GetItemCountFromID(416));
+        Assert.Equal(0, Player.Instance().FishTanks.GetFishCount());
     }
 
     [Fact]
     public void CatchingADailyAlbumFishOnTheQuestsMapMovesTheDailyAlbumTheRankQuestAndTheMapQuest()
     {
-        Scene(() => Table("Data/MapQuest_N/Data", "{\"10001\":[0,1,3,100,0,\"\",\"kr\",\"Catch fish 1\"]}"));
+        // The shipped day quest of map 0: three of fish 1.
+        Scene(() => EngineLoop.Content.Remove("Data/MapQuest_N/Data"));
         server.Replies[6022] = "{\"ret\":1,\"error\":0,\"data\":{\"album_list\":[{\"f_id1\":1,\"f_count1\":1,\"f_id2\":1,\"f_count2\":0,\"f_id3\":1,\"f_count3\":0,"
             + "\"resetTimer\":0,\"endDay\":0,\"endCount\":3,\"f1_reType\":900,\"f1_reValue\":100,\"f2_reType\":900,\"f2_reValue\":100,\"f3_reType\":900,\"f3_reValue\":100,"
             + "\"f_catch1\":1,\"f_catch2\":0,\"f_catch3\":0}]}}";
@@ -922,10 +924,20 @@ public class BattleTests : GameTest
         Assert.True(RunUntil(() => DailyAlbum.Instance.dailyAlbumQuest.catchFishCount == 1 && server.RequestsFor(6020).Count == 2, 5f));
         Assert.True(DailyAlbum.Instance.dailyAlbumQuest.dailyFish[0].isCatch);
         Assert.Equal(1, quest.parameter3_player);
-        Assert.Contains("\"qID\":1001,\"qCount\":1,\"qEnd\":0", server.RequestsFor(6020)[0]);
+        Assert.Contains(server.RequestsFor(6020), r => r.Contains("\"qID\":1001,\"qCount\":1,\"qEnd\":0"));
         Assert.Equal(1, Player.Instance().MapQuest_FishEA_Normal[0]);
-        Assert.Contains("\"qID\":10001,\"qCount\":1,\"qEnd\":0", server.RequestsFor(6020)[1]);
+        Assert.Contains(server.RequestsFor(6020), r => r.Contains("\"qID\":10001,\"qCount\":1,\"qEnd\":0"));
         Assert.True(RunUntil(() => Player.Instance().Coins == 1000, 2f));
+
+        // A quest that has its catches waits to be claimed: one more of its fish counts no more.
+        hub.OnClickBTN(hub.BattleResult_grp.TrReleaseBtn.gameObject);
+        Assert.True(RunUntil(() => state.gameState == eState.state_Idle, 3f));
+        Player.Instance().SetMapQuestSyncValue(10001, 3, 0, 100);
+        Land();
+        Assert.True(RunUntil(() => server.RequestsFor(6020).Count == 3, 5f));
+        EngineLoop.Run(0.5f);
+        Assert.Equal(3, Player.Instance().MapQuest_FishEA_Normal[0]);
+        Assert.Single(server.RequestsFor(6020), r => r.Contains("\"qID\":10001,"));
     }
 
     [Theory]
@@ -1462,22 +1474,34 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void TheResultScreenShowsTheCatchAndRanksItAmongFriends()
+    public void TheResultScreenShowsTheCatchAndRanksItAmongFriendsAndItsTabsAmongRivals()
     {
         Scene();
+        server.Replies[6024] = Reply("\"0\":{\"userid\":\"5\",\"nickName\":\"Rival5\",\"fishrecord\":\"99\",\"so_userid\":\"\",\"soType\":1}");
+        FriendID.AddFriendPics("f_5", new Texture2D(1, 1));
         Player.Instance().GetEquippedLineData().tension = 100000;
         Hook();
 
         Assert.True(RunUntil(() => state.gameState == eState.state_Result, 15f));
-        Assert.True(RunUntil(() => server.RequestsFor(6024).Count == 1, 2f));
-        EngineLoop.Step();
-
         Class_BattleResult_grp result = hub.BattleResult_grp;
+        // The rival ranks (6024) are kept and the friend tab is shown.
+        Assert.True(RunUntil(() => !result.TapFriendRankDeActive.activeSelf, 2f));
+        Assert.Single(server.RequestsFor(6024));
         string weight = string.Format("{0:f2}", data.FishSize);
         Assert.Equal("Carp", result.FishName_Label.text);
         Assert.Equal(weight, result.Weight_value.text);
         Assert.Contains("\"fishid\":1,", server.RequestsFor(6006).Single());
         Assert.Equal(weight, result.HighScore_grp[0].transform.GetChild(0).FindChild("3_lbs_Value").GetComponent<UILabel>().text);
+        Func<string> names = () => string.Join(",", result.HighScore_grp.Where(row => row.activeSelf)
+            .Select(row => row.transform.GetChild(0).FindChild("4_name_Label").GetComponent<UILabel>().text));
+        Assert.DoesNotContain("Rival5", names());
+
+        hub.OnClickBTN(result.TapRivalRankDeActive);
+        Assert.True(result.TapRivalRankActive.activeSelf && !result.TapFriendRankActive.activeSelf);
+        Assert.Contains("Rival5", names());
+        hub.OnClickBTN(result.TapFriendRankDeActive);
+        Assert.True(result.TapFriendRankActive.activeSelf && !result.TapRivalRankActive.activeSelf);
+        Assert.DoesNotContain("Rival5", names());
     }
 
     [Fact]

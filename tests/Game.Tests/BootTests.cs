@@ -84,6 +84,7 @@ public abstract class BootSceneTest : GameTest
         popup.PopupPoint = new GameObject("PopupPoint");
         popup.PopupPoint.transform.parent = popupRoot.transform;
         popup.Popup_Back = Hidden("Popup_Back");
+        popup.popup_GotchaUp = Hidden("GotchaUpPopup").AddComponent<GotchaUpPopup>();
 
         // The UI text table: every section RF2UI_Control's start loads, empty but the ones read here.
         Dictionary<string, object> font = Texts("Notice_Close", "Notice_Nomore", "Notice_Go");

@@ -74,6 +74,8 @@ public class LoginTests : BootSceneTest
         Assert.Contains("\"socialType\":-1", sent);
         Player player = Player.Instance();
         Assert.Equal(4, player.Rank);
+        // The rank the first rank-up of the session compares with.
+        Assert.Equal(4, RF2UI_Control.instance().popup_control.popup_GotchaUp.beforeRank);
         Assert.Equal(1200, (int)player.Coins);
         Assert.Equal(30, (int)player.Bucks);
         Assert.Equal(25, (int)player.Energy);

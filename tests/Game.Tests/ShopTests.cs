@@ -1003,10 +1003,16 @@ public class ShopTests : GameTest
         Assert.Equal("Line", items[1].Line_grp.labName.text);
         Assert.Equal("Lure", items[2].Lure_grp.labName.text);
         Assert.Equal("X 20", items[2].Lure_grp.labCount.text);
+        // The list went stale: the purchase is refused (-1) and the open tab shows the list asked again.
+        server.Replies[6018] = J("{'ret':-1,'error':0,'data':null}");
+        server.Replies[6016] = Ok("'packageStoreList':[{'packageID':7,'packageName':'Starter','rodID':101,'lineID':200,'lureID':300,'lureCount':20,'bucks':70,'sale':0}],'storeVer':6,'eventFlag':1");
         shop.OnClickBuy();
         Assert.True(RunUntil(() => server.RequestsFor(6018).Count == 1));
         Assert.Equal("5", Field(server.RequestsFor(6018)[0], "storeVer"));
         Assert.Equal("1", Field(server.RequestsFor(6018)[0], "eventFlag"));
+        Assert.True(RunUntil(() => server.RequestsFor(6016).Count == 2 && mgr.storeVer == 6));
+        Assert.Equal("70", package.labPrice.text);
+        Assert.False(package.goDiscount.activeSelf);
     }
     [Theory]
     [InlineData(0, 0)]
