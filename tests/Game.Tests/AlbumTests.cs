@@ -1,23 +1,25 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class AlbumTests : MapAreaTest
 {
-    // Three species: 1 (spot 0 by day and spot 1 by night), 2 (spot 1 by day), 501 (anywhere).
-    static readonly string Fish = FishRow(1, 0, 1) + "," + FishRow(2, 1, 1) + "," + FishRow(501, 2, 3);
-    const string Habitats = "1,0,101\n2,1\n501,99";
+    // The fish of the shipped table; these live at 0 (spot 0 by day and spot 1 by night), 1 (spot 1
+    // by day) and the rare 501 and 520 (anywhere).
+    const string Habitats = "0,0,101\n1,1\n501,99\n520,99";
 
     void AlbumLobby()
     {
         RankQuests("1,0,100,1,5,0,0,0");
-        Lobby(Fish, Habitats);
-        Texts("dicTxtFish", "{\"1\":\"Carp\",\"2\":\"Pike\",\"501\":\"King Carp\"}");
-        Texts("dicFishTank", "{\"5\":\"Grade\",\"6\":\"Weight\",\"8\":\"Best\",\"10\":\"Habitat\",\"11\":\"List\",\"12\":\"Catch ## of @@\"}");
+        Lobby(null, Habitats);
+        // The shipped fish names and album texts, as the text store loads them.
+        SetField(font, "dicTxtFish", FileIO.Instance().loadJsonData("Data/FishName/"));
+        SetField(font, "dicFishTank", FileIO.Instance().loadJsonData("Data/UI_SystemFont/")["FishTank"]);
         Texts("dicTournament", "{\"4\":\"Ranking\",\"7\":\"My rank\",\"11\":\"No ranking\"}");
         Texts("dicRival", "{\"2\":\"No. @\"}");
         Texts("dicPlayerInfo", "{\"18\":\"Anywhere\"}");
-        FishModels(new[] { 1, 2, 501 });
+        FishModels(new[] { 0, 1, 501, 520 });
     }
 
     /// <summary>
@@ -63,13 +65,25 @@ public class AlbumTests : MapAreaTest
         ui.pref_FishAlbum = album;
     }
 
+    static string AlbumQuest(long fishID, int goal, int count, int rewardId, int rewardValue, int gotReward)
+    {
+        return "{\"fId\":" + fishID + ",\"fName\":\"\",\"fGoal\":" + goal + ",\"f_count\":" + count + ",\"rewardId\":" + rewardId
+            + ",\"rewardValue\":" + rewardValue + ",\"get_reward\":" + gotReward + "}";
+    }
+
+    /// <summary>
+    /// The album with a quest for every fish: 0 caught 25 times (goal 10, its reward taken once),
+    /// 1 caught 3 of 5, 501 none of 2, 520 one of 2; the others none of 5.
+    /// </summary>
     FishAlbum_Panel OpenAlbum()
     {
         AlbumPrefab();
-        server.Replies[4015] = "{\"ret\":1,\"error\":0,\"data\":{\"f_list\":["
-            + "{\"fId\":501,\"fName\":\"\",\"fGoal\":2,\"f_count\":0,\"rewardId\":1,\"rewardValue\":20,\"get_reward\":0},"
-            + "{\"fId\":1,\"fName\":\"\",\"fGoal\":10,\"f_count\":25,\"rewardId\":0,\"rewardValue\":500,\"get_reward\":1},"
-            + "{\"fId\":2,\"fName\":\"\",\"fGoal\":5,\"f_count\":3,\"rewardId\":0,\"rewardValue\":100,\"get_reward\":0}]}}";
+        Dictionary<long, string> quests = GlobalData.Instance().fishObjectList2.ToDictionary(f => (long)f.id, f => AlbumQuest(f.id, 5, 0, 0, 100, 0));
+        quests[0] = AlbumQuest(0, 10, 25, 0, 500, 1);
+        quests[1] = AlbumQuest(1, 5, 3, 0, 100, 0);
+        quests[501] = AlbumQuest(501, 2, 0, 1, 20, 0);
+        quests[520] = AlbumQuest(520, 2, 1, 1, 20, 0);
+        server.Replies[4015] = "{\"ret\":1,\"error\":0,\"data\":{\"f_list\":[" + string.Join(",", quests.Values) + "]}}";
         ui.OnClickBTN(new GameObject("197_album_btn"));
         RunUntil(() => FishAlbum_Panel.Instance != null);
         return FishAlbum_Panel.Instance;
@@ -78,6 +92,12 @@ public class AlbumTests : MapAreaTest
     AlbumItem Row(FishAlbum_Panel album, int index)
     {
         return album.mScrollView.transform.GetChild(index).GetComponent<AlbumItem>();
+    }
+
+    /// <summary>The album's page of the fish: its place in the fish table.</summary>
+    static int Page(int fishID)
+    {
+        return System.Array.FindIndex(GlobalData.Instance().fishObjectList2, f => f.id == fishID);
     }
 
     [Fact]
@@ -89,13 +109,13 @@ public class AlbumTests : MapAreaTest
 
         Assert.NotNull(album);
         Assert.False(ui.Root_Menu_Sub_SelectMap.activeSelf);
-        Assert.Equal(3, album.mScrollView.transform.childCount);
+        Assert.Equal(120, album.mScrollView.transform.childCount);
         Assert.Equal("25 / 20", Row(album, 0).labFishCount.text);
         Assert.True(Row(album, 0).GoIcons[0].activeSelf);
-        Assert.Equal("0 / 2", Row(album, 2).labFishCount.text);
-        Assert.True(Row(album, 2).GoIcons[3].activeSelf);
-        Assert.Equal("Carp", album.labFishName.text);
-        Assert.Equal("1/3", album.labPageValue.text);
+        Assert.Equal("0 / 2", Row(album, Page(501)).labFishCount.text);
+        Assert.True(Row(album, Page(501)).GoIcons[3].activeSelf);
+        Assert.Equal("Fish 0", album.labFishName.text);
+        Assert.Equal("1/120", album.labPageValue.text);
         Assert.Equal("Catch 25 of 20", album.labMission.text);
         Assert.True(album.btnReward.GetComponent<Collider>().enabled);
         Assert.Equal("500", album.labRewardValue.text);
@@ -103,25 +123,33 @@ public class AlbumTests : MapAreaTest
         Assert.Equal("River (Night)", album.labHabitatValue[1].text);
         Assert.True(LooksCaught(album.FishPoint.transform.GetChild(0).GetChild(0)));
         Assert.True(RunUntil(() => server.RequestsFor(6006).Count == 1));
-        Assert.Contains("\"fishid\":1", server.RequestsFor(6006).Single());
+        Assert.Contains("\"fishid\":0", server.RequestsFor(6006).Single());
     }
 
-    [Fact]
-    public void SelectingAnUncaughtRareFishShowsItsSilhouetteAndAGreyedReward()
+    [Theory]
+    [InlineData(501, "90/120", false, "0.00 lbs")]
+    [InlineData(520, "109/120", true, "7.75 lbs")]
+    public void SelectingARareFishShowsItsBestSizeItsSilhouetteUntilCaughtAndAGreyedReward(int fishID, string page, bool caught, string best)
     {
         AlbumLobby();
+        // The server's record of the kept catches, which the login asks for: 520 at 7.75 lbs.
+        server.Replies[6002] = "{\"ret\":1,\"error\":0,\"data\":{\"0\":{\"fishid\":520,\"fishrecord\":\"7.75\"}}}";
+        ui.facebook_json.Game_GetFishAlbumList();
+        // The reply is kept once the game goes on to ask for the gear list (5002).
+        Assert.True(RunUntil(() => server.RequestsFor(5002).Count == 1));
         FishAlbum_Panel album = OpenAlbum();
 
-        album.SelectItem(2);
+        album.SelectItem(Page(fishID));
         EngineLoop.Step();
 
-        Assert.Equal("3/3", album.labPageValue.text);
+        Assert.Equal(page, album.labPageValue.text);
+        Assert.Equal(best, album.labWeightValue.text);
         Assert.True(album.goRareIcon.activeSelf);
         Assert.Equal("con_rare", album.goRareIcon.GetComponent<UISprite>().spriteName);
         Assert.False(album.btnReward.GetComponent<Collider>().enabled);
         Assert.Equal("Anywhere", album.labHabitatValue[0].text);
-        Assert.False(LooksCaught(album.FishPoint.transform.GetChild(0).GetChild(0)));
-        Assert.Equal(Color.white, Row(album, 2).sprBg.color);
+        Assert.Equal(caught, LooksCaught(album.FishPoint.transform.GetChild(0).GetChild(0)));
+        Assert.Equal(Color.white, Row(album, Page(fishID)).sprBg.color);
     }
 
     [Fact]
@@ -134,9 +162,9 @@ public class AlbumTests : MapAreaTest
         album.OnClickReward();
 
         Assert.True(RunUntil(() => popups.Popup_Reward_Panel.activeSelf));
-        Assert.Contains("\"fid\":1", server.RequestsFor(4016).Single());
+        Assert.Contains("\"fid\":0", server.RequestsFor(4016).Single());
         Assert.Equal("500", popups.RewardPopup_Value.text);
-        Assert.Equal(30, Player.Instance().AlbumQuestInfo.getQuestDataFromID(1).fGoal);
+        Assert.Equal(30, Player.Instance().AlbumQuestInfo.getQuestDataFromID(0).fGoal);
         Assert.Equal("Catch 25 of 30", album.labMission.text);
         Assert.False(album.btnReward.GetComponent<Collider>().enabled);
         Assert.Equal("25 / 30", Row(album, 0).labFishCount.text);
@@ -201,10 +229,17 @@ public class AlbumTests : MapAreaTest
         + "," + FishRow(13, 3, 0) + "," + FishRow(14, 4, 1);
     const string DailyHabitats = "10,0\n11,0,101\n12,97\n13,105\n14,0";
 
-    DailyAlbum DailyLobby()
+    DailyAlbum DailyLobby(bool shippedFish = false)
     {
         RankQuests("1,0,100,1,5,0,0,0");
-        Lobby(DailyFish, DailyHabitats);
+        if (shippedFish)
+        {
+            Lobby(null, (Resources.Load("Data/FishLocation") as TextAsset).text);
+        }
+        else
+        {
+            Lobby(DailyFish, DailyHabitats);
+        }
         Texts("dicTxtFish", "{\"10\":\"Roach\",\"11\":\"Perch\",\"12\":\"Bream\",\"13\":\"Eel\",\"14\":\"Trout\"}");
         FishModels(new[] { 10, 11, 12, 13, 14 });
         Login();
@@ -312,7 +347,9 @@ public class AlbumTests : MapAreaTest
     [Fact]
     public void WithoutADailyAlbumTheGameDrawsThreeFishOfOpenSpotsAndTheirRewards()
     {
-        DailyAlbum album = DailyLobby();
+        // A new account on the shipped fish table: grade E fish 0 (anywhere), 7 and 64 live in
+        // the spots open from the start.
+        DailyAlbum album = DailyLobby(shippedFish: true);
         album.isCheckDailyAlbum = false;
         server.Replies[6022] = "{\"ret\":2,\"error\":0,\"data\":{}}";
         server.Replies[6021] = DailyMakeReply(30);
@@ -322,10 +359,10 @@ public class AlbumTests : MapAreaTest
         Assert.True(RunUntil(() => album.isCheckDailyAlbum));
         string request = server.RequestsFor(6021).Single();
         int[] fish = new[] { "fid1", "fid2", "fid3" }.Select(f => int.Parse(System.Text.RegularExpressions.Regex.Match(request, "\"" + f + "\":(\\d+)").Groups[1].Value)).ToArray();
-        Assert.Equal(new[] { 10, 11, 12 }, fish.OrderBy(f => f).ToArray());
+        Assert.Equal(new[] { 0, 7, 64 }, fish.OrderBy(f => f).ToArray());
         Assert.Contains("\"complete\":0", request);
-        int slot12 = System.Array.IndexOf(fish, 12) + 1;
-        Assert.Contains("\"f" + slot12 + "RewardType\":904,\"f" + slot12 + "RewardValue\":7", request);
+        int slot64 = System.Array.IndexOf(fish, 64) + 1;
+        Assert.Contains("\"f" + slot64 + "RewardType\":900,\"f" + slot64 + "RewardValue\":150", request);
         Assert.Equal(2, album.dailyAlbumQuest.endCount);
         Assert.False(album.DailyAlbumPanel.activeSelf);
     }

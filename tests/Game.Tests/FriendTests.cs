@@ -600,7 +600,7 @@ public class FriendTests : SocialTest
     {
         Friends();
         server.Replies[3002] = Reply("{\"0\":" + Friend(Me, MyNick, 5, 0) + ",\"1\":" + Friend(20, "ann", 9, 10) + "}");
-        server.Replies[7304] = Reply("{\"userLv\":9,\"rodID\":101,\"rodLv\":2,\"lineID\":201,\"lineLv\":1,\"lureID\":301,\"reelID\":803}");
+        server.Replies[7304] = Reply("{\"userLv\":9,\"rodID\":101,\"rodLv\":2,\"lineID\":201,\"lineLv\":1,\"lureID\":301,\"reelID\":802}");
         Friend_Equip equip = GearPopup();
         Friend_Panel.Instance.OpenFriendPanel();
         Assert.True(RunUntil(() => FriendRows().Length == 2));
@@ -610,11 +610,11 @@ public class FriendTests : SocialTest
         Assert.True(RunUntil(() => equip.goPopup.activeSelf));
         Assert.Contains("\"nickName\":\"ann\"", server.RequestsFor(7304).Single());
         Assert.Equal("[92EE41FF]ann[-]  LV 9", equip.Label_UserNickName.text);
-        Assert.Equal("Reed  [FFF180FF]LV2[-]", equip.Label_RodName.text);
-        Assert.Equal("grade_b", equip.sprRodGrade.spriteName);
-        Assert.Equal("Frog", equip.Label_LureName.text);
-        Assert.Equal("Spin", equip.Label_ReelName.text);
-        Assert.Equal(new[] { 3 }, Enumerable.Range(0, 5).Where(i => equip.reel_grp[i].activeSelf));
+        Assert.Equal("Carbon Rod  [FFF180FF]LV2[-]", equip.Label_RodName.text);
+        Assert.Equal("grade_c", equip.sprRodGrade.spriteName);
+        Assert.Equal("Spoon", equip.Label_LureName.text);
+        Assert.Equal("Power Reel", equip.Label_ReelName.text);
+        Assert.Equal(new[] { 2 }, Enumerable.Range(0, 5).Where(i => equip.reel_grp[i].activeSelf));
         Assert.Equal(1, equip.trf_Lure_Point.childCount);
 
         Assert.True(equip.checkBackKey());
@@ -814,22 +814,14 @@ public class FriendTests : SocialTest
     }
 
     /// <summary>
-    /// The gear popup with five reels, the item tables of rod 101 (grade B), line 201 and lure 301
-    /// ("3_lure", lure place 3) and reel 803, and the rod and lure models.
+    /// The gear popup with five reels, on the shipped gear tables, and the models of rod 101 and
+    /// lure 301 under the names that those tables give them.
     /// </summary>
     Friend_Equip GearPopup()
     {
-        EngineLoop.Content["Data/ItemData/Rod"] = new TextAsset("{\"101\":[1,0,0,0,0,20,1,1,\"rod_a\",100]}");
-        EngineLoop.Content["Data/ItemData/Line"] = new TextAsset("{\"201\":[1,0,0,0,0,20,1,1,\"line_a\",1,1,1,1,100]}");
-        EngineLoop.Content["Data/ItemData/Lure"] = new TextAsset("{\"301\":[1,0,0,0,0,0,0,0,0,0,0,0,0,\"3_lure\",0,0,0,0,0,0,0,0,0,0,\"d\",0,0,0,0,1]}");
-        EngineLoop.Content["Data/RodName/En"] = new TextAsset("{\"101\":[\"Reed\",\"3\",\"1\"]}");
-        EngineLoop.Content["Data/LineName/En"] = new TextAsset("{\"201\":[\"Silk\",\"2\",\"1\"]}");
-        EngineLoop.Content["Data/LureName/En"] = new TextAsset("{\"301\":[\"Frog\",\"4\",\"1\"]}");
-        EngineLoop.Content["Data/ReelName/En"] = new TextAsset("{\"803\":\"Spin\"}");
-        ui.m_UI_SystemFont.ChangeLangeUIFontText();
         Player.Instance().Inventory.Reset();
-        Prefab("Assets/AB_Prefab/Rod_prefab/", "rod_a").AddComponent<Animation>();
-        GameObject lure = Prefab("Assets/AB_Prefab/Lure_prefab/", "3_lure");
+        Prefab("Assets/AB_Prefab/Rod_prefab/", Player.Instance().Inventory.GetRodDataFromID(101).abPrefabPath).AddComponent<Animation>();
+        GameObject lure = Prefab("Assets/AB_Prefab/Lure_prefab/", Player.Instance().Inventory.GetLureDataFromID(301).abPrefabPath);
         lure.AddComponent<Rigidbody>();
         lure.AddComponent<CapsuleCollider>();
 

@@ -137,22 +137,29 @@ public class ShopTests : GameTest
 
     /// <summary>
     /// The lobby scene's managers with the item catalogue: rods 100 (coins 100) and 101 (coins
-    /// 1000, bucks 50), rod 116 (bucks only), lines 200 and 216 (bucks, rank 5), lures 300 and 337 (bucks), reels 800 and 801.
+    /// 1000, bucks 50), rod 116 (bucks only), lines 200 and 216 (bucks, rank 5), lures 300 and 337 (bucks), reels 800 and 801;
+    /// with shippedGear the rods and lines are those of the shipped tables.
     /// </summary>
-    private void Lobby()
+    private void Lobby(bool shippedGear = false)
     {
         server = Server();
         GlobalData.AppLanguage = 1;
         AssetBundleMgr.bundle = new AssetBundle();
 
-        Table("Data/ItemData/Rod", "{'100':[0,0,0,100,0,20,10,2,'r',150],'101':[1,3,0,1000,50,20,20,5,'r',150],'116':[2,0,0,0,70,20,30,5,'r',150]}");
-        Table("Data/ItemData/Line", "{'200':[0,0,0,100,0,20,10,2,'l',1,2,30,1,300],'216':[1,5,0,0,40,20,16,2,'l',1,2,45,1,300]}");
+        if (!shippedGear)
+        {
+            Table("Data/ItemData/Rod", "{'100':[0,0,0,100,0,20,10,2,'r',150],'101':[1,3,0,1000,50,20,20,5,'r',150],'116':[2,0,0,0,70,20,30,5,'r',150]}");
+            Table("Data/ItemData/Line", "{'200':[0,0,0,100,0,20,10,2,'l',1,2,30,1,300],'216':[1,5,0,0,40,20,16,2,'l',1,2,45,1,300]}");
+        }
         string lure = "[0,0,0,10,0,0,0,0,0,0,0,0,0,'u',0,0,0,50,100,100,100,100,100,100,'d',0,0,0,0,1]";
         Table("Data/ItemData/Lure", "{'300':" + lure + ",'337':" + lure + "}");
         Table("Data/ItemData/Item", "{'408':[0,'i',0,0,0,'null'],'409':[1,'i',0,0,0,'null'],'410':[2,'i',0,0,0,'null']}");
         string names = "{'100':['Rod A','0','3.5'],'101':['Rod B','3','2'],'116':['Rod C','0','1'],'200':['Line','0','1'],'216':['Line S','1','2.5'],'300':['Lure','0','1'],'337':['Lure X','0','1']}";
-        Table("Data/RodName/En", names);
-        Table("Data/LineName/En", names);
+        if (!shippedGear)
+        {
+            Table("Data/RodName/En", names);
+            Table("Data/LineName/En", names);
+        }
         Table("Data/LureName/En", names);
         Table("Data/ReelName/En", "{'800':'Reel 0','801':'Reel 1'}");
         Table("Data/Tip/En", "{'Normal':[],'Name':[],'Text':[],'QuestTip':[]}");
@@ -367,9 +374,9 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void ShopRodAboveThePlayersRankShowsItsUnlockLevelAndCannotBeBought()
+    public void ShopGearAboveThePlayersRankShowsItsUnlockLevelAndPriceAndCannotBeBought()
     {
-        Lobby();
+        Lobby(shippedGear: true);
         Owned();
         FishingShop shop = OpenShopRods();
         ShopRod shopRod = shop.goDisplay[0].GetComponent<ShopRod>();
@@ -381,6 +388,20 @@ public class ShopTests : GameTest
         Assert.True(shop.goUnlockRank.activeSelf);
         Assert.Equal("f1 4", shop.labUnlockRankValue.text);
         Assert.Equal("[00D900]+10[-]", shopRod.labCompareValue.text);
+
+        // The top rod and line are sold for coins: at their coin price.
+        shop.Panel_Scroll_View[0].transform.localPosition = new Vector3(-744f, 0f, 0f);
+        shop.ChangedScrollBarValue();
+        Assert.True(shopRod.Btn_Purchase_Coin.activeSelf);
+        Assert.Equal("5000", shopRod.labCostCoin.text);
+        Assert.Equal("f1 11", shop.labUnlockRankValue.text);
+        new GameObject("root").transform.parent = Prefab("Assets/AB_Prefab/prefabs/ShopItem/", "ShopItemLine").transform;
+        ShopLine shopLine = Screen<ShopLine>(shop.goDisplay[1]);
+        shop.ChangeShopTab(1);
+        shop.Panel_Scroll_View[1].transform.localPosition = new Vector3(-744f, 0f, 0f);
+        shop.ChangedScrollBarValue();
+        Assert.True(shopLine.Btn_Purchase_Coin.activeSelf);
+        Assert.Equal("5000", shopLine.labCostCoin.text);
     }
 
     private void Buy(string kind, int id)
