@@ -723,6 +723,35 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void ATournamentCatchIsReportedAs7402AndItsReplyKeptWithTheShippedLureOnTheEquipmentWindow()
+    {
+        // The equipped lure is the shipped table's lure 301, whose model the equipment window places.
+        Scene(() =>
+        {
+            string model = ((List<object>)FileIO.Instance().loadJsonDataTxt("Data/ItemData/Lure")["301"])[13].ToString();
+            Player.Instance().Inventory.GetLureDataFromIndex(0).abPrefabPath = model;
+            Prefab("Assets/AB_Prefab/Lure_prefab/" + model, Node(model, Hidden("prefabs"))).AddComponent<Rigidbody>();
+        });
+        // In the battle scene, the reply's rank-up moves a rank quest and refreshes the battle's windows.
+        SetField(GameMain.Instance(), "curScene", GameMain.SceneNum.Battle);
+        hub.rankQuest_Mamanger.RankQuest_Data = new[] { new Class_RankQuest_grp { QuestNo = 1001, Quest_Type = 1, parameter1 = 10 } };
+        hub.m_bIsTournament = true;
+        hub.CurrentTournament = new TournamentData(2, 0, 1, 0, 0, 2359, false);
+        server.Replies[7402] = Reply("\"myLv\":7,\"uExp\":10,\"nExp\":100,\"tExp\":500,\"SC\":1234,\"bucks\":55,\"album\":0,\"myScore\":8.5,\"myRank\":2,\"worldRank\":3,"
+            + "\"itemAmounts\":[1,2,3],\"myEnergy\":30,\"myEnergyTime\":0,\"rivalRank\":1,\"rivalPoint\":2,\"curRivalPoint\":3");
+
+        Land();
+
+        Assert.True(RunUntil(() => Player.Instance().WorldRanking == 3, 5f));
+        Assert.Single(server.RequestsFor(7402));
+        Assert.Empty(server.RequestsFor(6023));
+        Assert.Equal(1234, (int)Player.Instance().Coins);
+        Assert.Equal(2, hub.CurrentTournament.myRanking);
+        Assert.Equal(55, (int)Player.Instance().Bucks);
+        Assert.Equal("1", hub.rival_Manager.labMyRank.text);
+    }
+
+    [Fact]
     public void AFishDriftingPastTheSnapDistanceBreaksTheLineAndTheLostLureIsReported()
     {
         Scene();
