@@ -580,6 +580,20 @@ public class BattleTests : GameTest
     }
 
     /// <summary>Idle to Result: a fish hooked on a line that holds any tension and reeled in.</summary>
+    /// <summary>
+    /// The map holds the test's fish (level 1) and fish 7 (level 3); the equipped lure targets the
+    /// levels from tier on.
+    /// </summary>
+    static void TwoFishAndALureOfTier(int tier)
+    {
+        Table("Data/ItemData/Fish", "{" + FishRow(FishId, 1, 30, 110, 100, 50) + "," + FishRow(7, 3, 40, 190, 150, 50) + "}");
+        LureData lureData = Player.Instance().GetEquippedLureData();
+        for (int i = 0; i < 10; i++)
+        {
+            lureData.targetPercentNew[i] = i < tier ? 0 : 100;
+        }
+    }
+
     void Land()
     {
         Player.Instance().GetEquippedLineData().tension = 100000;
@@ -684,15 +698,7 @@ public class BattleTests : GameTest
     [InlineData(8, 5)]
     public void ABiteHooksAFishOfTheMapRaisedOrLoweredToTheLuresTier(int tier, int level)
     {
-        Scene(() =>
-        {
-            Table("Data/ItemData/Fish", "{" + FishRow(FishId, 1, 30, 110, 100, 50) + "," + FishRow(7, 3, 40, 190, 150, 50) + "}");
-            LureData lureData = Player.Instance().GetEquippedLureData();
-            for (int i = 0; i < 10; i++)
-            {
-                lureData.targetPercentNew[i] = i < tier ? 0 : 100;
-            }
-        });
+        Scene(() => TwoFishAndALureOfTier(tier));
 
         Hook();
 
@@ -1475,15 +1481,7 @@ public class BattleTests : GameTest
     [InlineData(8, 7f / 13f)]
     public void ReelingHurtsTheFishByPowerTimesTurnsTimesItsShareLessForHigherLevels(int tier, float share)
     {
-        Scene(() =>
-        {
-            Table("Data/ItemData/Fish", "{" + FishRow(FishId, 1, 30, 110, 100, 50) + "," + FishRow(7, 3, 40, 190, 150, 50) + "}");
-            LureData lureData = Player.Instance().GetEquippedLureData();
-            for (int i = 0; i < 10; i++)
-            {
-                lureData.targetPercentNew[i] = i < tier ? 0 : 100;
-            }
-        });
+        Scene(() => TwoFishAndALureOfTier(tier));
         Player.Instance().GetEquippedLineData().tension = 100000;
         Hook();
         Player player = Player.Instance();

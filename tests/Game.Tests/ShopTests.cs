@@ -146,20 +146,17 @@ public class ShopTests : GameTest
         GlobalData.AppLanguage = 1;
         AssetBundleMgr.bundle = new AssetBundle();
 
+        string names = "{'100':['Rod A','0','3.5'],'101':['Rod B','3','2'],'116':['Rod C','0','1'],'200':['Line','0','1'],'216':['Line S','1','2.5'],'300':['Lure','0','1'],'337':['Lure X','0','1']}";
         if (!shippedGear)
         {
             Table("Data/ItemData/Rod", "{'100':[0,0,0,100,0,20,10,2,'r',150],'101':[1,3,0,1000,50,20,20,5,'r',150],'116':[2,0,0,0,70,20,30,5,'r',150]}");
             Table("Data/ItemData/Line", "{'200':[0,0,0,100,0,20,10,2,'l',1,2,30,1,300],'216':[1,5,0,0,40,20,16,2,'l',1,2,45,1,300]}");
+            Table("Data/RodName/En", names);
+            Table("Data/LineName/En", names);
         }
         string lure = "[0,0,0,10,0,0,0,0,0,0,0,0,0,'u',0,0,0,50,100,100,100,100,100,100,'d',0,0,0,0,1]";
         Table("Data/ItemData/Lure", "{'300':" + lure + ",'337':" + lure + "}");
         Table("Data/ItemData/Item", "{'408':[0,'i',0,0,0,'null'],'409':[1,'i',0,0,0,'null'],'410':[2,'i',0,0,0,'null']}");
-        string names = "{'100':['Rod A','0','3.5'],'101':['Rod B','3','2'],'116':['Rod C','0','1'],'200':['Line','0','1'],'216':['Line S','1','2.5'],'300':['Lure','0','1'],'337':['Lure X','0','1']}";
-        if (!shippedGear)
-        {
-            Table("Data/RodName/En", names);
-            Table("Data/LineName/En", names);
-        }
         Table("Data/LureName/En", names);
         Table("Data/ReelName/En", "{'800':'Reel 0','801':'Reel 1'}");
         Table("Data/Tip/En", "{'Normal':[],'Name':[],'Text':[],'QuestTip':[]}");
