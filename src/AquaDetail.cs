@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class AquaDetail : MonoBehaviour {
 	private Transform trf_Fish;
@@ -118,9 +119,9 @@ public class AquaDetail : MonoBehaviour {
 		FishGrade.spriteName = GlobalData.Instance().getGradeSmallIconName( mAquaData.f_grade );
 		labFishName.text = RF2UI_Control.instance().m_UI_SystemFont.getFishName( mAquaData.f_id );
 		labWeightBaseValue.text = mAquaData.f_base_we + " " + RF2UI_Control.instance ().m_SourceTextData.GetLbs ();
-		// f_base_we is a string, and float.Parse uses the current culture, so a decimal point may
-		// fail to parse in some locales.
-		float calcWeight = float.Parse(mAquaData.f_base_we) * grade;
+		// f_base_we is a string with a dot as the decimal point, so it is parsed with the
+		// invariant culture.
+		float calcWeight = float.Parse(mAquaData.f_base_we, CultureInfo.InvariantCulture) * grade;
 		labWeightMaxValue.text = string.Format("{0:f2} " + RF2UI_Control.instance ().m_SourceTextData.GetLbs (), calcWeight);
 
 		labWeightValue_complete.text = labWeightMaxValue.text;

@@ -853,7 +853,7 @@ public class FaceBookID_Login_NGUI : MonoBehaviour
                         {
                             FishData fishData
                                 = GlobalData.Instance().GetFishDataOriginal(int.Parse(fishWeightArray[i].ToString()));
-							fishData.Size = float.Parse(tfishWeightArray[i].ToString());
+							fishData.Size = float.Parse(tfishWeightArray[i].ToString(), System.Globalization.CultureInfo.InvariantCulture);
                             // Only fish with a positive weight go into the tank, and the best size
                             // only ever increases.
                             if(fishData.Size > 0)

@@ -1023,7 +1023,7 @@ public class RF2UI_Control : MonoBehaviour
         packet.f_id = (int)fish.id;
         packet.f_grade = GlobalData.Instance().GetGrade(fish.Size, fish.baseSize, fish.level);
         packet.f_base_price = (int)(fish.priceRatio * fish.Size);
-        packet.f_base_we = string.Format("{0:f2}", fish.Size);
+        packet.f_base_we = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:f2}", fish.Size);
         packet.fishtank_position = position;
         return packet;
     }
@@ -1054,7 +1054,7 @@ public class RF2UI_Control : MonoBehaviour
         FishData fish = tank.GetFishDataFromIndex(position);
         Json_9008 packet = new Json_9008();
         packet.f_id = (int)fish.id;
-        packet.f_base_we = string.Format("{0:f2}", fish.Size);
+        packet.f_base_we = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:f2}", fish.Size);
         packet.fishtank_position = position;
         return packet;
     }

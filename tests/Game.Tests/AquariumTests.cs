@@ -278,14 +278,24 @@ public class AquariumTests : StoreAreaTest
     }
 
     [Theory]
-    [InlineData(0, "4.80 lbs")]
-    [InlineData(1, "6.40 lbs")]
-    public void TheDetailShowsTheMostTheFishCanWeighAndClosesBackToTheGrid(int growType, string maxWeight)
+    [InlineData(0, "en-US", "4.80 lbs")]
+    [InlineData(1, "en-US", "6.40 lbs")]
+    [InlineData(1, "de-DE", "6,40 lbs")]
+    public void TheDetailShowsTheMostTheFishCanWeighAndClosesBackToTheGrid(int growType, string culture, string maxWeight)
     {
         Aquarium();
         Open(Info(1, 1, Grown(1, 0, growType)));
 
-        Card(1).OnClickBtn(Button("11_DetailBtn"));
+        System.Globalization.CultureInfo before = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo(culture);
+        try
+        {
+            Card(1).OnClickBtn(Button("11_DetailBtn"));
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = before;
+        }
 
         Assert.True(aqua.mAquaDetail.gameObject.activeSelf);
         Assert.False(aqua.goAquariumPanel.activeSelf);
