@@ -115,6 +115,9 @@ public class AquariumItem : MonoBehaviour {
 	}
 	
 	bool m_bIsOtherAqua = false;
+	bool m_bFishPointSaved = false;
+	Vector3 m_vFishPointPos;
+	Vector3 m_vFishPointScale;
 
 	public void SetItemInfo(AquaSlotData aquaData,bool bIsOtherUser){
 		GotchaResultUI.ClearChild(FishPoint.transform);
@@ -160,6 +163,18 @@ public class AquariumItem : MonoBehaviour {
 		
 		infish_labPrice.text = mAquaSlotData.f_grow_price+"";
 		
+		if(!m_bFishPointSaved)
+		{
+			m_vFishPointPos = FishPoint.transform.localPosition;
+			m_vFishPointScale = FishPoint.transform.localScale;
+			m_bFishPointSaved = true;
+		}
+		else
+		{
+			FishPoint.transform.localPosition = m_vFishPointPos;
+			FishPoint.transform.localScale = m_vFishPointScale;
+		}
+		
 		//클리오네 위치 조정
 		if(m_iFishID==39)
 		{
@@ -177,7 +192,7 @@ public class AquariumItem : MonoBehaviour {
 		loadFish(fishData);
 		
 		
-		if(gameObject.activeSelf && !bIsChangeLayer)
+		if(gameObject.activeSelf)
 		{
 			bIsChangeLayer = true;
 			
