@@ -271,6 +271,7 @@ public class ChampionShipPopup : MonoBehaviour {
 			// A request is sent only when switching to another tab, so pressing the active tab
 			// again does nothing.
 			if(champsType != Champs_Type.Weekly){
+				mbBlockDestroy = true;
 				rankType = (int)Rank_Type.DavyRank;
 				RF2UI_Control.instance().facebook_json.SetJsonData((int)Protocol_Client_Type.Actitvity_ChamptionShip_Weekly, true, OnWeeklyReturn);
 			}
@@ -278,6 +279,7 @@ public class ChampionShipPopup : MonoBehaviour {
 		break;
 		case "3_HOF_Deactive":
 			if(champsType != Champs_Type.Hof){
+				mbBlockDestroy = true;
 				RF2UI_Control.instance().facebook_json.SetJsonData((int)Protocol_Client_Type.Activity_ChamptionShip_HOF, true, OnHOFReturn);
 			}
 		break;
@@ -285,6 +287,7 @@ public class ChampionShipPopup : MonoBehaviour {
 			if(champsType != Champs_Type.LastWeek){
 				// LastWeek uses the same weekly request; only rankType tells the reply handler
 				// which tab to open.
+				mbBlockDestroy = true;
 				rankType = (int)Rank_Type.Lastweek;
 				RF2UI_Control.instance().facebook_json.SetJsonData((int)Protocol_Client_Type.Actitvity_ChamptionShip_Weekly, true, OnWeeklyReturn);
 			}
@@ -303,7 +306,7 @@ public class ChampionShipPopup : MonoBehaviour {
 	}
 	
 	public void ClosePopup(){
-		// Ignored while the first reply is pending; the error paths clear the flag before they
+		// Ignored while a reply is pending; the error paths clear the flag before they
 		// call this.
 		if(mbBlockDestroy)return;
 		

@@ -285,6 +285,25 @@ public class TournamentTests : SocialTest
     }
 
     [Fact]
+    public void TheChampionshipClosesOnlyOnceTheTabItAskedForHasArrived()
+    {
+        Championship();
+        server.Replies[7301] = Reply("{\"myRank\":0,\"myScore\":0,\"endTime\":0,\"times\":1,\"list\":[" + Champ("ann", 90) + "]}");
+        server.Replies[7302] = Reply("{\"myRank\":0,\"myPoint\":0,\"list\":[]}");
+        ChampionShipPopup popup = OpenChampionship(1);
+
+        popup.OnClickButton(new GameObject("3_HOF_Deactive"));
+        popup.OnClickButton(new GameObject("10_xBtn_popup"));
+        EngineLoop.Step();
+
+        Assert.True(popup != null);
+        Assert.True(RunUntil(() => popup.goHofActive.activeSelf));
+        popup.OnClickButton(new GameObject("10_xBtn_popup"));
+        EngineLoop.Step();
+        Assert.True(popup == null);
+    }
+
+    [Fact]
     public void TheBackKeyClosesTheChampionshipInfoFirstThenThePopup()
     {
         Championship();
