@@ -541,7 +541,7 @@ public class DailyAlbum : MonoBehaviour
 			MakeDailyAlbumQuest(0);
 		}
 		
-		if(ShowCatchFish)
+		if(ShowCatchFish || !DailyAlbumPanel.activeSelf)
 			backGround.SetActive(false);
 
 		waitPacket = false;

@@ -345,6 +345,20 @@ public class AlbumTests : MapAreaTest
     }
 
     [Fact]
+    public void ADailyAlbumCheckTheServerRefusesLiftsTheBackgroundItRaised()
+    {
+        DailyAlbum album = DailyLobby();
+        server.Replies[6022] = "{\"ret\":0,\"error\":0,\"data\":{}}";
+
+        album.CheckDailyAlbum(-1);
+        Assert.True(album.backGround.activeSelf);
+
+        Assert.True(RunUntil(() => !album.waitPacket));
+        Assert.False(album.backGround.activeSelf);
+        Assert.False(album.DailyAlbumPanel.activeSelf);
+    }
+
+    [Fact]
     public void WithoutADailyAlbumTheGameDrawsThreeFishOfOpenSpotsAndTheirRewards()
     {
         // A new account on the shipped fish table: grade E fish 0 (anywhere), 7 and 64 live in
