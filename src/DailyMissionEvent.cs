@@ -294,8 +294,6 @@ public class DailyMissionEvent : MonoBehaviour {
 
     public void OnClickDailyMission(GameObject go)
     {
-		// The indicator is stopped in SetStateChangeReceiveEnd when the claim comes back.
-		Support.StartIndicator();	
         int mSelectNum = -1;
 
         switch (go.name)
@@ -347,6 +345,11 @@ public class DailyMissionEvent : MonoBehaviour {
         if (mSelectNum >= 0 && mSelectNum != m_iSelect_Btn_num)
         {
             m_iSelect_Btn_num = mSelectNum;
+            if (m_iCompeteState[m_iSelect_Btn_num] == STATE_RECEIVE_READY)
+            {
+                // The indicator is stopped in SetStateChangeReceiveEnd when the claim comes back.
+                Support.StartIndicator();
+            }
             DailyMissionGetReceive(m_iSelect_Btn_num);
         }
     }
