@@ -604,8 +604,8 @@ public class FaceBookID_Login_NGUI : MonoBehaviour
     
     /// <summary>
     /// userindex 0 or nickname "0" means the account has no usable nickname, so the nickname popup
-    /// opens instead of loading the game. Any ret other than 1 is ignored, which leaves the screen
-    /// as it was.
+    /// opens instead of loading the game. Any ret other than 1 brings the login buttons back so the
+    /// player can try again.
     /// </summary>
     void OnCheckAccount(string wwwdata)
     {
@@ -630,6 +630,11 @@ public class FaceBookID_Login_NGUI : MonoBehaviour
             }
             
             StartCoroutine(LoginGame());
+        }
+        else
+        {
+            mPlayState = NOTTHING;
+            ActiveLoginBtn();
         }
     }
 

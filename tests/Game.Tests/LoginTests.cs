@@ -91,6 +91,20 @@ public class LoginTests : BootSceneTest
     }
 
     [Fact]
+    public void AGuestLoginTheServerRefusesBringsTheLoginButtonsBack()
+    {
+        GameServer server = Server();
+        server.Replies[4021] = Reply(0);
+        FaceBookID_Login_NGUI login = LoginScene();
+
+        Click(login, "Guest_Btn");
+
+        Assert.True(RunUntil(() => login.Login_Btn_grp.activeSelf));
+        Assert.Single(server.RequestsFor(4021));
+        Assert.Empty(server.RequestsFor(4022));
+    }
+
+    [Fact]
     public void SavedGuestLoginSkipsTheButtonsAndOpensMapSelectOnceMapsHelpAndNoticesArrive()
     {
         GameServer server = Server();
