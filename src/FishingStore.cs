@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Holder for the goods on sale, kept in salesGoods. The item ID ranges are 100 to RodEnd for rods,
-/// 200 onward for lines, and 300 to LureEnd for lures.
+/// 200 to LineEnd for lines, and 300 to LureEnd for lures.
 /// </summary>
 public class FishingStore : MonoBehaviour
 {
@@ -212,7 +212,7 @@ public class FishingStore : MonoBehaviour
 		}
 		
 		//line sales goods목록 다시 초기화
-		for (int i = 200; i <= 222; i++)
+		for (int i = 200; i <= LineEnd; i++)
 		{
 			AddLineSalesGoods(i);
 		}
