@@ -94,8 +94,12 @@ public class Friend_Equip : MonoBehaviour
         userEquipData = JsonFx.Json.JsonReader.Deserialize<Result_7304>(wwwdata);
         if (userEquipData.ret == 1)
         {
-            // On a failed reply the popup stays hidden while this object stays active.
             ChangeData();
+        }
+        else
+        {
+            // On a failed reply this object is closed.
+            OnClickClose();
         }
     }
 

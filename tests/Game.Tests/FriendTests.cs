@@ -623,6 +623,23 @@ public class FriendTests : SocialTest
     }
 
     [Fact]
+    public void AFriendsGearTheServerCannotGiveClosesTheGearScreen()
+    {
+        Friends();
+        server.Replies[3002] = Reply("{\"0\":" + Friend(Me, MyNick, 5, 0) + ",\"1\":" + Friend(20, "ann", 9, 10) + "}");
+        server.Replies[7304] = Reply("{}", 0);
+        Friend_Equip equip = GearPopup();
+        Friend_Panel.Instance.OpenFriendPanel();
+        Assert.True(RunUntil(() => FriendRows().Length == 2));
+
+        FriendRows()[0].OnClickEquipInfo();
+
+        Assert.True(RunUntil(() => server.RequestsFor(7304).Count == 1 && !equip.gameObject.activeSelf));
+        Assert.False(equip.goPopup.activeSelf);
+        Assert.False(equip.checkBackKey());
+    }
+
+    [Fact]
     public void TheHeartButtonShowsTheFriendshipPointsAndTheBackKeyClosesThem()
     {
         Lobby();
