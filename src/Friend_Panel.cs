@@ -251,10 +251,13 @@ using System.Collections.Generic;
             Result_3009 ret = JsonFx.Json.JsonReader.Deserialize<Result_3009>(wwwdata);
             if(ret.ret == 1)
             {
-                // Flags the game friend list for rebuild and bumps the count, even when this row
-                // was a reject.
-                Friend_Panel.Instance.bResetGameFriend = true;
-                Friend_Panel.Instance.AddGameFriendCount();
+                // Flags the game friend list for rebuild and bumps the count, only when this row
+                // was an accept.
+                if(isAccept)
+                {
+                    Friend_Panel.Instance.bResetGameFriend = true;
+                    Friend_Panel.Instance.AddGameFriendCount();
+                }
 
                 // 친구가 되면 바로 선물 하도록 3011을 날려 준다..
                 RF2UI_Control.instance().facebook_json.SetJsonData(3011, false, null);

@@ -575,7 +575,7 @@ public class FriendTests : SocialTest
         Assert.True(RunUntil(() => server.RequestsFor(3011).Count == 2));
         Assert.Contains("\"fuserIndex\":32", server.RequestsFor(3009).Single());
         Assert.Contains("\"type\":" + type, server.RequestsFor(3009).Single());
-        Assert.True(Friend_Panel.Instance.bResetGameFriend);
+        Assert.Equal(type == 1, Friend_Panel.Instance.bResetGameFriend);
     }
 
     [Fact]
