@@ -156,7 +156,7 @@ public class GameCenterData: MonoBehaviour
         }
 		Support.CheckAchievment(Achievement.AC_03, percent);
 
-        // Album goals complete at 15, 30, 50 and 75 entries, and then at 100 for AC_08. For
+        // Album goals complete at 15, 30, 50 and 75 entries, and then at FISH_ALBUM_COUNT for AC_08. For
         // example, 15 * 100 / 15 = 100.
         percent = fishAlbumCount * 100.0f/15.0f;
         if (percent > 100.0f)
@@ -186,7 +186,7 @@ public class GameCenterData: MonoBehaviour
         }
         Support.CheckAchievment(Achievement.AC_07, percent);
 
-        percent = fishAlbumCount;
+        percent = fishAlbumCount * 100.0f / FISH_ALBUM_COUNT;
         if (percent > 100.0f)
         {
             percent = 100.0f;
