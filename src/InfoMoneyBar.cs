@@ -9,8 +9,8 @@ public class InfoMoneyBar : MonoBehaviour
 	public UILabel lb_Coin;
 	public UILabel lb_Bucks;
 	
-	private int mCoins;
-	private int mBucks;
+	private int mCoins = int.MinValue;
+	private int mBucks = int.MinValue;
 	
 	void Update()
 	{
