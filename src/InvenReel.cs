@@ -57,7 +57,7 @@ public class InvenReel : MonoBehaviour
 	// 선택된 릴 변경
 	public void	ChangeReelSelectItem( int idx, bool force_change )
 	{
-		// Unlike the line and lure panels, the reel panel never resets the equip animation group
+		// Like the line and lure panels, the reel panel resets the equip animation group
 		// when the selection changes.
 		if( m_iSelectedIndex != idx || force_change )
 		{
@@ -70,6 +70,8 @@ public class InvenReel : MonoBehaviour
 			
 			ShopInven.Instance.SetLock( 0 );		// lock 상태 제거
 			 
+			if( m_iSelectedIndex != idx )
+				iTween_Equip_grp.SetActive( false );
 			m_iSelectedIndex = idx;
 			// The reel data is not checked for null, so idx must map to an entry when it is within
 			// the count.
