@@ -370,6 +370,7 @@ public class Inventory
 			{
 				ReelData rd = RF2UI_Control.instance().mReelData.transform.GetChild(i).GetComponent<ReelData>();
 				rd.id = 800+i;
+				rd.longIndex = 0;
 				
 				reelList.Add(rd);
 				
