@@ -42,10 +42,9 @@ public class Result_7100 : Result_JsonBase
 	public class Result_7100_Data
 	{		
 		/// <summary>
-		/// The data class holds a field of its own type that is created in its initializer, so
-		/// building one creates another without end and overflows the stack.
+		/// The data class holds a field of its own type, left null until filled.
 		/// </summary>
-		public Result_7100_Data data = new Result_7100_Data();
+		public Result_7100_Data data;
 		
         public int tIndex { get; set; }
         public int tMap { get; set; }
@@ -65,7 +64,7 @@ public class Result_7200 : Result_JsonBase
 {
 	public class Result_7200_Data
 	{		
-		public Result_7200_Data data = new Result_7200_Data();
+		public Result_7200_Data data;
 		
         public int tIndex { get; set; }
         public int tMap { get; set; }
@@ -101,7 +100,7 @@ public class Result_7103 : Result_JsonBase
 	
 	public class Result_7103_Data
 	{		
-		public Result_7103_Data data = new Result_7103_Data();
+		public Result_7103_Data data;
 	}
 }
 public class Result_7104 : Result_JsonBase
