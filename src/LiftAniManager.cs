@@ -218,7 +218,6 @@ public class LiftAniManager : MonoBehaviour {
 
         liftFishIsbig = true;
 
-        // pAni stays null when no child name matches, and the transform copy below then throws.
         Transform pAni = null; 
         for (int i = 0; i < FishLift_small_group.childCount; i++)
         {
@@ -240,6 +239,13 @@ public class LiftAniManager : MonoBehaviour {
                     pAni = FishLift_big_group.GetChild(i);
                 }
             }
+        }
+
+        // When no child name matches, the first big child is used, as ShowFishLift does.
+        if (pAni == null)
+        {
+            pAni = FishLift_big_group.GetChild(0);
+            liftFishName = pAni.name;
         }
 
         if (fish_dummy != null)
