@@ -49,7 +49,7 @@ public class MapSetting : MonoBehaviour {
     void Awake() {
         // Only on devices whose model name contains "iPhone3", the water plane child named for
         // this map gets the lower-cost material.
-        if (SystemInfo.deviceModel.Contains("iPhone3"))
+        if (SystemInfo.deviceModel.Contains("iPhone3") && mapIndex < waterRootMaterial.Length)
             transform.FindChild(waterRootMaterial[mapIndex]).gameObject.GetComponent<MeshRenderer>().material = lowWaterPrefeb;
 
         // No cast spot is built when the battle UI is off, so getCastSpotMgr returns null in that
