@@ -17,4 +17,9 @@ public class MyITween : MonoBehaviour
 		// tween is set up again on each enable.
 		iTween.ValueTo (gameObject, iTween.Hash("from",0 , "to", 1 ,  "time", 1.5 ,"onupdate", "ChangeAlpha"  ,"looptype",loopType.ToString() ));
 	}
+	
+	void OnDisable()
+	{
+		iTween.Stop(gameObject, "value");
+	}
 }

@@ -118,6 +118,18 @@ public class iTween : MonoBehaviour
         }
     }
 
+    // Ends the object's tweens of one type ("value", "move", "scale", ...) where they are.
+    public static void Stop(GameObject target, string type)
+    {
+        foreach (iTween tween in target.GetComponents<iTween>())
+        {
+            if (tween.mKind.ToString().StartsWith(type, System.StringComparison.OrdinalIgnoreCase))
+            {
+                tween.Dispose();
+            }
+        }
+    }
+
     static void Launch(GameObject target, Hashtable args, Kind kind)
     {
         iTween tween = target.AddComponent<iTween>();
