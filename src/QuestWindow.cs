@@ -93,7 +93,10 @@ public class QuestWindow : MonoBehaviour
 		// still to be read.
 		for(int i = childCount-1; i >=0; i--)
 		{
-			Destroy(this.mGrid.transform.GetChild(i).gameObject);
+			Transform cChild = this.mGrid.transform.GetChild(i);
+			cChild.gameObject.SetActive(false);
+			cChild.parent = null;
+			Destroy(cChild.gameObject);
 		}
 		
 		this.mGrid.enabled = true;
