@@ -1212,8 +1212,8 @@ public partial class RF2Facebook_Json : MonoBehaviour
 			for(int i = 0; i < allFish; i ++)
 			{
 				int fishID = (int)loadPlayer.FishTanks.GetFishDataFromIndex(i).id;
-				// fishWe is a float joined in with the default ToString. In a locale with a
-				// decimal comma, this would give invalid JSON.
+				// fishWe is a float written with the invariant culture, so the decimal
+				// separator is always a dot whatever the device locale.
 				float fishWe = loadPlayer.FishTanks.GetBesFishSize(i);
 				
 				
@@ -1225,7 +1225,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
 				
 				
 				strJson = strJson + "\"fishId\":" + fishID + ",";
-				strJson = strJson + "\"fishWe\":" + fishWe;
+				strJson = strJson + "\"fishWe\":" + fishWe.ToString(System.Globalization.CultureInfo.InvariantCulture);
 				
 				
 				
