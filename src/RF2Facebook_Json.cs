@@ -737,9 +737,11 @@ public partial class RF2Facebook_Json : MonoBehaviour
                     {
                         this.mFriendEvent.mRF2UI_Control.TournamentList.Add(new TournamentData(int.Parse(current5["tIndex"].ToString()), int.Parse(current5["tMap"].ToString()), int.Parse(current5["tFish"].ToString()), int.Parse(current5["tType"].ToString()), this.GetLocalTime(int.Parse(current5["tStTime"].ToString())), this.GetLocalTime(int.Parse(current5["tEndTime"].ToString())), false));
                     }
-                    // The first tournament becomes the current one. An empty "list" with a "ret"
-                    // of 1 makes this throw.
-                    this.mFriendEvent.mRF2UI_Control.CurrentTournament = this.mFriendEvent.mRF2UI_Control.TournamentList[0];
+                    // The first tournament becomes the current one when the list is not empty.
+                    if (this.mFriendEvent.mRF2UI_Control.TournamentList.Count > 0)
+                    {
+                        this.mFriendEvent.mRF2UI_Control.CurrentTournament = this.mFriendEvent.mRF2UI_Control.TournamentList[0];
+                    }
                     this.mFriendEvent.mRF2UI_Control.SetTournamentAlram();
                 }
                 bool flag19 = m_iSocketKind == 7100;

@@ -44,6 +44,18 @@ public class TournamentTests : SocialTest
     }
 
     [Fact]
+    public void WithNoTournamentScheduledTheScreenGoesOnToTheResults()
+    {
+        Tournaments();
+        server.Replies[7200] = Reply("{\"list\":[]}");
+
+        ui.ShowTournament();
+
+        Assert.True(RunUntil(() => ui.Root_grp[13].activeSelf && server.RequestsFor(7106).Count == 1));
+        Assert.Empty(ui.TournamentList);
+    }
+
+    [Fact]
     public void TheResultTabShowsMyRankAndBigFishRecord()
     {
         Tournaments();
