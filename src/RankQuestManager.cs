@@ -60,11 +60,12 @@ public class RankQuestManager : MonoBehaviour
 	public void SetSyncParameter(int questNum, int param, int rewardid, int rewardcnt){
 		// Turns the server quest number into an index, so quest 1001 maps to index 0. Numbers
 		// below 1001 leave all state as it was.
-		NowQuestNumber = questNum - 1001;
+		int questIndex = questNum - 1001;
 		
-		if (NowQuestNumber < 0) {
+		if (questIndex < 0) {
 			return;
 		}
+		NowQuestNumber = questIndex;
 		
 		// A quest number past the last entry means every quest is done. The index is clamped to
 		// the last entry, and its progress is set equal to its goals so the display shows a full
