@@ -436,12 +436,13 @@ public class ReelControl : MonoBehaviour, TouchObject
 
     public void TouchEnded(Touch touch)
     {
+        if (touchBegin && fingerId != touch.fingerId) return;
         TouchEndReel();
     }
 
     public void TouchEndReel()
     {
-        // The finger id is not checked, so lifting any finger ends the tracked touch.
+        // The finger id is not checked here; TouchEnded passes only the tracked finger.
         if (!bEnable || !touchBegin) return;
 
         touchBegin = false;

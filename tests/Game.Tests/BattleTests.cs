@@ -1366,6 +1366,8 @@ public class BattleTests : GameTest
         LongFight();
         Cast();
         HoldReel();
+        // A second finger lifted elsewhere leaves the held reel turning.
+        reel.TouchEnded(new Touch { fingerId = 1, position = new Vector2(100, 100), phase = TouchPhase.Ended });
         EngineLoop.Step();
 
         float angle = reel.RotateAngle;
