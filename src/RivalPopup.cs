@@ -74,9 +74,8 @@ public class RivalPopup : MonoBehaviour
         // whenever this block runs.
         if(labRemainTime.gameObject.activeSelf && viewKind == RivalViewKind.RivalRank)
         {
-            // The countdown reads battle_time_list[0], so the first entry must exist and be the
-            // window the title shows.
-            labRemainTime.text = GlobalData.Instance().getReminTimeHHMMSS(rankingData.data.battle_time_list[0].endTime);
+            // The countdown reads the season end time fetched with the ranking data.
+            labRemainTime.text = GlobalData.Instance().getReminTimeHHMMSS(lRivalEndTime);
 
             long cTime = GotchaUI.UtcNowMilliseconds;
             bool bCanRequest = IsCanBattle(cTime,1);
