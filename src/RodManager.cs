@@ -88,7 +88,7 @@ public class RodManager : MonoBehaviour
                 }
                 else 
                 {
-                    rodObject.GetComponent<Animation>().AddClip(rodObject.GetComponent<Animation>().clip, "ani3",20 - wantedFrame +28, 20- curAniFrame +28);
+                    rodObject.GetComponent<Animation>().AddClip(rodObject.GetComponent<Animation>().clip, "ani3",20 - curAniFrame +28, 20- wantedFrame +28);
                     rodObject.GetComponent<Animation>().Play("ani3");
                 }
                 
@@ -128,7 +128,7 @@ public class RodManager : MonoBehaviour
             }
             else 
             {
-                rodObject.GetComponent<Animation>().AddClip(rodObject.GetComponent<Animation>().clip, "ani3",20 - wantedFrame +28, 20- curAniFrame +28);
+                rodObject.GetComponent<Animation>().AddClip(rodObject.GetComponent<Animation>().clip, "ani3",20 - curAniFrame +28, 20- wantedFrame +28);
                 rodObject.GetComponent<Animation>().Play("ani3");
             }
             
