@@ -468,8 +468,8 @@ public class ShopInven : MonoBehaviour {
     }
 
     private void SetReelItem() {
-        // This repositions grid 2, the lure grid, even though it is named for reels.
-        Inven_Scroll_Grid[2].GetComponent<UIGrid>().Reposition();
+        // This repositions grid 3, the reel grid.
+        Inven_Scroll_Grid[3].GetComponent<UIGrid>().Reposition();
     }
 
     /// <summary>
