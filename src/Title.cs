@@ -327,6 +327,11 @@ public class Title : MonoBehaviour
 		if (!string.IsNullOrEmpty (www.error))
 		{
 			Debug.Log("err:" + www.error);
+			www.Dispose();
+			www = null;
+			m_bAssetCheckDone = true;
+			ShowPopup(2);
+			yield break;
 		}
 		else
 		{
@@ -346,6 +351,11 @@ public class Title : MonoBehaviour
 		if (!string.IsNullOrEmpty (www.error))
 		{
 			Debug.Log("err:" + www.error);
+			www.Dispose();
+			www = null;
+			m_bAssetCheckDone = true;
+			ShowPopup(2);
+			yield break;
 		}
 		else
 		{
@@ -628,8 +638,10 @@ public class Title : MonoBehaviour
 				string wwwData = Decrypt256(www.text,key);
 				GetResult_Json (m_iSocketNum, wwwData);
 			}
-			catch
+			catch (System.Exception e)
 			{
+				Debug.LogError ("FJON_ERROR_parse : " + m_iSocketNum + " : " + e.Message);
+				ShowPopup(2);
 			}
 		}
 		else 

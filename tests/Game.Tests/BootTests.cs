@@ -341,6 +341,23 @@ public class BootTests : BootSceneTest
     }
 
     [Fact]
+    public void AFailedBundleDownloadShowsTheNetworkPopupInsteadOfLoading()
+    {
+        ServerIpsForBuildKinds();
+        GameServer server = Server();
+        Ui();
+        LoginScreen();
+        Title title = TitleAnswered(server, Reply(1, TwoBundles));
+
+        title.OnClickPopup(new GameObject("2_yes_btn"));
+
+        Assert.True(RunUntil(() => server.RequestsFor(9001).Count == 1 && title.PopupPanel.activeSelf, 10f));
+        Assert.True(title.PopupBtn[2].activeSelf);
+        Assert.Empty(server.RequestsFor(9002));
+        Assert.DoesNotContain("LoadSceneAsync MainScene Additive", EngineLoop.SceneLog);
+    }
+
+    [Fact]
     public void KoreanFirstRunSavesTheTermsAgreementOnceBothAreTicked()
     {
         EncryptedPlayerPrefs.SetInt("APPLanguage", 0);
