@@ -33,6 +33,9 @@ public class VFX_GetReward : MonoBehaviour
 
 	bool isSound = false;
 
+	// End point the targets fly to on the current show.
+	Transform _MoveEndPos;
+
 	/// <summary>
 	/// Tweens start here on the frame after ShowEffect sets the flag, once the object is active and
 	/// the targets are reset.
@@ -81,6 +84,7 @@ public class VFX_GetReward : MonoBehaviour
 
 		// 타겟 초기화
 		TargetInitialization(_Target, _Light_VFX, _StartPos, _EndPos);
+		_MoveEndPos = _EndPos;
 
 		_isOnEnable = true;
 		isSound = true;
@@ -95,8 +99,9 @@ public class VFX_GetReward : MonoBehaviour
 		iTween.Stop(gameObject);
 		iTweenTargetStop(_Target);
 
-		// Uses _EndPos2 only to place the light. MoveX and MoveY still lerp toward _EndPos.
+		// Uses _EndPos2 to place the light, and MoveX and MoveY lerp toward _EndPos2.
 		TargetInitialization(_Target, _Light_VFX, _StartPos, _EndPos2);
+		_MoveEndPos = _EndPos2;
 		
 		_isOnEnable = true;
 		isSound = true;
@@ -166,16 +171,16 @@ public class VFX_GetReward : MonoBehaviour
 	private void MoveX(Vector2 _Value)
 	{
 		 _Target[(int)_Value.x].transform.position = new Vector3(
-			 Mathf.Lerp(_StartPos.transform.position.x , _EndPos.transform.position.x , _Value.y * _Value.y) , 
+			 Mathf.Lerp(_StartPos.transform.position.x , _MoveEndPos.position.x , _Value.y * _Value.y) , 
 			 _Target[(int)_Value.x].transform.position.y ,
-			 Mathf.Lerp(_StartPos.transform.position.z , _EndPos.transform.position.z , _Value.y)) ;
+			 Mathf.Lerp(_StartPos.transform.position.z , _MoveEndPos.position.z , _Value.y)) ;
 	}
 	
 	private void MoveY(Vector2 _Value)
 	{
 		 _Target[(int)_Value.x].transform.position = new Vector3(
 			_Target[(int)_Value.x].transform.position.x , 
-			 Mathf.Lerp(_StartPos.transform.position.y , _EndPos.transform.position.y , _Value.y) ,
+			 Mathf.Lerp(_StartPos.transform.position.y , _MoveEndPos.position.y , _Value.y) ,
 			 _Target[(int)_Value.x].transform.position.z) ;
 	}
 
