@@ -61,6 +61,8 @@ public class VFX_SetTheHook_GaugeGet : MonoBehaviour {
 		_SoundGO_pointGet.loop = false;
 		
 		_isPop = true;
+		_FTime = 0f;
+		_MoveValue = 0f;
 
 //tart 2016/03/21 Reel Upgrade.
         GetPointGauge.SetActive(false);
