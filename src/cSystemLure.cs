@@ -111,6 +111,7 @@ public class cSystemLure : GameSystem
 				gameData.Distance = 0.0f;
 				
 				StateManager.Instance().ChangeState(eState.state_Idle);
+				return;
 			}
             
             // During the help_4 tutorial a bite happens only inside ForceCatchDistance, and never
