@@ -87,8 +87,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                                 for (int i = 0; i < count; i++)
                                 {
                                     num2 = RF2UI_Control.instance().champsTopRanker.data.list[i].score;
-                                    bool flag = num2 != num3;
-                                    if (flag)
+                                    if (num2 != num3)
                                     {
                                         num = i + 1;
                                     }
@@ -232,7 +231,6 @@ public partial class RF2Facebook_Json : MonoBehaviour
                     if (ret == 1)
                     {
                         int count2 = dictionary2.Count;
-                        bool flag2;
                         // An empty list can come back either as no entries at all or as a single
                         // empty "0" entry. Both cases clear the packet and show the "no
                         // recommendations" popup.
@@ -243,8 +241,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         }
                         // The packet is null after the empty case above, so this check skips
                         // parsing. It also keeps SetFriendList from running on an empty list.
-                        flag2 = (count2 > 0 && instance3.recommandListPacket != null);
-                        if (flag2)
+                        if (count2 > 0 && instance3.recommandListPacket != null)
                         {
                             instance3.recommandListPacket.GetData = new List<Result_3002.Result_3002_Data>();
                             for (int l = 0; l < count2; l++)
@@ -317,12 +314,10 @@ public partial class RF2Facebook_Json : MonoBehaviour
             case 3011:
                 {
                     Friend_Panel instance4 = Friend_Panel.Instance;
-                    bool flag3 = ret == 1;
-                    if (flag3)
+                    if (ret == 1)
                     {
                         int count3 = dictionary2.Count;
-                        bool flag4 = count3 > 0;
-                        if (flag4)
+                        if (count3 > 0)
                         {
                             instance4.requestListPacket = new Result_3002();
                             instance4.requestListPacket.ret = ret;
@@ -358,8 +353,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                     {
                         // A "ret" of -1 means there are no requests. The panel is still refreshed
                         // and the invite badge is reset to zero.
-                        bool flag5 = ret == -1;
-                        if (flag5)
+                        if (ret == -1)
                         {
                             instance4.SetFriendList(m_iSocketKind);
                             this.mFriendEvent.SetInviteCount(0);
@@ -395,8 +389,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 {
                     this.result_Json_4013 = new Result_4013();
                     this.result_Json_4013.ret = ret;
-                    bool flag6 = ret == 0;
-                    if (flag6)
+                    if (ret == 0)
                     {
                         this.mFriendEvent.mRF2UI_Control.popup_control.ShowGeneralPopup(31, RF2UI_Popup_Control.PopupType.PB_OK);
                     }
@@ -411,8 +404,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         for (int n = 0; n < count4; n++)
                         {
                             helpMgr.isCompleteHelp[n] = false;
-                            bool flag7 = Convert.ToInt32(list[n]) == 1;
-                            if (flag7)
+                            if (Convert.ToInt32(list[n]) == 1)
                             {
                                 helpMgr.isCompleteHelp[n] = true;
                             }
@@ -432,8 +424,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 {
                     this.result_Json_4014 = new Result_4014();
                     this.result_Json_4014.ret = ret;
-                    bool flag8 = ret == 1;
-                    if (flag8)
+                    if (ret == 1)
                     {
                         HelpMgr.Instance().EndTalk();
                     }
@@ -454,8 +445,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                     if (bIsCheckAlbumQuest)
                     {
                         this.mFriendEvent.SetAlbumQuestDot(false);
-                        bool flag9 = this.result_Json_4015.ret == 1;
-                        if (flag9)
+                        if (this.result_Json_4015.ret == 1)
                         {
                             List<object> list2 = dictionary2["f_list"] as List<object>;
                             foreach (Dictionary<string, object> current in list2)
@@ -466,8 +456,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                                 // The goal grows with the rewards already claimed. For example,
                                 // fGoal 10 with get_reward 2 gives a target of 30 catches.
                                 num6 *= (num8 + 1);
-                                bool flag10 = num7 >= num6;
-                                if (flag10)
+                                if (num7 >= num6)
                                 {
                                     this.mFriendEvent.SetAlbumQuestDot(true);
                                     // One quest that is ready to claim is enough to show the dot,
@@ -479,8 +468,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                     }
                     else
                     {
-                        bool flag11 = this.result_Json_4015.ret == 1;
-                        if (flag11)
+                        if (this.result_Json_4015.ret == 1)
                         {
                             Player player = Player.Instance();
                             player.AlbumQuestInfo.ClearList();
@@ -530,8 +518,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 // The list is cleared before "ret" is checked, so a failed reply leaves the spot
                 // quest list empty.
                 this.mFriendEvent.mRF2UI_Control.spotAlbumQuestt_Mgr.ClearList();
-                bool flag12 = this.result_Json_4017.ret == 1;
-                if (flag12)
+                if (this.result_Json_4017.ret == 1)
                 {
                     List<object> list4 = dictionary2["q_list"] as List<object>;
                     foreach (Dictionary<string, object> current3 in list4)
@@ -553,8 +540,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
             }
             case 4018:
             {
-                bool flag13 = ret == 1;
-                if (flag13)
+                if (ret == 1)
                 {
                     // The reward type and value are read from the quest that is still current.
                     // They must be read before ChangeCurrentQuest replaces it below.
@@ -587,8 +573,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                     RF2UI_Control.instance().popup_control.SetRewardPopup_Value(currentRewardValue.ToString());
                     // Reward types 0 and 1 are currency. The flag passed to ShowRewardPopup
                     // separates them from the other reward types.
-                    bool flag14 = currentRewardType < 2;
-                    if (flag14)
+                    if (currentRewardType < 2)
                     {
                         RF2UI_Control.instance().popup_control.ShowRewardPopup(true);
                     }
@@ -610,8 +595,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 // The catch list is cleared before "ret" is checked, so a failed reply leaves it
                 // empty.
                 this.mFriendEvent.mRF2UI_Control.spotAlbumQuestt_Mgr.ClearCatchFishList();
-                bool flag15 = this.result_Json_4019.ret == 1;
-                if (flag15)
+                if (this.result_Json_4019.ret == 1)
                 {
                     List<object> list5 = dictionary2["fish_list"] as List<object>;
                     foreach (Dictionary<string, object> current4 in list5)
@@ -672,8 +656,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 {
                     result_Json_2070 = new Result_2070();
                     result_Json_2070.ret = ret;
-                    bool flag16 = result_Json_2070.ret == 1;
-                    if (flag16)
+                    if (result_Json_2070.ret == 1)
                     {
                         Player player3 = Player.Instance();
                         result_Json_2070.data.mailCount = int.Parse(dictionary2["mailCount"].ToString());
@@ -718,8 +701,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
             case 7200:
                 result_Json_7100 = new Result_7100();
                 result_Json_7100.ret = ret;
-                bool flag17 = this.mFriendEvent.mRF2UI_Control.TournamentList == null;
-                if (flag17)
+                if (this.mFriendEvent.mRF2UI_Control.TournamentList == null)
                 {
                     this.mFriendEvent.mRF2UI_Control.TournamentList = new List<TournamentData>();
                 }
@@ -727,8 +709,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 this.mFriendEvent.mRF2UI_Control.TournamentList.Clear();
                 if (result_Json_7100.ret == 1)
                 {
-                    bool flag18 = this.mFriendEvent.mRF2UI_Control.CurrentTournament == null;
-                    if (flag18)
+                    if (this.mFriendEvent.mRF2UI_Control.CurrentTournament == null)
                     {
                         this.mFriendEvent.mRF2UI_Control.CurrentTournament = new TournamentData();
                     }
@@ -744,15 +725,13 @@ public partial class RF2Facebook_Json : MonoBehaviour
                     }
                     this.mFriendEvent.mRF2UI_Control.SetTournamentAlram();
                 }
-                bool flag19 = m_iSocketKind == 7100;
-                if (flag19)
+                if (m_iSocketKind == 7100)
                 {
                     GlobalData.Instance().ServerStateStep = 1;
                 }
                 else
                 {
-                    bool flag20 = this.mFriendEvent.mRF2UI_Control.TournamentList.Count > 0;
-                    if (flag20)
+                    if (this.mFriendEvent.mRF2UI_Control.TournamentList.Count > 0)
                     {
                         // Only fetches my ranking when there are open tournaments; otherwise it
                         // goes straight to the results list (7106).
@@ -771,15 +750,13 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 int num11 = this.result_Json_7105.ret;
                 if (num11 != 0)
                 {
-                    bool flag21 = this.result_Json_7105.ret == 1;
-                    if (flag21)
+                    if (this.result_Json_7105.ret == 1)
                     {
                         // tourRankingType selects which list the per-index "myRankN"/"myScoreN"
                         // keys apply to. A value of 0 means the open tournaments, and any other
                         // value means the finished ones. The server must send one key pair for
                         // each list entry.
-                        bool flag22 = this.tourRankingType == 0;
-                        if (flag22)
+                        if (this.tourRankingType == 0)
                         {
                             int count6 = this.mFriendEvent.mRF2UI_Control.TournamentList.Count;
                             for (int num12 = 0; num12 < count6; num12++)
@@ -874,16 +851,13 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 this.result_Json_7104 = new Result_7104();
                 this.result_Json_7104.ret = ret;
                 // A "ret" of 2 carries the same ranking data as 1, so both are parsed.
-                bool flag24 = this.result_Json_7104.ret == 1 || this.result_Json_7104.ret == 2;
-                if (flag24)
+                if (this.result_Json_7104.ret == 1 || this.result_Json_7104.ret == 2)
                 {
-                    bool flag25 = this.mFriendEvent.mRF2UI_Control.TournamentRanking == null;
-                    if (flag25)
+                    if (this.mFriendEvent.mRF2UI_Control.TournamentRanking == null)
                     {
                         this.mFriendEvent.mRF2UI_Control.TournamentRanking = new TournamentRankData();
                     }
-                    bool flag26 = this.mFriendEvent.mRF2UI_Control.TournamentRanking.rankList == null;
-                    if (flag26)
+                    if (this.mFriendEvent.mRF2UI_Control.TournamentRanking.rankList == null)
                     {
                         this.mFriendEvent.mRF2UI_Control.TournamentRanking.rankList = new List<RankData>();
                     }
@@ -1126,8 +1100,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                     // less than the number of data keys. For example, 4 keys means gifts "0".."2".
                     this.m_iGetTodayPcount = int.Parse(dictionary2["getCount"].ToString());
                     int num15 = dictionary2.Count - 1;
-                    bool flag30 = num15 > 0;
-                    if (flag30)
+                    if (num15 > 0)
                     {
                         Result_3005.Result_3005_Data[] array = new Result_3005.Result_3005_Data[num15];
                         for (int num16 = 0; num16 < num15; num16++)
@@ -1246,8 +1219,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
             case 4000:
                 result_Json_4000 = new Result_4000();
                 result_Json_4000.ret = ret;
-                bool flag31 = result_Json_4000.ret == 1;
-                if (flag31)
+                if (result_Json_4000.ret == 1)
                 {
                     result_Json_4000.data.energy = int.Parse(dictionary2["energy"].ToString());
                     result_Json_4000.data.energytime = dictionary2["energytime"];
@@ -1339,11 +1311,9 @@ public partial class RF2Facebook_Json : MonoBehaviour
                     case 1:
                         {
                             int count8 = dictionary2.Count;
-                            bool flag32 = count8 > 0;
-                            if (flag32)
+                            if (count8 > 0)
                             {
-                                bool flag33 = this.list_4004 == null;
-                                if (flag33)
+                                if (this.list_4004 == null)
                                 {
                                     this.list_4004 = new List<Result_4004.Result_4004_Data>();
                                 }
@@ -1390,15 +1360,12 @@ public partial class RF2Facebook_Json : MonoBehaviour
             {
                 this.result_Json_4008 = new Result_4008();
                 this.result_Json_4008.ret = ret;
-                bool flag34 = this.result_Json_4008.ret == 1;
-                if (flag34)
+                if (this.result_Json_4008.ret == 1)
                 {
                     int count9 = dictionary2.Count;
-                    bool flag35 = count9 > 0;
-                    if (flag35)
+                    if (count9 > 0)
                     {
-                        bool flag36 = this.result_Json_4008.storeData == null;
-                        if (flag36)
+                        if (this.result_Json_4008.storeData == null)
                         {
                             this.result_Json_4008.storeData = new List<Result_4008.Result_4008_Data>();
                         }
@@ -1423,16 +1390,14 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         // Prices are applied in blocks by shop index, and each block starts at its
                         // own base value. An entry is used only when it exists and its price ([1])
                         // is above zero.
-                        bool flag37 = this.result_Json_4008.storeData.Count > 0;
-                        if (flag37)
+                        if (this.result_Json_4008.storeData.Count > 0)
                         {
                             Player player6 = Player.Instance();
                             int[] array2 = new int[2];
                             for (int num21 = 0; num21 < 8; num21++)
                             {
                                 array2 = this.result_Json_4008.GetStoreInfo_Sales_Price(1000500 + num21);
-                                bool flag38 = array2 != null && array2[1] > 0;
-                                if (flag38)
+                                if (array2 != null && array2[1] > 0)
                                 {
                                     ShopInvenMgr.Instance.SetTackleBoxPrice(num21, array2[0], array2[1]);
                                 }
@@ -1440,8 +1405,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             for (int num22 = 0; num22 < 6; num22++)
                             {
                                 array2 = this.result_Json_4008.GetStoreInfo_Sales_Price(1001000 + num22);
-                                bool flag39 = array2 != null && array2[1] > 0;
-                                if (flag39)
+                                if (array2 != null && array2[1] > 0)
                                 {
                                     player6.FishTanks.SetUpgradeCost(num22, array2[1]);
                                 }
@@ -1449,21 +1413,18 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             for (int num23 = 0; num23 < 10; num23++)
                             {
                                 array2 = this.result_Json_4008.GetStoreInfo_Sales_Price(1002000 + num23);
-                                bool flag40 = array2 != null && array2[1] > 0;
-                                if (flag40)
+                                if (array2 != null && array2[1] > 0)
                                 {
                                     player6.InstantFishTankUp[num23] = array2[1];
                                 }
                             }
                             array2 = this.result_Json_4008.GetStoreInfo_Sales_Price(1003000);
-                            bool flag41 = array2 != null && array2[1] > 0;
-                            if (flag41)
+                            if (array2 != null && array2[1] > 0)
                             {
                                 player6.QuickItemPrice417 = array2[1];
                             }
                             array2 = this.result_Json_4008.GetStoreInfo_Sales_Price(1003001);
-                            bool flag42 = array2 != null && array2[1] > 0;
-                            if (flag42)
+                            if (array2 != null && array2[1] > 0)
                             {
                                 player6.QuickItemPrice418 = array2[1];
                             }
@@ -1474,8 +1435,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             for (int num27 = 0; num27 < num24; num27++)
                             {
                                 RodData rodDataFromIndex = player7.Inventory.GetRodDataFromIndex(num27);
-                                bool flag43 = rodDataFromIndex != null;
-                                if (flag43)
+                                if (rodDataFromIndex != null)
                                 {
                                     // Rods, lines and lures use their item id + 1000000 as the
                                     // shop index. Unlike the blocks above, there is no null check
@@ -1489,8 +1449,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             for (int num28 = 0; num28 < num25; num28++)
                             {
                                 LineData lineDataFromIndex = player7.Inventory.GetLineDataFromIndex(num28);
-                                bool flag44 = lineDataFromIndex != null;
-                                if (flag44)
+                                if (lineDataFromIndex != null)
                                 {
                                     array2 = this.result_Json_4008.GetStoreInfo_Sales_Price((int)lineDataFromIndex.id + 1000000);
                                     lineDataFromIndex.Sales = array2[0];
@@ -1501,8 +1460,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             for (int num29 = 0; num29 < num26; num29++)
                             {
                                 LureData lureDataFromIndex = player7.Inventory.GetLureDataFromIndex(num29);
-                                bool flag45 = lureDataFromIndex != null;
-                                if (flag45)
+                                if (lureDataFromIndex != null)
                                 {
                                     array2 = this.result_Json_4008.GetStoreInfo_Sales_Price((int)lureDataFromIndex.id + 1000000);
                                     lureDataFromIndex.Sales = array2[0];
@@ -1514,8 +1472,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             for (int num30 = 0; num30 < reelListCount; num30++)
                             {
                                 ReelData reelDataFromIndex = player7.Inventory.GetReelDataFromIndex(num30);
-                                bool flag46 = reelDataFromIndex != null;
-                                if (flag46)
+                                if (reelDataFromIndex != null)
                                 {
                                     // Reels use a shop index based on reel ids starting at 800.
                                     // For example, reel id 802 maps to 1000402.
@@ -1585,8 +1542,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
             {
                 result_Json_4010 = new Result_4010();
                 result_Json_4010.ret = ret;
-                bool flag47 = obj != null;
-                if (flag47)
+                if (obj != null)
                 {
                     result_Json_4010.error = int.Parse(obj.ToString());
                 }
@@ -1594,8 +1550,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 {
                     result_Json_4010.error = 0;
                 }
-                bool flag48 = obj2 != null;
-                if (flag48)
+                if (obj2 != null)
                 {
                     int count10 = dictionary2.Count;
                     for (int num35 = 0; num35 < count10; num35++)
@@ -1646,8 +1601,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         {
                             // Types 1000 and 1001 hand off to the gacha screen, and the mail list
                             // is not refreshed here.
-                            bool flag49 = this.m_iRewardType == 1000 || this.m_iRewardType == 1001;
-                            if (flag49)
+                            if (this.m_iRewardType == 1000 || this.m_iRewardType == 1001)
                             {
                                 Result_5015 result_ = JsonReader.Deserialize<Result_5015>(wwwData);
                                 GotchaUI.GotchaByMail(this.m_iRewardType, result_.data);
@@ -1664,8 +1618,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         break;
                 }
                 // Any positive "ret", including the 2 and 3 error popups, refreshes the mail list.
-                bool flag50 = this.result_Json_4011.ret > 0;
-                if (flag50)
+                if (this.result_Json_4011.ret > 0)
                 {
                     this.GetMailList();
                     return;
@@ -1675,8 +1628,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
             {
                 this.result_Json_4012 = new Result_4012();
                 this.result_Json_4012.ret = ret;
-                bool flag51 = obj != null;
-                if (flag51)
+                if (obj != null)
                 {
                     this.result_Json_4012.error = int.Parse(obj.ToString());
                 }
@@ -1684,8 +1636,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 {
                     this.result_Json_4012.error = 0;
                 }
-                bool flag52 = obj2 != null;
-                if (flag52)
+                if (obj2 != null)
                 {
                     this.result_Json_4012.newMail = int.Parse(dictionary2["newMail"].ToString());
                     this.result_Json_4012.month = int.Parse(dictionary2["month"].ToString());
@@ -1704,8 +1655,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         })] as Dictionary<string, object>;
                         this.result_Json_4012.addList(int.Parse(dictionary12["rewardId"].ToString()), int.Parse(dictionary12["rewardAmount"].ToString()));
                     }
-                    bool flag53 = ret == 1;
-                    if (flag53)
+                    if (ret == 1)
                     {
                         // The special popup appears only while the flag is 1 and the day is below
                         // 8.
@@ -1877,16 +1827,14 @@ public partial class RF2Facebook_Json : MonoBehaviour
                     int reelSkinType = equipReelData.id - 800;
                     SettingData.Instance().reelSkinType = reelSkinType;
                     ReelSkin reelSkin = UnityEngine.Object.FindObjectOfType(typeof(ReelSkin)) as ReelSkin;
-                    bool flag54 = reelSkin != null;
-                    if (flag54)
+                    if (reelSkin != null)
                     {
                         reelSkin.skinType = SettingData.Instance().reelSkinType;
                         reelSkin.SetNomalSkin();
                     }
                     // A negative m_Equip_type_i marks the initial loadout load, which then fetches
                     // the shop prices.
-                    bool flag55 = this.m_Equip_type_i < 0;
-                    if (flag55)
+                    if (this.m_Equip_type_i < 0)
                     {
                         this.GetShopPriceInfo(1);
                     }
@@ -1942,16 +1890,13 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             player10.Inventory.AddLureByID(this.m_Equip_id_i, this.result_Json_5004.data.rIndex, this.result_Json_5004.data.rCount - remainLureCount);
                             player10.Inventory.EquipLureByID(this.m_Equip_id_i);
                             LureManager lureManager = LureManager.Instance();
-                            bool flag56 = lureManager != null;
-                            if (flag56)
+                            if (lureManager != null)
                             {
-                                bool flag57 = lureManager.lureData != null;
-                                if (flag57)
+                                if (lureManager.lureData != null)
                                 {
                                     // The active lure object is refreshed only when the equipped
                                     // id changed, or when no lure is loaded.
-                                    bool flag58 = player10.Inventory.m_iEquipLureID != (int)lureManager.lureData.id;
-                                    if (flag58)
+                                    if (player10.Inventory.m_iEquipLureID != (int)lureManager.lureData.id)
                                     {
                                         lureManager.ChangeLure();
                                     }
@@ -2013,18 +1958,15 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             result_Json_5006.data.itemAmounts[num44] = Convert.ToInt32(list12[num44]);
                         }
                         RF2UI_Control.instance().SendLogItemMgr("ITEM_PURCHASE_Energy", this.m_Equip_shopIndex, 1);
-                        bool flag59 = this.m_Equip_type_i == 2;
-                        if (flag59)
+                        if (this.m_Equip_type_i == 2)
                         {
                             this.mFriendEvent.mRF2UI_Control.popup_control.SetBuyKind(1);
                         }
-                        bool flag60 = this.m_Equip_type_i == 0;
-                        if (flag60)
+                        if (this.m_Equip_type_i == 0)
                         {
                             this.mFriendEvent.mRF2UI_Control.popup_control.SetBuyGetEffectKind(1);
                         }
-                        bool flag61 = this.m_Equip_type_i == 1;
-                        if (flag61)
+                        if (this.m_Equip_type_i == 1)
                         {
                             this.mFriendEvent.mRF2UI_Control.popup_control.SetBuyGetEffectKind(2);
                         }
@@ -2039,25 +1981,21 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             // itemAmounts are listed from item 408 upward. The first three entries
                             // also update buff icons in the order 2, 0, 1.
                             player11.SetItem(408 + num45, result_Json_5006.data.itemAmounts[num45]);
-                            bool flag62 = num45 == 0;
-                            if (flag62)
+                            if (num45 == 0)
                             {
                                 this.mFriendEvent.mRF2UI_Control.BuffIconView_Grp[2].SetCount(result_Json_5006.data.itemAmounts[num45]);
                             }
                             else
                             {
-                                bool flag63 = num45 == 1 || num45 == 2;
-                                if (flag63)
+                                if (num45 == 1 || num45 == 2)
                                 {
                                     this.mFriendEvent.mRF2UI_Control.BuffIconView_Grp[num45 - 1].SetCount(result_Json_5006.data.itemAmounts[num45]);
                                 }
                             }
                         }
-                        bool flag64 = this.m_Equip_type_i == 2;
-                        if (flag64)
+                        if (this.m_Equip_type_i == 2)
                         {
-                            bool flag65 = GameMain.Instance().CurrentScene == GameMain.SceneNum.MapSelect;
-                            if (flag65)
+                            if (GameMain.Instance().CurrentScene == GameMain.SceneNum.MapSelect)
                             {
                                 bool activeSelf2 = this.mFriendEvent.mRF2UI_Control.Root_grp[8].activeSelf;
                                 if (activeSelf2)
@@ -2065,8 +2003,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                                     this.mFriendEvent.mRF2UI_Control.SetItemSlotCount();
                                     // Buying shop item 1000706 during help talk 9 moves the
                                     // tutorial on.
-                                    bool flag66 = this.m_Equip_shopIndex == 1000706 && HelpMgr.Instance().CheckPlayingTalk(9);
-                                    if (flag66)
+                                    if (this.m_Equip_shopIndex == 1000706 && HelpMgr.Instance().CheckPlayingTalk(9))
                                     {
                                         HelpMgr.Instance().NextTalk();
                                     }
@@ -2074,14 +2011,12 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             }
                             else
                             {
-                                bool flag67 = GameMain.Instance().CurrentScene == GameMain.SceneNum.Battle;
-                                if (flag67)
+                                if (GameMain.Instance().CurrentScene == GameMain.SceneNum.Battle)
                                 {
                                     // In battle, the bought item is switched on at once. 1000700
                                     // is the reel item, 1000701 is peromon and 1000702 is the
                                     // lucky item, each with its own icon slot.
-                                    bool flag68 = this.m_Equip_shopIndex == 1000700;
-                                    if (flag68)
+                                    if (this.m_Equip_shopIndex == 1000700)
                                     {
                                         player11.UseReelItem = true;
                                         player11.ChangeUseItemState(GlobalData.Instance().UserIndexID, 0, player11.UseReelItem);
@@ -2089,8 +2024,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                                     }
                                     else
                                     {
-                                        bool flag69 = this.m_Equip_shopIndex == 1000701;
-                                        if (flag69)
+                                        if (this.m_Equip_shopIndex == 1000701)
                                         {
                                             player11.UsePeromon = true;
                                             player11.ChangeUseItemState(GlobalData.Instance().UserIndexID, 1, player11.UsePeromon);
@@ -2098,8 +2032,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                                         }
                                         else
                                         {
-                                            bool flag70 = this.m_Equip_shopIndex == 1000702;
-                                            if (flag70)
+                                            if (this.m_Equip_shopIndex == 1000702)
                                             {
                                                 player11.UseLuckyItem = true;
                                                 player11.ChangeUseItemState(GlobalData.Instance().UserIndexID, 2, player11.UseLuckyItem);
@@ -2113,8 +2046,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         break;
                     }
                     default:
-                        bool flag71 = this.m_Equip_shopIndex == 1000706;
-                        if (flag71)
+                        if (this.m_Equip_shopIndex == 1000706)
                         {
                             // A failed purchase of 1000706 also closes the tutorial help.
                             HelpMgr.Instance().CloseHelp();
@@ -2174,8 +2106,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
             case 5017:
             {
                 Result_5017 result_5 = JsonReader.Deserialize<Result_5017>(wwwData);
-                bool flag72 = result_5.ret == 1;
-                if (flag72)
+                if (result_5.ret == 1)
                 {
                     Player player13 = Player.Instance();
                     int count13 = result_5.data.map_list.Count;
@@ -2184,14 +2115,12 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         int mapindex = result_5.data.map_list[num46].mapIndex;
                         // Map indexes of 100 and above are the extra maps; the value modulo 100 is
                         // the slot. For example, 103 is extra map 3.
-                        bool flag73 = mapindex < 100;
-                        if (flag73)
+                        if (mapindex < 100)
                         {
                             player13.MapOpenState_Normal[mapindex] = result_5.data.map_list[num46].opened;
                             // A map the player's rank already qualifies for is shown as opened
                             // even when the server reports 0.
-                            bool flag74 = player13.Rank >= RF2UI_Control.instance().aRequireRank[mapindex] && player13.MapOpenState_Normal[mapindex] == 0;
-                            if (flag74)
+                            if (player13.Rank >= RF2UI_Control.instance().aRequireRank[mapindex] && player13.MapOpenState_Normal[mapindex] == 0)
                             {
                                 player13.MapOpenState_Normal[mapindex] = 1;
                             }
@@ -2200,8 +2129,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         {
                             mapindex %= 100;
                             player13.MapOpenState_Ex[mapindex] = result_5.data.map_list[num46].opened;
-                            bool flag75 = player13.Rank >= RF2UI_Control.instance().aRequireRankEx[mapindex] && player13.MapOpenState_Ex[mapindex] == 0;
-                            if (flag75)
+                            if (player13.Rank >= RF2UI_Control.instance().aRequireRankEx[mapindex] && player13.MapOpenState_Ex[mapindex] == 0)
                             {
                                 player13.MapOpenState_Ex[mapindex] = 1;
                             }
@@ -2219,16 +2147,14 @@ public partial class RF2Facebook_Json : MonoBehaviour
             case 5018:
             {
                 Result_5018 result_5018 = JsonReader.Deserialize<Result_5018>(wwwData);
-                bool flag76 = result_5018.ret == 1;
-                if (flag76)
+                if (result_5018.ret == 1)
                 {
                     Player player14 = Player.Instance();
                     int count14 = result_5018.data.map_list.Count;
                     for (int num47 = 0; num47 < count14; num47++)
                     {
                         int mapindex2 = result_5018.data.map_list[num47].mapIndex;
-                        bool flag77 = mapindex2 < 100;
-                        if (flag77)
+                        if (mapindex2 < 100)
                         {
                             player14.MapOpenState_Normal[mapindex2] = result_5018.data.map_list[num47].opened;
                         }
@@ -2315,8 +2241,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                                 string size = string.Format("{0:f2}", GameData.Instance().fishData.Size);
                                 Game_FishTank_IN(GameData.Instance().fishData.id.ToString(), size);
                                 mFriendEvent.mRF2UI_Control.popup_control.SetBuyKind(1);
-                                bool flag78 = player15.FishTanks.Level < player15.FishTanks.MaxLevel;
-                                if (flag78)
+                                if (player15.FishTanks.Level < player15.FishTanks.MaxLevel)
                                 {
                                     mFriendEvent.mRF2UI_Control.popup_control.ShowGeneralPopup(7, RF2UI_Popup_Control.PopupType.PB_OK);
                                 }
@@ -2356,24 +2281,20 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         Player player16 = Player.Instance();
                         player16.GetTempCoins = result_Json_5009.data.SC;
                         player16.GetTempBucks = result_Json_5009.data.coin;
-                        bool flag79 = this.m_iEquip_Rid > -1;
-                        if (flag79)
+                        if (this.m_iEquip_Rid > -1)
                         {
                             RodData rodDataFromID3 = player16.Inventory.GetRodDataFromID(this.m_iEquip_Rid);
                             // The daily mission counts only when the item was actually damaged.
-                            bool flag80 = rodDataFromID3.CurDuration < rodDataFromID3.CurMaxDuration;
-                            if (flag80)
+                            if (rodDataFromID3.CurDuration < rodDataFromID3.CurMaxDuration)
                             {
                                 this.mFriendEvent.mRF2UI_Control.mDailyMissionEvent.CheckDailyMission(1);
                             }
                             rodDataFromID3.CurDuration = rodDataFromID3.CurMaxDuration;
                         }
-                        bool flag81 = this.m_iEquip_Lid > -1;
-                        if (flag81)
+                        if (this.m_iEquip_Lid > -1)
                         {
                             LineData lineDataFromID3 = player16.Inventory.GetLineDataFromID(this.m_iEquip_Lid);
-                            bool flag82 = lineDataFromID3.CurDuration < lineDataFromID3.CurMaxDuration;
-                            if (flag82)
+                            if (lineDataFromID3.CurDuration < lineDataFromID3.CurMaxDuration)
                             {
                                 this.mFriendEvent.mRF2UI_Control.mDailyMissionEvent.CheckDailyMission(1);
                             }
@@ -2406,14 +2327,11 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         player17.Inventory.AddLureByID(lID, result, 1);
                         player17.Inventory.EquipLureByID(lID);
                         LureManager lureManager2 = LureManager.Instance();
-                        bool flag83 = lureManager2 != null;
-                        if (flag83)
+                        if (lureManager2 != null)
                         {
-                            bool flag84 = lureManager2.lureData != null;
-                            if (flag84)
+                            if (lureManager2.lureData != null)
                             {
-                                bool flag85 = player17.Inventory.m_iEquipLureID != (int)lureManager2.lureData.id;
-                                if (flag85)
+                                if (player17.Inventory.m_iEquipLureID != (int)lureManager2.lureData.id)
                                 {
                                     lureManager2.ChangeLure();
                                 }
@@ -2538,8 +2456,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
             case 6019:
             {
                 Result_6019 result_6019 = JsonReader.Deserialize<Result_6019>(wwwData);
-                bool flag86 = result_6019.ret == 1;
-                if (flag86)
+                if (result_6019.ret == 1)
                 {
                     int count15 = result_6019.data.questList.Count;
                     Player player19 = Player.Instance();
@@ -2551,8 +2468,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         int rewardID2 = result_6019.data.questList[num49].rewardID;
                         int rewardCnt2 = result_6019.data.questList[num49].rewardCnt;
                         // Quest ids below 10000 are rank quests; higher ids are map quests.
-                        bool flag87 = questID3 < 10000;
-                        if (flag87)
+                        if (questID3 < 10000)
                         {
                             this.mFriendEvent.mRF2UI_Control.rankQuest_Mamanger.SetSyncParameter(questID3, progressCol, rewardID2, rewardCnt2);
                         }
@@ -2591,11 +2507,9 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         player20.SetEnergyAlarm();
                         // When m_qEnd is 1, the quest reward was claimed. Otherwise only progress
                         // was synced, and completed quests are queued for display.
-                        bool flag88 = this.m_qEnd == 1;
-                        if (flag88)
+                        if (this.m_qEnd == 1)
                         {
-                            bool flag89 = this.m_qType < 0;
-                            if (flag89)
+                            if (this.m_qType < 0)
                             {
                                 this.mFriendEvent.mRF2UI_Control.rankQuest_Mamanger.ChangeQuestNumber();
                                 bool activeSelf5 = NGUITools.GetActive(this.mFriendEvent.mRF2UI_Control.popup_control.Popup_030_Queset_Panel.Root);
@@ -2614,8 +2528,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                                 // m_qType is encoded as map×100 + mode, below 1000. For example,
                                 // 103 is map 3 in mode 1. Values of 1000 and above are daily
                                 // missions.
-                                bool flag90 = this.m_qType < 1000;
-                                if (flag90)
+                                if (this.m_qType < 1000)
                                 {
                                     int num50 = this.m_qType % 100;
                                     int num51 = this.m_qType / 100;
@@ -2638,30 +2551,25 @@ public partial class RF2Facebook_Json : MonoBehaviour
                                 }
                             }
                             // Daily missions show no reward popup.
-                            bool flag91 = this.m_qType < 1000;
-                            if (flag91)
+                            if (this.m_qType < 1000)
                             {
                                 this.mFriendEvent.mRF2UI_Control.popup_control.ShowRewardPopup(true);
                             }
                         }
                         else
                         {
-                            bool flag92 = this.mFriendEvent.mRF2UI_Control.popup_control.showQuestList == null;
-                            if (flag92)
+                            if (this.mFriendEvent.mRF2UI_Control.popup_control.showQuestList == null)
                             {
                                 this.mFriendEvent.mRF2UI_Control.popup_control.showQuestList = new List<Class_QuestShowLIst>();
                                 this.mFriendEvent.mRF2UI_Control.popup_control.showQuestList.Clear();
                             }
-                            bool flag93 = this.m_qType < 0;
-                            if (flag93)
+                            if (this.m_qType < 0)
                             {
-                                bool flag94 = this.mFriendEvent.mRF2UI_Control.rankQuest_Mamanger.IsComplete();
-                                if (flag94)
+                                if (this.mFriendEvent.mRF2UI_Control.rankQuest_Mamanger.IsComplete())
                                 {
                                     // While the quest window is closed, completions are queued;
                                     // while it is open, they are shown at once.
-                                    bool flag95 = !this.mFriendEvent.mRF2UI_Control.popup_control.Popup_030_Queset_Panel.Root.activeSelf;
-                                    if (flag95)
+                                    if (!this.mFriendEvent.mRF2UI_Control.popup_control.Popup_030_Queset_Panel.Root.activeSelf)
                                     {
                                         this.mFriendEvent.mRF2UI_Control.popup_control.showQuestList.Add(new Class_QuestShowLIst(1, 0, 0));
                                     }
@@ -2673,16 +2581,14 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             }
                             else
                             {
-                                bool flag96 = this.m_qType < 1000;
-                                if (flag96)
+                                if (this.m_qType < 1000)
                                 {
                                     int num52 = this.m_qType % 100;
                                     int num53 = this.m_qType / 100;
                                     bool mapQuestFishState_Clear = player20.GetMapQuestFishState_Clear(num52, num53);
                                     if (mapQuestFishState_Clear)
                                     {
-                                        bool flag97 = !this.mFriendEvent.mRF2UI_Control.popup_control.Popup_030_Queset_Panel.Root.activeSelf;
-                                        if (flag97)
+                                        if (!this.mFriendEvent.mRF2UI_Control.popup_control.Popup_030_Queset_Panel.Root.activeSelf)
                                         {
                                             this.mFriendEvent.mRF2UI_Control.popup_control.showQuestList.Add(new Class_QuestShowLIst(2, num52, num53));
                                         }
@@ -2701,14 +2607,12 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         break;
                     }
                     default:
-                        bool flag98 = this.m_qEnd == 1;
-                        if (flag98)
+                        if (this.m_qEnd == 1)
                         {
                             Support.StopIndicator();
                             // A "ret" of 6 is handled by the back-key check instead of the error
                             // popup.
-                            bool flag99 = result_6020.ret == 6;
-                            if (flag99)
+                            if (result_6020.ret == 6)
                             {
                                 RF2UI_Control.instance().popup_control.CheckBackKeyQuest_030();
                             }
@@ -2752,11 +2656,9 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         player21.Energy = result_Json_6001.data.myEnergy;
                         player21.EnergyTime = long.Parse(result_Json_6001.data.myEnergyTime.ToString());
                         Player.Instance().SetEnergyAlarm();
-                        bool flag100 = this.m_qEnd == 1;
-                        if (flag100)
+                        if (this.m_qEnd == 1)
                         {
-                            bool flag101 = this.m_qType < 0;
-                            if (flag101)
+                            if (this.m_qType < 0)
                             {
                                 this.mFriendEvent.mRF2UI_Control.rankQuest_Mamanger.ChangeQuestNumber();
                                 bool activeSelf7 = RF2UI_Control.instance().Root_grp[8].activeSelf;
@@ -2775,8 +2677,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                                 // This code uses a different numbering than 6020. Types 0..6 are
                                 // normal maps, 7..13 are extra maps (type − 7), and 14 and above
                                 // are daily missions.
-                                bool flag102 = this.m_qType < 7;
-                                if (flag102)
+                                if (this.m_qType < 7)
                                 {
                                     player21.SetMapQuestChange(this.m_qType, 0);
                                     bool activeSelf8 = RF2UI_Control.instance().Root_grp[8].activeSelf;
@@ -2792,8 +2693,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                                 }
                                 else
                                 {
-                                    bool flag103 = this.m_qType < 14;
-                                    if (flag103)
+                                    if (this.m_qType < 14)
                                     {
                                         player21.SetMapQuestChange(this.m_qType - 7, 1);
                                         bool activeSelf9 = RF2UI_Control.instance().Root_grp[8].activeSelf;
@@ -2814,28 +2714,23 @@ public partial class RF2Facebook_Json : MonoBehaviour
                                     }
                                 }
                             }
-                            bool flag104 = this.m_qType < 14;
-                            if (flag104)
+                            if (this.m_qType < 14)
                             {
                                 this.mFriendEvent.mRF2UI_Control.popup_control.ShowRewardPopup(true);
                             }
                         }
                         else
                         {
-                            bool flag105 = this.mFriendEvent.mRF2UI_Control.popup_control.showQuestList == null;
-                            if (flag105)
+                            if (this.mFriendEvent.mRF2UI_Control.popup_control.showQuestList == null)
                             {
                                 this.mFriendEvent.mRF2UI_Control.popup_control.showQuestList = new List<Class_QuestShowLIst>();
                                 this.mFriendEvent.mRF2UI_Control.popup_control.showQuestList.Clear();
                             }
-                            bool flag106 = this.m_qType < 0;
-                            if (flag106)
+                            if (this.m_qType < 0)
                             {
-                                bool flag107 = this.mFriendEvent.mRF2UI_Control.rankQuest_Mamanger.IsComplete();
-                                if (flag107)
+                                if (this.mFriendEvent.mRF2UI_Control.rankQuest_Mamanger.IsComplete())
                                 {
-                                    bool flag108 = !this.mFriendEvent.mRF2UI_Control.popup_control.Popup_030_Queset_Panel.Root.activeSelf;
-                                    if (flag108)
+                                    if (!this.mFriendEvent.mRF2UI_Control.popup_control.Popup_030_Queset_Panel.Root.activeSelf)
                                     {
                                         this.mFriendEvent.mRF2UI_Control.popup_control.showQuestList.Add(new Class_QuestShowLIst(1, 0, 0));
                                     }
@@ -2847,14 +2742,12 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             }
                             else
                             {
-                                bool flag109 = this.m_qType < 7;
-                                if (flag109)
+                                if (this.m_qType < 7)
                                 {
                                     bool mapQuestFishState_Clear2 = player21.GetMapQuestFishState_Clear(this.m_qType, 0);
                                     if (mapQuestFishState_Clear2)
                                     {
-                                        bool flag110 = !this.mFriendEvent.mRF2UI_Control.popup_control.Popup_030_Queset_Panel.Root.activeSelf;
-                                        if (flag110)
+                                        if (!this.mFriendEvent.mRF2UI_Control.popup_control.Popup_030_Queset_Panel.Root.activeSelf)
                                         {
                                             this.mFriendEvent.mRF2UI_Control.popup_control.showQuestList.Add(new Class_QuestShowLIst(2, this.m_qType, 0));
                                         }
@@ -2866,14 +2759,12 @@ public partial class RF2Facebook_Json : MonoBehaviour
                                 }
                                 else
                                 {
-                                    bool flag111 = this.m_qType < 14;
-                                    if (flag111)
+                                    if (this.m_qType < 14)
                                     {
                                         bool mapQuestFishState_Clear3 = player21.GetMapQuestFishState_Clear(this.m_qType - 7, 1);
                                         if (mapQuestFishState_Clear3)
                                         {
-                                            bool flag112 = !this.mFriendEvent.mRF2UI_Control.popup_control.Popup_030_Queset_Panel.Root.activeSelf;
-                                            if (flag112)
+                                            if (!this.mFriendEvent.mRF2UI_Control.popup_control.Popup_030_Queset_Panel.Root.activeSelf)
                                             {
                                                 this.mFriendEvent.mRF2UI_Control.popup_control.showQuestList.Add(new Class_QuestShowLIst(2, this.m_qType - 7, 1));
                                             }
@@ -2892,8 +2783,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         }
                         break;
                     default:
-                        bool flag113 = this.m_qEnd == 1;
-                        if (flag113)
+                        if (this.m_qEnd == 1)
                         {
                             Support.StopIndicator();
                             this.mFriendEvent.mRF2UI_Control.popup_control.ShowGeneralPopup(32, RF2UI_Popup_Control.PopupType.PB_OK);
@@ -2905,11 +2795,9 @@ public partial class RF2Facebook_Json : MonoBehaviour
             {
                 this.result_Json_6002 = new Result_6002();
                 this.result_Json_6002.ret = ret;
-                bool flag114 = this.result_Json_6002.ret == 1;
-                if (flag114)
+                if (this.result_Json_6002.ret == 1)
                 {
-                    bool flag115 = this.list_fishAlbum == null;
-                    if (flag115)
+                    if (this.list_fishAlbum == null)
                     {
                         this.list_fishAlbum = new List<Result_6002.Result_6002_Data>();
                     }
@@ -2925,8 +2813,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         this.list_fishAlbum.Add(new Result_6002.Result_6002_Data(long.Parse(dictionary14["fishid"].ToString()), dictionary14["fishrecord"].ToString()));
                     }
                     int count17 = this.list_fishAlbum.Count;
-                    bool flag116 = count17 > 0;
-                    if (flag116)
+                    if (count17 > 0)
                     {
                         Player player22 = Player.Instance();
                         int num55 = 0;
@@ -2938,8 +2825,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             num55 = int.Parse(this.list_fishAlbum[num58].fishid.ToString());
                             num57 = (int)GlobalData.Instance().GetFishDataOriginal(num55).index;
                             // Only records larger than the tank's stored best size replace it.
-                            bool flag117 = num56 > player22.FishTanks.GetBesFishSize(num57);
-                            if (flag117)
+                            if (num56 > player22.FishTanks.GetBesFishSize(num57))
                             {
                                 player22.FishTanks.SetBestSize(num57, num56);
                             }
@@ -2998,8 +2884,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         Player player24 = Player.Instance();
                         // A level higher than the local rank means a level-up, so the level-up
                         // alarm is cancelled.
-                        bool flag118 = player24.Rank < result_Json_6004.data.myLv - 1;
-                        if (flag118)
+                        if (player24.Rank < result_Json_6004.data.myLv - 1)
                         {
                             player24.IsLevelUp = true;
                             Support.cancelAlarm(0);
@@ -3014,8 +2899,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         player24.TotalExp = result_Json_6004.data.tExp;
                         // Fish id 902 updates only the temp balances. All other fish set
                         // Coins/Bucks directly.
-                        bool flag119 = (int)mGame_FishID != 902;
-                        if (flag119)
+                        if ((int)mGame_FishID != 902)
                         {
                             player24.Coins = result_Json_6004.data.SC;
                             player24.GetTempCoins = (int)player24.Coins;
@@ -3038,18 +2922,15 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         Player.Instance().SetEnergyAlarm();
                         // Fish ids below 900 count toward the daily missions, with mission 2 or 3
                         // chosen by the map mode.
-                        bool flag120 = (int)mGame_FishID < 900;
-                        if (flag120)
+                        if ((int)mGame_FishID < 900)
                         {
-                            bool flag121 = GameData.Instance().mapMode == 0;
-                            if (flag121)
+                            if (GameData.Instance().mapMode == 0)
                             {
                                 this.mFriendEvent.mRF2UI_Control.mDailyMissionEvent.CheckDailyMission(2);
                             }
                             else
                             {
-                                bool flag122 = GameData.Instance().mapMode == 1;
-                                if (flag122)
+                                if (GameData.Instance().mapMode == 1)
                                 {
                                     this.mFriendEvent.mRF2UI_Control.mDailyMissionEvent.CheckDailyMission(3);
                                 }
@@ -3088,8 +2969,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         result_Json_6023.data.rivalPoint = int.Parse(dictionary2["rivalPoint"].ToString());
                         result_Json_6023.data.curRivalPoint = int.Parse(dictionary2["curRivalPoint"].ToString());
                         Player player25 = Player.Instance();
-                        bool flag123 = player25.Rank < result_Json_6023.data.myLv - 1;
-                        if (flag123)
+                        if (player25.Rank < result_Json_6023.data.myLv - 1)
                         {
                             player25.IsLevelUp = true;
                             Support.cancelAlarm(0);
@@ -3102,8 +2982,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         player25.CurExp = result_Json_6023.data.uExp;
                         player25.NextExp = result_Json_6023.data.nExp;
                         player25.TotalExp = result_Json_6023.data.tExp;
-                        bool flag124 = (int)mGame_FishID != 902;
-                        if (flag124)
+                        if ((int)mGame_FishID != 902)
                         {
                             player25.Coins = result_Json_6023.data.SC;
                             player25.GetTempCoins = (int)player25.Coins;
@@ -3124,18 +3003,15 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         player25.Energy = result_Json_6023.data.myEnergy;
                         player25.EnergyTime = long.Parse(result_Json_6023.data.myEnergyTime.ToString());
                         Player.Instance().SetEnergyAlarm();
-                        bool flag125 = (int)mGame_FishID < 900;
-                        if (flag125)
+                        if ((int)mGame_FishID < 900)
                         {
-                            bool flag126 = GameData.Instance().mapMode == 0;
-                            if (flag126)
+                            if (GameData.Instance().mapMode == 0)
                             {
                                 this.mFriendEvent.mRF2UI_Control.mDailyMissionEvent.CheckDailyMission(2);
                             }
                             else
                             {
-                                bool flag127 = GameData.Instance().mapMode == 1;
-                                if (flag127)
+                                if (GameData.Instance().mapMode == 1)
                                 {
                                     this.mFriendEvent.mRF2UI_Control.mDailyMissionEvent.CheckDailyMission(3);
                                 }
@@ -3176,8 +3052,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         // (6024) are requested. Otherwise the album ranking is shown.
                         if (this.m_bResult_Rank)
                         {
-                            bool flag128 = RF2UI_Control.instance().result_RankList_friend == null;
-                            if (flag128)
+                            if (RF2UI_Control.instance().result_RankList_friend == null)
                             {
                                 RF2UI_Control.instance().result_RankList_friend = new List<Result_6006.Result_6006_Data>();
                             }
@@ -3196,8 +3071,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         }
                         else
                         {
-                            bool flag129 = this.mFriendEvent.mRF2UI_Control.AlbumRankingList == null;
-                            if (flag129)
+                            if (this.mFriendEvent.mRF2UI_Control.AlbumRankingList == null)
                             {
                                 this.mFriendEvent.mRF2UI_Control.AlbumRankingList = new List<AlbumRankingData>();
                             }
@@ -3220,8 +3094,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         // list that holds only the player's own record.
                         if (this.m_bResult_Rank)
                         {
-                            bool flag130 = RF2UI_Control.instance().result_RankList_friend == null;
-                            if (flag130)
+                            if (RF2UI_Control.instance().result_RankList_friend == null)
                             {
                                 RF2UI_Control.instance().result_RankList_friend = new List<Result_6006.Result_6006_Data>();
                             }
@@ -3243,8 +3116,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 {
                     case 1:
                     {
-                        bool flag131 = RF2UI_Control.instance().result_RankList_rival == null;
-                        if (flag131)
+                        if (RF2UI_Control.instance().result_RankList_rival == null)
                         {
                             RF2UI_Control.instance().result_RankList_rival = new List<Result_6006.Result_6006_Data>();
                         }
@@ -3310,8 +3182,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
             {
                 this.result_Json_6012 = new Result_6012();
                 this.result_Json_6012.ret = ret;
-                bool flag132 = this.result_Json_6012.ret == 1;
-                if (flag132)
+                if (this.result_Json_6012.ret == 1)
                 {
                     this.result_Json_6012.data.mProgress1 = int.Parse(dictionary2["mProgress1"].ToString());
                     this.result_Json_6012.data.getReward1 = int.Parse(dictionary2["getReward1"].ToString());
@@ -3348,8 +3219,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
             {
                 this.result_Json_6013 = new Result_6013();
                 this.result_Json_6013.ret = ret;
-                bool flag133 = this.result_Json_6013.ret == 1;
-                if (flag133)
+                if (this.result_Json_6013.ret == 1)
                 {
                     this.result_Json_6013.itemIndex = int.Parse(dictionary2["itemIndex"].ToString());
                     List<object> list15 = (List<object>)dictionary2["itemAmounts"];
@@ -3360,15 +3230,13 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         int num67 = 408 + num66;
                         // Only the amount of the item that was used is applied. itemAmounts lists
                         // items from 408 upward.
-                        bool flag134 = this.result_Json_6013.itemIndex == num67;
-                        if (flag134)
+                        if (this.result_Json_6013.itemIndex == num67)
                         {
                             player26.SetItem(num67, Convert.ToInt32(list15[num66]));
                             this.result_Json_6013.itemAmounts[num66] = Convert.ToInt32(list15[num66]);
                         }
                     }
-                    bool flag135 = this.result_Json_6013.itemIndex >= 408 && this.result_Json_6013.itemIndex <= 410;
-                    if (flag135)
+                    if (this.result_Json_6013.itemIndex >= 408 && this.result_Json_6013.itemIndex <= 410)
                     {
                         RF2UI_Control.instance().SetBuffIcon(-1, true);
                     }
@@ -3448,8 +3316,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 this.result_Json_7102.ret = ret;
                 // A "ret" of 2 means the tournament has ended. The data is still applied, and the
                 // tournament is marked closed.
-                bool flag136 = this.result_Json_7102.ret == 1 || this.result_Json_7102.ret == 2;
-                if (flag136)
+                if (this.result_Json_7102.ret == 1 || this.result_Json_7102.ret == 2)
                 {
                     Player player27 = Player.Instance();
                     this.result_Json_7102.data.myLv = int.Parse(dictionary2["myLv"].ToString());
@@ -3465,8 +3332,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                     player27.BeforeTournamentRanking = this.mFriendEvent.mRF2UI_Control.CurrentTournament.myRanking;
                     this.mFriendEvent.mRF2UI_Control.CurrentTournament.myRanking = this.result_Json_7102.data.myRank;
                     this.mFriendEvent.mRF2UI_Control.CurrentTournament.myScore = this.result_Json_7102.data.myScore;
-                    bool flag137 = this.result_Json_7102.ret == 2;
-                    if (flag137)
+                    if (this.result_Json_7102.ret == 2)
                     {
                         this.mFriendEvent.mRF2UI_Control.CurrentTournament.tIsOpen = false;
                     }
@@ -3478,8 +3344,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                     }
                     this.result_Json_7102.data.myEnergy = int.Parse(dictionary2["myEnergy"].ToString());
                     this.result_Json_7102.data.myEnergyTime = dictionary2["myEnergyTime"];
-                    bool flag138 = player27.Rank < this.result_Json_7102.data.myLv - 1;
-                    if (flag138)
+                    if (player27.Rank < this.result_Json_7102.data.myLv - 1)
                     {
                         player27.IsLevelUp = true;
                         Support.cancelAlarm(0);
@@ -3492,8 +3357,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                     player27.CurExp = this.result_Json_7102.data.uExp;
                     player27.NextExp = this.result_Json_7102.data.nExp;
                     player27.TotalExp = this.result_Json_7102.data.tExp;
-                    bool flag139 = (int)mGame_FishID != 902;
-                    if (flag139)
+                    if ((int)mGame_FishID != 902)
                     {
                         player27.Coins = this.result_Json_7102.data.SC;
                         player27.GetTempCoins = (int)player27.Coins;
@@ -3514,18 +3378,15 @@ public partial class RF2Facebook_Json : MonoBehaviour
                     player27.Energy = this.result_Json_7102.data.myEnergy;
                     player27.EnergyTime = long.Parse(this.result_Json_7102.data.myEnergyTime.ToString());
                     Player.Instance().SetEnergyAlarm();
-                    bool flag140 = (int)mGame_FishID < 900;
-                    if (flag140)
+                    if ((int)mGame_FishID < 900)
                     {
-                        bool flag141 = GameData.Instance().mapMode == 0;
-                        if (flag141)
+                        if (GameData.Instance().mapMode == 0)
                         {
                             this.mFriendEvent.mRF2UI_Control.mDailyMissionEvent.CheckDailyMission(2);
                         }
                         else
                         {
-                            bool flag142 = GameData.Instance().mapMode == 1;
-                            if (flag142)
+                            if (GameData.Instance().mapMode == 1)
                             {
                                 this.mFriendEvent.mRF2UI_Control.mDailyMissionEvent.CheckDailyMission(3);
                             }
@@ -3540,8 +3401,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
             {
                 this.result_Json_7402 = new Result_7402();
                 this.result_Json_7402.ret = ret;
-                bool flag143 = this.result_Json_7402.ret == 1 || this.result_Json_7402.ret == 2;
-                if (flag143)
+                if (this.result_Json_7402.ret == 1 || this.result_Json_7402.ret == 2)
                 {
                     Player player28 = Player.Instance();
                     this.result_Json_7402.data.myLv = int.Parse(dictionary2["myLv"].ToString());
@@ -3560,8 +3420,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                     player28.BeforeTournamentRanking = this.mFriendEvent.mRF2UI_Control.CurrentTournament.myRanking;
                     this.mFriendEvent.mRF2UI_Control.CurrentTournament.myRanking = this.result_Json_7402.data.myRank;
                     this.mFriendEvent.mRF2UI_Control.CurrentTournament.myScore = this.result_Json_7402.data.myScore;
-                    bool flag144 = this.result_Json_7402.ret == 2;
-                    if (flag144)
+                    if (this.result_Json_7402.ret == 2)
                     {
                         this.mFriendEvent.mRF2UI_Control.CurrentTournament.tIsOpen = false;
                     }
@@ -3573,8 +3432,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                     }
                     this.result_Json_7402.data.myEnergy = int.Parse(dictionary2["myEnergy"].ToString());
                     this.result_Json_7402.data.myEnergyTime = dictionary2["myEnergyTime"];
-                    bool flag145 = player28.Rank < this.result_Json_7402.data.myLv - 1;
-                    if (flag145)
+                    if (player28.Rank < this.result_Json_7402.data.myLv - 1)
                     {
                         player28.IsLevelUp = true;
                         Support.cancelAlarm(0);
@@ -3587,8 +3445,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                     player28.CurExp = this.result_Json_7402.data.uExp;
                     player28.NextExp = this.result_Json_7402.data.nExp;
                     player28.TotalExp = this.result_Json_7402.data.tExp;
-                    bool flag146 = (int)mGame_FishID != 902;
-                    if (flag146)
+                    if ((int)mGame_FishID != 902)
                     {
                         player28.Coins = this.result_Json_7402.data.SC;
                         player28.GetTempCoins = (int)player28.Coins;
@@ -3609,18 +3466,15 @@ public partial class RF2Facebook_Json : MonoBehaviour
                     player28.Energy = this.result_Json_7402.data.myEnergy;
                     player28.EnergyTime = long.Parse(this.result_Json_7402.data.myEnergyTime.ToString());
                     Player.Instance().SetEnergyAlarm();
-                    bool flag147 = (int)mGame_FishID < 900;
-                    if (flag147)
+                    if ((int)mGame_FishID < 900)
                     {
-                        bool flag148 = GameData.Instance().mapMode == 0;
-                        if (flag148)
+                        if (GameData.Instance().mapMode == 0)
                         {
                             this.mFriendEvent.mRF2UI_Control.mDailyMissionEvent.CheckDailyMission(2);
                         }
                         else
                         {
-                            bool flag149 = GameData.Instance().mapMode == 1;
-                            if (flag149)
+                            if (GameData.Instance().mapMode == 1)
                             {
                                 this.mFriendEvent.mRF2UI_Control.mDailyMissionEvent.CheckDailyMission(3);
                             }
