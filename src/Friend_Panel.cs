@@ -217,13 +217,13 @@ public class Friend_Panel : MonoBehaviour
 	{
 		// Sorts descending by level, then by total experience; subtraction is fine for these
 		// ranges but would misorder if the difference overflowed int.
-		int num = data2.userLv - data1.userLv;
-		if (num == 0)
+		int levelGap = data2.userLv - data1.userLv;
+		if (levelGap == 0)
 		{
-			int num2 = data2.totalExp - data1.totalExp;
-			return num2;
+			int expGap = data2.totalExp - data1.totalExp;
+			return expGap;
 		}
-		return num;
+		return levelGap;
 	}
 
 	public void SetGameFriendCount(int count)

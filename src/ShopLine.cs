@@ -67,31 +67,30 @@ public class ShopLine : MonoBehaviour
 			return;
 		}
 		Player player = Player.Instance();
-		// flag means the line is equipped; flag2 means it is owned (longIndex > 0). Either one
-		// marks it as already bought.
-		bool flag = false;
-		bool flag2 = false;
-		// num is always 0 here, so the limit-buy branch below is never reached for lines.
-		int num = 0;
+		// A line that is equipped or owned (longIndex > 0) counts as already bought.
+		bool isEquipped = false;
+		bool isOwned = false;
+		// limitBuy is always 0 here, so the limit-buy branch below is never reached for lines.
+		int limitBuy = 0;
 		LineData lineDataFromIndex = player.Inventory.GetLineDataFromIndex(idx);
 		if (lineDataFromIndex == null)
 		{
 			return;
 		}
-		float num2 = lineDataFromIndex.tension;
+		float tension = lineDataFromIndex.tension;
 		FishingShop.Instance.ResetImpossible();
 		m_iSelectedIndex = idx;
 		if (player.Inventory.m_iEquipLineID == lineDataFromIndex.id)
 		{
-			flag = true;
+			isEquipped = true;
 		}
 		else if (lineDataFromIndex.longIndex > 0)
 		{
-			flag2 = true;
+			isOwned = true;
 		}
 		else
 		{
-			flag2 = false;
+			isOwned = false;
 		}
 		selectedLineData = lineDataFromIndex;
 		sprGrade.spriteName = GlobalData.Instance().getGradeSmallIconName(lineDataFromIndex.LineGrade);
@@ -99,30 +98,30 @@ public class ShopLine : MonoBehaviour
 		int lineGradeStar = lineDataFromIndex.LineGradeStar;
 		// Grade stars are stored in tenths: each 10 is a full star and a remainder of 5 or more
 		// adds a half star. For example 35 gives 3 full stars and 1 half star.
-		int num3 = lineGradeStar / 10;
-		int num4 = num3 + (lineGradeStar - 10 * num3) / 5;
+		int fullStars = lineGradeStar / 10;
+		int shownStars = fullStars + (lineGradeStar - 10 * fullStars) / 5;
 		for (int i = 0; i < 5; i++)
 		{
 			sprStar[i].gameObject.SetActive(false);
-			if (i < num3)
+			if (i < fullStars)
 			{
 				sprStar[i].spriteName = "shop_star_full";
 				sprStar[i].gameObject.SetActive(true);
 			}
-			else if (i < num4)
+			else if (i < shownStars)
 			{
 				sprStar[i].spriteName = "shop_star_half";
 				sprStar[i].gameObject.SetActive(true);
 			}
 		}
 		labItemIndex.text = m_iSelectedIndex + 1 + "/" + player.Inventory.GetLineListCount();
-		labCurTen.text = num2.ToString();
+		labCurTen.text = tension.ToString();
 		labDur.text = lineDataFromIndex.CurMaxDuration.ToString();
 		labMaxDistance.text = string.Format("{0:d3} ", Mathf.RoundToInt(lineDataFromIndex.lineSnapDistance)) + RF2UI_Control.instance().m_SourceTextData.GetFt();
 		labCostCoin.text = lineDataFromIndex.coins.ToString();
 		labCostBucks.text = lineDataFromIndex.bucks.ToString();
-		bool num5 = ShopInvenMgr.Instance.IsBucksBuyLine(lineDataFromIndex.id);
-		if (num5)
+		bool boughtWithBucks = ShopInvenMgr.Instance.IsBucksBuyLine(lineDataFromIndex.id);
+		if (boughtWithBucks)
 		{
 			Btn_Purchase_Bucks.SetActive(true);
 			Btn_Purchase_Coin.SetActive(false);
@@ -134,27 +133,27 @@ public class ShopLine : MonoBehaviour
 		}
 		// Tension difference against the equipped line, shown green when positive and red when
 		// negative using NGUI color tags.
-		int num6 = Mathf.RoundToInt(num2 - (float)player.GetEquippedLineData().tension);
-		if (num6 == 0)
+		int tensionGap = Mathf.RoundToInt(tension - (float)player.GetEquippedLineData().tension);
+		if (tensionGap == 0)
 		{
 			labCompareValue.text = "+0";
 		}
-		else if (num6 > 0)
+		else if (tensionGap > 0)
 		{
-			labCompareValue.text = "[00D900]+" + num6 + "[-]";
+			labCompareValue.text = "[00D900]+" + tensionGap + "[-]";
 		}
 		else
 		{
-			labCompareValue.text = "[FF0000]" + num6 + "[-]";
+			labCompareValue.text = "[FF0000]" + tensionGap + "[-]";
 		}
-		if (flag2 || flag)
+		if (isOwned || isEquipped)
 		{
 			goImpossible.SetActive(true);
 			goPurchase.SetActive(false);
 			FishingShop.Instance.SetAlreadyBuy();
 			labLimitBuy.text = RF2UI_Control.instance().m_UI_SystemFont.GetStore_Equip(18);
 		}
-		else if (num == 0)
+		else if (limitBuy == 0)
 		{
 			goImpossible.SetActive(false);
 			goPurchase.SetActive(true);
@@ -163,7 +162,7 @@ public class ShopLine : MonoBehaviour
 			if (player.Rank < lineDataFromIndex.rank)
 			{
 				FishingShop.Instance.SetUnlockLv(lineDataFromIndex.rank);
-				if (num5)
+				if (boughtWithBucks)
 				{
 					Btn_Purchase_Bucks.GetComponent<UISprite>().alpha = 0.5f;
 					Btn_Purchase_Bucks.GetComponent<Collider>().enabled = false;
@@ -175,7 +174,7 @@ public class ShopLine : MonoBehaviour
 					Btn_Purchase_Coin.GetComponent<Collider>().enabled = false;
 				}
 			}
-			else if (num5)
+			else if (boughtWithBucks)
 			{
 				Btn_Purchase_Bucks.GetComponent<UISprite>().alpha = 1f;
 				Btn_Purchase_Bucks.GetComponent<Collider>().enabled = true;
@@ -189,10 +188,10 @@ public class ShopLine : MonoBehaviour
 		}
 		else
 		{
-			FishingShop.Instance.SetLimitBuy(num);
-			// Limit-buy text IDs are spaced two apart starting at 18, for example num 1 gives text
+			FishingShop.Instance.SetLimitBuy(limitBuy);
+			// Limit-buy text IDs are spaced two apart starting at 18, for example limitBuy 1 gives text
 			// 20.
-			labLimitBuy.text = RF2UI_Control.instance().m_UI_SystemFont.GetStore_Equip(18 + num * 2);
+			labLimitBuy.text = RF2UI_Control.instance().m_UI_SystemFont.GetStore_Equip(18 + limitBuy * 2);
 			goImpossible.SetActive(true);
 			goPurchase.SetActive(false);
 		}

@@ -66,19 +66,19 @@ public class ShopLure : MonoBehaviour
 			return;
 		}
 		Player player = Player.Instance();
-		bool flag = false;
-		int num = 0;
+		bool isOwned = false;
+		int limitBuy = 0;
 		LureData lureDataFromIndex = player.Inventory.GetLureDataFromIndex(idx);
 		if (lureDataFromIndex == null)
 		{
 			return;
 		}
 		m_iSelectedIndex = idx;
-		flag = ((lureDataFromIndex.longIndex > 0) ? true : false);
-		num = lureDataFromIndex.limitBuy;
-		if (num == 3)
+		isOwned = ((lureDataFromIndex.longIndex > 0) ? true : false);
+		limitBuy = lureDataFromIndex.limitBuy;
+		if (limitBuy == 3)
 		{
-			num = 0;
+			limitBuy = 0;
 		}
 		// With an empty lure list the entry's Quantity is forced to 0, which changes the shared
 		// data object itself.
@@ -90,62 +90,61 @@ public class ShopLure : MonoBehaviour
 		sprLureGrade.spriteName = GlobalData.Instance().getGradeSmallIconName(lureDataFromIndex.LureGrade);
 		labLureName.text = lureDataFromIndex.LureName_lang;
 		int lureGradeStar = lureDataFromIndex.LureGradeStar;
-		int num2 = lureGradeStar / 10;
-		int num3 = num2 + (lureGradeStar - 10 * num2) / 5;
+		int fullStars = lureGradeStar / 10;
+		int shownStars = fullStars + (lureGradeStar - 10 * fullStars) / 5;
 		for (int i = 0; i < 5; i++)
 		{
 			sprStar[i].gameObject.SetActive(false);
-			if (i < num2)
+			if (i < fullStars)
 			{
 				sprStar[i].spriteName = "shop_star_full";
 				sprStar[i].gameObject.SetActive(true);
 			}
-			else if (i < num3)
+			else if (i < shownStars)
 			{
 				sprStar[i].spriteName = "shop_star_half";
 				sprStar[i].gameObject.SetActive(true);
 			}
 		}
-		int num4 = -1;
-		int num5 = -1;
-		int num6 = 0;
-		int num7 = 0;
+		int minGrade = -1;
+		int maxGrade = -1;
+		int maxRatio = 0;
+		int highGrade = 0;
 		// This needs at least 3 entries in targetPercentNew. It differences the percentages from
-		// index 2 onward, so array[k] belongs to grade k.
-		int num8 = lureDataFromIndex.targetPercentNew.Length - 3;
-		int[] array = new int[num8];
-		int num9 = num8;
+		// index 2 onward, so gradeSteps[k] belongs to grade k.
+		int gradeCount = lureDataFromIndex.targetPercentNew.Length - 3;
+		int[] gradeSteps = new int[gradeCount];
 		for (int j = 3; j < lureDataFromIndex.targetPercentNew.Length; j++)
 		{
-			array[j - 3] = lureDataFromIndex.targetPercentNew[j] - lureDataFromIndex.targetPercentNew[j - 1];
+			gradeSteps[j - 3] = lureDataFromIndex.targetPercentNew[j] - lureDataFromIndex.targetPercentNew[j - 1];
 		}
-		// One pass scans from both ends: num4 is the lowest grade with a positive step, and num5
-		// is the highest grade with one, along with its step. If no step is positive, both stay
-		// -1.
-		for (int k = 0; k < num9; k++)
+		// One pass scans from both ends: minGrade is the lowest grade with a positive step, and
+		// maxGrade is the highest grade with one, along with its step. If no step is positive,
+		// both stay -1.
+		for (int k = 0; k < gradeCount; k++)
 		{
-			num7 = num9 - 1 - k;
-			if (array[k] > 0 && num4 == -1)
+			highGrade = gradeCount - 1 - k;
+			if (gradeSteps[k] > 0 && minGrade == -1)
 			{
-				num4 = k;
+				minGrade = k;
 			}
-			if (array[num7] > 0 && num5 == -1)
+			if (gradeSteps[highGrade] > 0 && maxGrade == -1)
 			{
-				num5 = num7;
-				num6 = array[num7];
+				maxGrade = highGrade;
+				maxRatio = gradeSteps[highGrade];
 			}
 		}
 		// When only one grade can be caught, the maximum chance is shown as 100%.
-		if (num4 == num5)
+		if (minGrade == maxGrade)
 		{
-			num6 = 100;
+			maxRatio = 100;
 		}
-		sprMinGrade.spriteName = GlobalData.Instance().getGradeSmallIconName(num4);
-		sprMaxGrade.spriteName = GlobalData.Instance().getGradeSmallIconName(num5);
-		sprTargetMaxGrade.spriteName = GlobalData.Instance().getGradeSmallIconName(num5);
-		labMaxRatio.text = num6.ToString() + "%)";
+		sprMinGrade.spriteName = GlobalData.Instance().getGradeSmallIconName(minGrade);
+		sprMaxGrade.spriteName = GlobalData.Instance().getGradeSmallIconName(maxGrade);
+		sprTargetMaxGrade.spriteName = GlobalData.Instance().getGradeSmallIconName(maxGrade);
+		labMaxRatio.text = maxRatio.ToString() + "%)";
 		labItemIndex.text = m_iSelectedIndex + 1 + "/" + player.Inventory.GetLureListCount();
-		if (flag && lureDataFromIndex.Quantity > 0)
+		if (isOwned && lureDataFromIndex.Quantity > 0)
 		{
 			labOwnedValue.text = lureDataFromIndex.Quantity.ToString();
 		}
@@ -186,12 +185,12 @@ public class ShopLure : MonoBehaviour
 		labCostCoin.text = lureDataFromIndex.coins.ToString();
 		labCostBucks.text = lureDataFromIndex.bucks.ToString();
 		FishingShop.Instance.ResetImpossible();
-		if (num == 0)
+		if (limitBuy == 0)
 		{
-			bool flag2 = ShopInvenMgr.Instance.IsBucksBuyLure(lureDataFromIndex.id);
+			bool boughtWithBucks = ShopInvenMgr.Instance.IsBucksBuyLure(lureDataFromIndex.id);
 			goImpossible.SetActive(false);
 			goPurchase.SetActive(true);
-			if (flag2)
+			if (boughtWithBucks)
 			{
 				Btn_Purchase.gameObject.SetActive(false);
 				Btn_PurchaseBucks.gameObject.SetActive(true);
@@ -220,8 +219,8 @@ public class ShopLure : MonoBehaviour
 		}
 		else
 		{
-			FishingShop.Instance.SetLimitBuy(num);
-			labLimitBuy.text = RF2UI_Control.instance().m_UI_SystemFont.GetStore_Equip(18 + num * 2);
+			FishingShop.Instance.SetLimitBuy(limitBuy);
+			labLimitBuy.text = RF2UI_Control.instance().m_UI_SystemFont.GetStore_Equip(18 + limitBuy * 2);
 			goImpossible.SetActive(true);
 			goPurchase.SetActive(false);
 		}

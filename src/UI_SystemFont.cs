@@ -835,17 +835,17 @@ public class UI_SystemFont : MonoBehaviour
         // Rank appears to be 0-based, so Rank + 1 < 6 covers ranks 0 through 4.
         if (Player.Instance() != null && Player.Instance().Rank + 1 < 6)
         {
-            int num = UnityEngine.Random.Range(0, this.under6NormalTipIndex.Length);
-            return this.strNormalTip[this.under6NormalTipIndex[num]].ToString();
+            int pick = UnityEngine.Random.Range(0, this.under6NormalTipIndex.Length);
+            return this.strNormalTip[this.under6NormalTipIndex[pick]].ToString();
         }
         // With int arguments, Random.Range already excludes the maximum, so the clamp below never
         // changes the value.
-        int num2 = UnityEngine.Random.Range(0, UI_SystemFont.MAX_NORMALTIP_INDEX);
-        if (num2 >= UI_SystemFont.MAX_NORMALTIP_INDEX)
+        int tipIndex = UnityEngine.Random.Range(0, UI_SystemFont.MAX_NORMALTIP_INDEX);
+        if (tipIndex >= UI_SystemFont.MAX_NORMALTIP_INDEX)
         {
-            num2 = UI_SystemFont.MAX_NORMALTIP_INDEX - 1;
+            tipIndex = UI_SystemFont.MAX_NORMALTIP_INDEX - 1;
         }
-        return this.strNormalTip[num2].ToString();
+        return this.strNormalTip[tipIndex].ToString();
     }
 
     public string GetItemTipName(int number)
@@ -871,8 +871,8 @@ public class UI_SystemFont : MonoBehaviour
     {
         if (Player.Instance() != null && Player.Instance().IsBeginner)
         {
-            int num = UnityEngine.Random.Range(0, this.under6ItemTipIndex.Length);
-            return this.under6ItemTipIndex[num];
+            int pick = UnityEngine.Random.Range(0, this.under6ItemTipIndex.Length);
+            return this.under6ItemTipIndex[pick];
         }
         return UnityEngine.Random.Range(0, this.strItemTipName.Count);
     }
