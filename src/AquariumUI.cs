@@ -105,7 +105,7 @@ public class AquariumUI : MonoBehaviour
 
 		for(int i=0; i<count; i++)
 		{
-			GameObject itemObj = (GameObject)AssetBundleMgr.LoadABPrefab("Assets/AB_Prefab/prefabs/", "Aquarium_Item");
+			GameObject itemObj = AssetBundleMgr.LoadABPrefab("Assets/AB_Prefab/prefabs/", "Aquarium_Item");
 
 			itemObj.transform.parent = mGrid.transform;
 			itemObj.transform.localScale = Vector3.one;
@@ -617,7 +617,7 @@ public class AquariumUI : MonoBehaviour
 			// without calling Reposition.
 			if(aquaInfoData.data.aquaMax < aquaInfoData.data.aquaLimit)
 			{
-				GameObject itemObj = (GameObject)AssetBundleMgr.LoadABPrefab("Assets/AB_Prefab/prefabs/", "Aquarium_Item");
+				GameObject itemObj = AssetBundleMgr.LoadABPrefab("Assets/AB_Prefab/prefabs/", "Aquarium_Item");
 
 				itemObj.transform.parent = mGrid.transform;
 				itemObj.transform.localScale = Vector3.one;

@@ -175,7 +175,7 @@ public class DailyAlbum : MonoBehaviour
 		DailyAlbumPanel.SetActive(true);
 
 		for(int i=0; i<dailyAlbumQuest.dailyFish.Length; i++) {
-			GameObject goItem = (GameObject)AssetBundleMgr.LoadABPrefab("Assets/AB_Prefab/prefabs/Map_Fish/", "DailyAlbum_Item");
+			GameObject goItem = AssetBundleMgr.LoadABPrefab("Assets/AB_Prefab/prefabs/Map_Fish/", "DailyAlbum_Item");
 			goItem.transform.parent = mGrid.transform;
 			goItem.transform.localScale = new Vector3(1,1,1);
 			goItem.GetComponent<DailyAlbumItem>().SetInfo( dailyAlbumQuest.dailyFish[i].fishID, dailyAlbumQuest.dailyFish[i].isCatch, dailyAlbumQuest.dailyFish[i].isCatchBefore);

@@ -114,7 +114,7 @@ public class DailyAlbumItem : MonoBehaviour {
 	}
 
 	public void loadFish(RawFishData fishData, bool isCatch) {
-		Transform tempFishTransform = ((GameObject)AssetBundleMgr.LoadABPrefab("Assets/AB_Prefab/Fish_prefab/", fishData.prefabPath)).transform;
+		Transform tempFishTransform = AssetBundleMgr.LoadABPrefab("Assets/AB_Prefab/Fish_prefab/", fishData.prefabPath).transform;
 
 		tempFishTransform.GetChild(0).gameObject.GetComponent<Rigidbody>().useGravity = false;
 

@@ -81,7 +81,7 @@ public class FriendEvent : MonoBehaviour
 	{
 		if( TempInBox_frefab == null )
 		{
-			TempInBox_frefab = (GameObject)AssetBundleMgr.LoadABPrefab("Assets/AB_Prefab/UI/", "Inbox_Panel");
+			TempInBox_frefab = AssetBundleMgr.LoadABPrefab("Assets/AB_Prefab/UI/", "Inbox_Panel");
 
 			// The parent must have a child named "Inbox_Panel_Point"; FindChild returns null
 			// otherwise and the panel is attached at the root.

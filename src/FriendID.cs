@@ -286,7 +286,7 @@ using System.Collections.Generic;
                 if(string.IsNullOrEmpty(www.error))
                 {
                     AddFriendPics(socialID, www.texture);
-                    picture.mainTexture = (Texture2D)www.texture;
+                    picture.mainTexture = www.texture;
                 }
                 
                 // Disposed in both branches once the texture has been taken.
@@ -327,7 +327,7 @@ using System.Collections.Generic;
                     if(string.IsNullOrEmpty(www.error))
                     {
                         AddFriendPics(socialID, www.texture);
-                        picture.mainTexture = (Texture2D)www.texture;
+                        picture.mainTexture = www.texture;
                     }
                     
                     www.Dispose();

@@ -213,7 +213,7 @@ public class GotchaResultUI : MonoBehaviour {
 		Count = rod.CurCount;
 
 		// add rod as a child and modify for preview
-		GameObject rodObject = (GameObject)NGUITools.AddChild(rodSpot.gameObject,  AssetBundleMgr.LoadAsset<GameObject>("Assets/AB_Prefab/Rod_prefab/", rod.abPrefabPath) );
+		GameObject rodObject = NGUITools.AddChild(rodSpot.gameObject,  AssetBundleMgr.LoadAsset<GameObject>("Assets/AB_Prefab/Rod_prefab/", rod.abPrefabPath) );
 		rodObject.name = rod.abPrefabPath;
 		rodObject.AddComponent<TempAniFramePause>() ;
 		rodObject.layer = rodSpot.gameObject.layer;
@@ -358,7 +358,7 @@ public class GotchaResultUI : MonoBehaviour {
 		lureSpot.localScale = Vector3.one * lure.lScale;
 		
 		// add lure as a child and modify for preview
-		GameObject lureObject = (GameObject)NGUITools.AddChild(lureSpot.gameObject,  AssetBundleMgr.LoadAsset<GameObject>("Assets/AB_Prefab/Lure_prefab/", lure.abPrefabPath));
+		GameObject lureObject = NGUITools.AddChild(lureSpot.gameObject,  AssetBundleMgr.LoadAsset<GameObject>("Assets/AB_Prefab/Lure_prefab/", lure.abPrefabPath));
 		lureObject.name = lure.abPrefabPath;
 		lureObject.layer = lureSpot.gameObject.layer;
 		NGUITools.SetChildLayer(lureObject.transform, lureSpot.gameObject.layer);

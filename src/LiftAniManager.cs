@@ -258,12 +258,12 @@ public class LiftAniManager : MonoBehaviour {
         {
             // The bundle folder follows the group the name was found in, so the prefab name must
             // exist under the matching big or small path.
-            fish_dummy = AssetBundleMgr.LoadABPrefab("Assets/AB_Prefab/Fish_Lift/big/", liftFishName).transform as Transform;
+            fish_dummy = AssetBundleMgr.LoadABPrefab("Assets/AB_Prefab/Fish_Lift/big/", liftFishName).transform;
             fish_dummy.parent = Dummy_Spawn_Big;
         }
         else
         {
-            fish_dummy = AssetBundleMgr.LoadABPrefab("Assets/AB_Prefab/Fish_Lift/small/", liftFishName).transform as Transform;
+            fish_dummy = AssetBundleMgr.LoadABPrefab("Assets/AB_Prefab/Fish_Lift/small/", liftFishName).transform;
             fish_dummy.parent = Dummy_Spawn_Small;
         }
 
