@@ -17,10 +17,10 @@ public partial class RF2Facebook_Json : MonoBehaviour
         // The network lock is released before parsing, so a reply that throws below still leaves
         // the client able to send requests.
         this.setNetworkLocks(false);
-        Dictionary<string, object> dictionary = Json.Deserialize(wwwData) as Dictionary<string, object>;
-        int ret = int.Parse(dictionary["ret"].ToString());
-        object obj = dictionary["error"];
-        object obj2 = dictionary["data"];
+        Dictionary<string, object> reply = Json.Deserialize(wwwData) as Dictionary<string, object>;
+        int ret = int.Parse(reply["ret"].ToString());
+        object error = reply["error"];
+        object dataObject = reply["data"];
         // A "ret" of 98 is handled the same way for every request code: show the generic short
         // popup and stop. The codes listed below are the requests that started a loading
         // indicator, so they stop it here.
@@ -44,19 +44,19 @@ public partial class RF2Facebook_Json : MonoBehaviour
         {
             if (!this.bBlackOrMain)
             {
-                GameObject obj3 = NGUITools.AddChild(RF2UI_Control.instance().popup_control.PopupPoint.transform.parent.gameObject, AssetBundleMgr.LoadAsset<GameObject>("Assets/AB_Prefab/Popup2/", "Maintainance_Popup"));
-                Maintenance component = obj3.GetComponent<Maintenance>();
-                component.Init(JsonReader.Deserialize<Result_90>(wwwData));
+                GameObject maintenancePopup = NGUITools.AddChild(RF2UI_Control.instance().popup_control.PopupPoint.transform.parent.gameObject, AssetBundleMgr.LoadAsset<GameObject>("Assets/AB_Prefab/Popup2/", "Maintainance_Popup"));
+                Maintenance maintenance = maintenancePopup.GetComponent<Maintenance>();
+                maintenance.Init(JsonReader.Deserialize<Result_90>(wwwData));
                 this.bBlackOrMain = true;
             }
             return;
         }
         // The default is an empty dictionary, so handlers that count entries see zero when "data"
         // is null. Indexing a key still throws in that case.
-        Dictionary<string, object> dictionary2 = new Dictionary<string, object>();
-        if (obj2 != null)
+        Dictionary<string, object> data = new Dictionary<string, object>();
+        if (dataObject != null)
         {
-            dictionary2 = (obj2 as Dictionary<string, object>);
+            data = (dataObject as Dictionary<string, object>);
         }
         switch (m_iSocketKind)
         {
@@ -75,24 +75,24 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             {
                                 RF2UI_Control.instance().champsTopRanker = null;
                             }
-                            int num = 0;
+                            int rank = 0;
                             if (ret == 1)
                             {
                                 RF2UI_Control.instance().champsTopRanker = JsonReader.Deserialize<Result_7303>(wwwData);
-                                int count = RF2UI_Control.instance().champsTopRanker.data.list.Count;
-                                int num2 = 0;
+                                int rankerCount = RF2UI_Control.instance().champsTopRanker.data.list.Count;
+                                int score = 0;
                                 // Starts at -1 so the first entry always counts as a new score and
                                 // gets rank 1, provided no score is -1.
-                                int num3 = -1;
-                                for (int i = 0; i < count; i++)
+                                int previousScore = -1;
+                                for (int i = 0; i < rankerCount; i++)
                                 {
-                                    num2 = RF2UI_Control.instance().champsTopRanker.data.list[i].score;
-                                    if (num2 != num3)
+                                    score = RF2UI_Control.instance().champsTopRanker.data.list[i].score;
+                                    if (score != previousScore)
                                     {
-                                        num = i + 1;
+                                        rank = i + 1;
                                     }
-                                    RF2UI_Control.instance().champsTopRanker.data.list[i].ranking = num;
-                                    num3 = num2;
+                                    RF2UI_Control.instance().champsTopRanker.data.list[i].ranking = rank;
+                                    previousScore = score;
                                 }
                             }
                             break;
@@ -132,67 +132,67 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 Support.StopIndicator();
                 if (ret == 1)
                 {
-                    Friend_Panel instance = Friend_Panel.Instance;
-                    instance.facebookListPacket = new Result_3002();
-                    instance.facebookListPacket.ret = ret;
-                    instance.facebookListPacket.GetData = new List<Result_3002.Result_3002_Data>();
+                    Friend_Panel friendPanel = Friend_Panel.Instance;
+                    friendPanel.facebookListPacket = new Result_3002();
+                    friendPanel.facebookListPacket.ret = ret;
+                    friendPanel.facebookListPacket.GetData = new List<Result_3002.Result_3002_Data>();
                     // The friend entries are keyed "0", "1", … up to Count-1 rather than sent as
                     // an array. A gap in the keys makes the indexer throw.
-                    for (int j = 0; j < dictionary2.Count; j++)
+                    for (int j = 0; j < data.Count; j++)
                     {
-                        Dictionary<string, object> dictionary3 = dictionary2[string.Concat(new object[]
+                        Dictionary<string, object> entry = data[string.Concat(new object[]
                         {
                             string.Empty,
                             j
                         })] as Dictionary<string, object>;
-                        Result_3002.Result_3002_Data result_3002_Data = new Result_3002.Result_3002_Data();
-                        result_3002_Data.username = dictionary3["nickName"].ToString();
-                        result_3002_Data.userLv = int.Parse(dictionary3["userLv"].ToString());
-                        result_3002_Data.totalExp = int.Parse(dictionary3["totalExp"].ToString());
-                        result_3002_Data.message = int.Parse(dictionary3["message"].ToString());
-                        result_3002_Data.fuserid = long.Parse(dictionary3["fuserid"].ToString());
-                        result_3002_Data.userIndex = int.Parse(dictionary3["fuserIndex"].ToString());
-                        result_3002_Data.sendtime = int.Parse(dictionary3["sendtime"].ToString());
+                        Result_3002.Result_3002_Data friend = new Result_3002.Result_3002_Data();
+                        friend.username = entry["nickName"].ToString();
+                        friend.userLv = int.Parse(entry["userLv"].ToString());
+                        friend.totalExp = int.Parse(entry["totalExp"].ToString());
+                        friend.message = int.Parse(entry["message"].ToString());
+                        friend.fuserid = long.Parse(entry["fuserid"].ToString());
+                        friend.userIndex = int.Parse(entry["fuserIndex"].ToString());
+                        friend.sendtime = int.Parse(entry["sendtime"].ToString());
                         // The server sends a number here; any nonzero value means a pending friend
                         // request.
-                        result_3002_Data.requestFriend = (int.Parse(dictionary3["requestFriend"].ToString()) != 0);
-                        result_3002_Data.lastPacketTime = long.Parse(dictionary3["lastPacketTime"].ToString());
-                        instance.facebookListPacket.GetData.Add(result_3002_Data);
+                        friend.requestFriend = (int.Parse(entry["requestFriend"].ToString()) != 0);
+                        friend.lastPacketTime = long.Parse(entry["lastPacketTime"].ToString());
+                        friendPanel.facebookListPacket.GetData.Add(friend);
                     }
-                    instance.SetFriendList(m_iSocketKind);
+                    friendPanel.SetFriendList(m_iSocketKind);
                 }
                 break;
             case 3002:
                 Support.StopIndicator();
                 if (ret == 1)
                 {
-                    Friend_Panel instance2 = Friend_Panel.Instance;
-                    instance2.friendListPacket = new Result_3002();
-                    instance2.friendListPacket.ret = ret;
-                    instance2.friendListPacket.GetData = new List<Result_3002.Result_3002_Data>();
+                    Friend_Panel friendPanel = Friend_Panel.Instance;
+                    friendPanel.friendListPacket = new Result_3002();
+                    friendPanel.friendListPacket.ret = ret;
+                    friendPanel.friendListPacket.GetData = new List<Result_3002.Result_3002_Data>();
                     // Same "0".."n-1" key layout as the list above, with social-account fields
                     // added.
-                    for (int k = 0; k < dictionary2.Count; k++)
+                    for (int k = 0; k < data.Count; k++)
                     {
-                        Dictionary<string, object> dictionary4 = dictionary2[string.Concat(new object[]
+                        Dictionary<string, object> entry = data[string.Concat(new object[]
                         {
                             string.Empty,
                             k
                         })] as Dictionary<string, object>;
-                        Result_3002.Result_3002_Data result_3002_Data2 = new Result_3002.Result_3002_Data();
-                        result_3002_Data2.username = dictionary4["nickName"].ToString();
-                        result_3002_Data2.userLv = int.Parse(dictionary4["userLv"].ToString());
-                        result_3002_Data2.totalExp = int.Parse(dictionary4["totalExp"].ToString());
-                        result_3002_Data2.message = int.Parse(dictionary4["message"].ToString());
-                        result_3002_Data2.fuserid = long.Parse(dictionary4["fuserid"].ToString());
-                        result_3002_Data2.userIndex = int.Parse(dictionary4["fuserIndex"].ToString());
-                        result_3002_Data2.sendtime = int.Parse(dictionary4["sendtime"].ToString());
-                        result_3002_Data2.lastPacketTime = long.Parse(dictionary4["lastPacketTime"].ToString());
-                        result_3002_Data2.so_userid = dictionary4["so_userid"].ToString();
-                        result_3002_Data2.soType = int.Parse(dictionary4["soType"].ToString());
-                        instance2.friendListPacket.GetData.Add(result_3002_Data2);
+                        Result_3002.Result_3002_Data friend = new Result_3002.Result_3002_Data();
+                        friend.username = entry["nickName"].ToString();
+                        friend.userLv = int.Parse(entry["userLv"].ToString());
+                        friend.totalExp = int.Parse(entry["totalExp"].ToString());
+                        friend.message = int.Parse(entry["message"].ToString());
+                        friend.fuserid = long.Parse(entry["fuserid"].ToString());
+                        friend.userIndex = int.Parse(entry["fuserIndex"].ToString());
+                        friend.sendtime = int.Parse(entry["sendtime"].ToString());
+                        friend.lastPacketTime = long.Parse(entry["lastPacketTime"].ToString());
+                        friend.so_userid = entry["so_userid"].ToString();
+                        friend.soType = int.Parse(entry["soType"].ToString());
+                        friendPanel.friendListPacket.GetData.Add(friend);
                     }
-                    instance2.SetFriendList(m_iSocketKind);
+                    friendPanel.SetFriendList(m_iSocketKind);
                 }
                 break;
             case 3003:
@@ -204,7 +204,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         break;
                     case 1:
                         {
-                            int fPoint = int.Parse(dictionary2["fPoint"].ToString());
+                            int fPoint = int.Parse(data["fPoint"].ToString());
                             this.mFriendEvent.SetFriendship_Point(fPoint);
                             this.mFriendEvent.mRF2UI_Control.popup_control.ShowSendGiftSuccessPopup(Friend_Panel.Instance.FIND_NICKNAME);
                             break;
@@ -225,46 +225,46 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 break;
             case 3007:
                 {
-                    Friend_Panel instance3 = Friend_Panel.Instance;
-                    instance3.recommandListPacket = new Result_3002();
-                    instance3.recommandListPacket.ret = ret;
+                    Friend_Panel friendPanel = Friend_Panel.Instance;
+                    friendPanel.recommandListPacket = new Result_3002();
+                    friendPanel.recommandListPacket.ret = ret;
                     if (ret == 1)
                     {
-                        int count2 = dictionary2.Count;
+                        int recommendCount = data.Count;
                         // An empty list can come back either as no entries at all or as a single
                         // empty "0" entry. Both cases clear the packet and show the "no
                         // recommendations" popup.
-                        if (count2 == 0 || (count2 == 1 && (dictionary2["0"] as Dictionary<string, object>).Count == 0))
+                        if (recommendCount == 0 || (recommendCount == 1 && (data["0"] as Dictionary<string, object>).Count == 0))
                         {
-                            instance3.recommandListPacket = null;
+                            friendPanel.recommandListPacket = null;
                             this.mFriendEvent.mRF2UI_Control.popup_control.ShowGeneralPopup(94, RF2UI_Popup_Control.PopupType.PB_OK);
                         }
                         // The packet is null after the empty case above, so this check skips
                         // parsing. It also keeps SetFriendList from running on an empty list.
-                        if (count2 > 0 && instance3.recommandListPacket != null)
+                        if (recommendCount > 0 && friendPanel.recommandListPacket != null)
                         {
-                            instance3.recommandListPacket.GetData = new List<Result_3002.Result_3002_Data>();
-                            for (int l = 0; l < count2; l++)
+                            friendPanel.recommandListPacket.GetData = new List<Result_3002.Result_3002_Data>();
+                            for (int l = 0; l < recommendCount; l++)
                             {
-                                Dictionary<string, object> dictionary5 = dictionary2[string.Concat(new object[]
+                                Dictionary<string, object> entry = data[string.Concat(new object[]
                                 {
                                     string.Empty,
                                     l
                                 })] as Dictionary<string, object>;
-                                Result_3002.Result_3002_Data result_3002_Data3 = new Result_3002.Result_3002_Data();
-                                result_3002_Data3.fuserid = long.Parse(dictionary5["fuserid"].ToString());
-                                result_3002_Data3.username = dictionary5["nickName"].ToString();
-                                result_3002_Data3.userLv = int.Parse(dictionary5["userLv"].ToString());
-                                result_3002_Data3.totalExp = int.Parse(dictionary5["totalExp"].ToString());
-                                result_3002_Data3.message = int.Parse(dictionary5["message"].ToString());
-                                result_3002_Data3.userIndex = int.Parse(dictionary5["fuserIndex"].ToString());
-                                result_3002_Data3.requestFriend = (int.Parse(dictionary5["requestFriend"].ToString()) != 0);
-                                result_3002_Data3.so_userid = dictionary5["so_userid"].ToString();
-                                result_3002_Data3.soType = int.Parse(dictionary5["soType"].ToString());
-                                result_3002_Data3.lastPacketTime = long.Parse(dictionary5["lastPacketTime"].ToString());
-                                instance3.recommandListPacket.GetData.Add(result_3002_Data3);
+                                Result_3002.Result_3002_Data friend = new Result_3002.Result_3002_Data();
+                                friend.fuserid = long.Parse(entry["fuserid"].ToString());
+                                friend.username = entry["nickName"].ToString();
+                                friend.userLv = int.Parse(entry["userLv"].ToString());
+                                friend.totalExp = int.Parse(entry["totalExp"].ToString());
+                                friend.message = int.Parse(entry["message"].ToString());
+                                friend.userIndex = int.Parse(entry["fuserIndex"].ToString());
+                                friend.requestFriend = (int.Parse(entry["requestFriend"].ToString()) != 0);
+                                friend.so_userid = entry["so_userid"].ToString();
+                                friend.soType = int.Parse(entry["soType"].ToString());
+                                friend.lastPacketTime = long.Parse(entry["lastPacketTime"].ToString());
+                                friendPanel.recommandListPacket.GetData.Add(friend);
                             }
-                            instance3.SetFriendList(m_iSocketKind);
+                            friendPanel.SetFriendList(m_iSocketKind);
                         }
                     }
                     else
@@ -276,8 +276,8 @@ public partial class RF2Facebook_Json : MonoBehaviour
             case 3008:
                 {
                     Support.StopIndicator();
-                    Result_JsonBase result_JsonBase = new Result_JsonBase();
-                    result_JsonBase.ret = ret;
+                    Result_JsonBase result = new Result_JsonBase();
+                    result.ret = ret;
                     switch (ret)
                     {
                         case 0:
@@ -304,8 +304,8 @@ public partial class RF2Facebook_Json : MonoBehaviour
             case 3010:
                 {
                     Support.StopIndicator();
-                    int num4 = ret;
-                    if (num4 == 0)
+                    int retCode = ret;
+                    if (retCode == 0)
                     {
                         this.mFriendEvent.mRF2UI_Control.popup_control.ShowGeneralPopup(32, RF2UI_Popup_Control.PopupType.PB_OK);
                     }
@@ -313,41 +313,41 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 }
             case 3011:
                 {
-                    Friend_Panel instance4 = Friend_Panel.Instance;
+                    Friend_Panel friendPanel = Friend_Panel.Instance;
                     if (ret == 1)
                     {
-                        int count3 = dictionary2.Count;
-                        if (count3 > 0)
+                        int requestCount = data.Count;
+                        if (requestCount > 0)
                         {
-                            instance4.requestListPacket = new Result_3002();
-                            instance4.requestListPacket.ret = ret;
-                            instance4.requestListPacket.GetData = new List<Result_3002.Result_3002_Data>();
-                            for (int m = 0; m < count3; m++)
+                            friendPanel.requestListPacket = new Result_3002();
+                            friendPanel.requestListPacket.ret = ret;
+                            friendPanel.requestListPacket.GetData = new List<Result_3002.Result_3002_Data>();
+                            for (int m = 0; m < requestCount; m++)
                             {
-                                Dictionary<string, object> dictionary6 = dictionary2[string.Concat(new object[]
+                                Dictionary<string, object> entry = data[string.Concat(new object[]
                                 {
                                     string.Empty,
                                     m
                                 })] as Dictionary<string, object>;
-                                Result_3002.Result_3002_Data result_3002_Data4 = new Result_3002.Result_3002_Data();
+                                Result_3002.Result_3002_Data friend = new Result_3002.Result_3002_Data();
                                 // Request entries carry the friend's id under "friendid", unlike
                                 // the other friend lists, which use "fuserid".
-                                result_3002_Data4.fuserid = long.Parse(dictionary6["friendid"].ToString());
-                                result_3002_Data4.username = dictionary6["nickName"].ToString();
-                                result_3002_Data4.userLv = int.Parse(dictionary6["userLv"].ToString());
-                                result_3002_Data4.totalExp = int.Parse(dictionary6["totalExp"].ToString());
-                                result_3002_Data4.message = int.Parse(dictionary6["message"].ToString());
-                                result_3002_Data4.userIndex = int.Parse(dictionary6["fuserIndex"].ToString());
-                                result_3002_Data4.so_userid = dictionary6["so_userid"].ToString();
-                                result_3002_Data4.soType = int.Parse(dictionary6["soType"].ToString());
-                                result_3002_Data4.lastPacketTime = long.Parse(dictionary6["lastPacketTime"].ToString());
-                                instance4.requestListPacket.GetData.Add(result_3002_Data4);
+                                friend.fuserid = long.Parse(entry["friendid"].ToString());
+                                friend.username = entry["nickName"].ToString();
+                                friend.userLv = int.Parse(entry["userLv"].ToString());
+                                friend.totalExp = int.Parse(entry["totalExp"].ToString());
+                                friend.message = int.Parse(entry["message"].ToString());
+                                friend.userIndex = int.Parse(entry["fuserIndex"].ToString());
+                                friend.so_userid = entry["so_userid"].ToString();
+                                friend.soType = int.Parse(entry["soType"].ToString());
+                                friend.lastPacketTime = long.Parse(entry["lastPacketTime"].ToString());
+                                friendPanel.requestListPacket.GetData.Add(friend);
                             }
                         }
                         // The panel is refreshed even when the request list is empty. In that case
                         // requestListPacket keeps whatever value it had before.
-                        instance4.SetFriendList(m_iSocketKind);
-                        this.mFriendEvent.SetInviteCount(count3);
+                        friendPanel.SetFriendList(m_iSocketKind);
+                        this.mFriendEvent.SetInviteCount(requestCount);
                     }
                     else
                     {
@@ -355,7 +355,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         // and the invite badge is reset to zero.
                         if (ret == -1)
                         {
-                            instance4.SetFriendList(m_iSocketKind);
+                            friendPanel.SetFriendList(m_iSocketKind);
                             this.mFriendEvent.SetInviteCount(0);
                         }
                     }
@@ -371,8 +371,8 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             break;
                         case 1:
                             {
-                                int fPoint2 = int.Parse(dictionary2["fPoint"].ToString());
-                                this.mFriendEvent.SetFriendship_Point(fPoint2);
+                                int fPoint = int.Parse(data["fPoint"].ToString());
+                                this.mFriendEvent.SetFriendship_Point(fPoint);
                                 this.mFriendEvent.mRF2UI_Control.popup_control.ShowGeneralPopup(10125, RF2UI_Popup_Control.PopupType.PB_OK);
                                 break;
                             }
@@ -397,23 +397,23 @@ public partial class RF2Facebook_Json : MonoBehaviour
                     {
                         // helpList holds one flag per help step; a value of 1 means the step is
                         // complete.
-                        List<object> list = dictionary2["helpList"] as List<object>;
+                        List<object> helpFlags = data["helpList"] as List<object>;
                         HelpMgr helpMgr = HelpMgr.Instance();
-                        int count4 = list.Count;
-                        helpMgr.isCompleteHelp = new bool[count4];
-                        for (int n = 0; n < count4; n++)
+                        int helpCount = helpFlags.Count;
+                        helpMgr.isCompleteHelp = new bool[helpCount];
+                        for (int n = 0; n < helpCount; n++)
                         {
                             helpMgr.isCompleteHelp[n] = false;
-                            if (Convert.ToInt32(list[n]) == 1)
+                            if (Convert.ToInt32(helpFlags[n]) == 1)
                             {
                                 helpMgr.isCompleteHelp[n] = true;
                             }
                         }
                         // The first eight help flags are overwritten with flag 8, so they all
                         // follow it. This needs at least nine entries in helpList, or it throws.
-                        for (int num5 = 0; num5 < 8; num5++)
+                        for (int flagIndex = 0; flagIndex < 8; flagIndex++)
                         {
-                            helpMgr.isCompleteHelp[num5] = helpMgr.isCompleteHelp[8];
+                            helpMgr.isCompleteHelp[flagIndex] = helpMgr.isCompleteHelp[8];
                         }
                         // Chains to the notice request (2040) once the help state is loaded.
                         this.SetJsonData(2040, false, null);
@@ -447,16 +447,16 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         this.mFriendEvent.SetAlbumQuestDot(false);
                         if (this.result_Json_4015.ret == 1)
                         {
-                            List<object> list2 = dictionary2["f_list"] as List<object>;
-                            foreach (Dictionary<string, object> current in list2)
+                            List<object> fishQuests = data["f_list"] as List<object>;
+                            foreach (Dictionary<string, object> quest in fishQuests)
                             {
-                                int num6 = int.Parse(current["fGoal"].ToString());
-                                int num7 = int.Parse(current["f_count"].ToString());
-                                int num8 = int.Parse(current["get_reward"].ToString());
+                                int goal = int.Parse(quest["fGoal"].ToString());
+                                int catchCount = int.Parse(quest["f_count"].ToString());
+                                int rewardsClaimed = int.Parse(quest["get_reward"].ToString());
                                 // The goal grows with the rewards already claimed. For example,
                                 // fGoal 10 with get_reward 2 gives a target of 30 catches.
-                                num6 *= (num8 + 1);
-                                if (num7 >= num6)
+                                goal *= (rewardsClaimed + 1);
+                                if (catchCount >= goal)
                                 {
                                     this.mFriendEvent.SetAlbumQuestDot(true);
                                     // One quest that is ready to claim is enough to show the dot,
@@ -472,20 +472,20 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         {
                             Player player = Player.Instance();
                             player.AlbumQuestInfo.ClearList();
-                            List<object> list3 = dictionary2["f_list"] as List<object>;
-                            foreach (Dictionary<string, object> current2 in list3)
+                            List<object> fishQuests = data["f_list"] as List<object>;
+                            foreach (Dictionary<string, object> quest in fishQuests)
                             {
-                                int id = int.Parse(current2["fId"].ToString());
-                                string title = current2["fName"].ToString();
-                                int num9 = int.Parse(current2["fGoal"].ToString());
-                                int curCount = int.Parse(current2["f_count"].ToString());
-                                int type = int.Parse(current2["rewardId"].ToString());
-                                int value = int.Parse(current2["rewardValue"].ToString());
-                                int get_reward = int.Parse(current2["get_reward"].ToString());
+                                int id = int.Parse(quest["fId"].ToString());
+                                string title = quest["fName"].ToString();
+                                int goal = int.Parse(quest["fGoal"].ToString());
+                                int curCount = int.Parse(quest["f_count"].ToString());
+                                int rewardType = int.Parse(quest["rewardId"].ToString());
+                                int rewardValue = int.Parse(quest["rewardValue"].ToString());
+                                int get_reward = int.Parse(quest["get_reward"].ToString());
                                 // Uses the same scaling as the dot check above: base goal ×
                                 // (rewards claimed + 1).
-                                num9 *= (get_reward + 1);
-                                player.AlbumQuestInfo.AddList(new AlbumQuestData(id, title, num9, curCount, type, value, get_reward));
+                                goal *= (get_reward + 1);
+                                player.AlbumQuestInfo.AddList(new AlbumQuestData(id, title, goal, curCount, rewardType, rewardValue, get_reward));
                             }
                             player.AlbumQuestInfo.SortList();
                             this.mFriendEvent.mRF2UI_Control.ShowFishAlbum(0);
@@ -503,7 +503,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 this.result_Json_4016.ret = ret;
                 if (this.result_Json_4016.ret == 1)
                 {
-                    this.result_Json_4016.data.get_count = int.Parse(dictionary2["get_count"].ToString());
+                    this.result_Json_4016.data.get_count = int.Parse(data["get_count"].ToString());
                     this.mFriendEvent.mRF2UI_Control.RewardAlbumQuest(this.m_iAlbumQuestFishID, this.result_Json_4016.data.get_count, this.m_iAlbumQuestItemIndex);
                 }
                 else
@@ -520,13 +520,13 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 this.mFriendEvent.mRF2UI_Control.spotAlbumQuestt_Mgr.ClearList();
                 if (this.result_Json_4017.ret == 1)
                 {
-                    List<object> list4 = dictionary2["q_list"] as List<object>;
-                    foreach (Dictionary<string, object> current3 in list4)
+                    List<object> quests = data["q_list"] as List<object>;
+                    foreach (Dictionary<string, object> quest in quests)
                     {
-                        int questID = int.Parse(current3["qIndex"].ToString());
-                        int missionCnt = int.Parse(current3["qGoal"].ToString());
-                        int rewardID = int.Parse(current3["rewardID"].ToString());
-                        int rewardCnt = int.Parse(current3["rewardValue"].ToString());
+                        int questID = int.Parse(quest["qIndex"].ToString());
+                        int missionCnt = int.Parse(quest["qGoal"].ToString());
+                        int rewardID = int.Parse(quest["rewardID"].ToString());
+                        int rewardCnt = int.Parse(quest["rewardValue"].ToString());
                         this.mFriendEvent.mRF2UI_Control.spotAlbumQuestt_Mgr.AddList(new SpotAlbumQuestData(questID, missionCnt, rewardID, rewardCnt));
                     }
                     // On success this chains to the fish album list request.
@@ -546,28 +546,28 @@ public partial class RF2Facebook_Json : MonoBehaviour
                     // They must be read before ChangeCurrentQuest replaces it below.
                     int currentRewardType = this.mFriendEvent.mRF2UI_Control.spotAlbumQuestt_Mgr.GetCurrentRewardType();
                     int currentRewardValue = this.mFriendEvent.mRF2UI_Control.spotAlbumQuestt_Mgr.GetCurrentRewardValue();
-                    Player player2 = Player.Instance();
+                    Player player = Player.Instance();
                     // The temp balances are set to the current balances plus the reward. Reward
                     // type 0 adds to coins, type 1 adds to bucks, and any other type changes
                     // neither.
-                    player2.GetTempCoins = (int)player2.Coins;
-                    player2.GetTempBucks = (int)player2.Bucks;
+                    player.GetTempCoins = (int)player.Coins;
+                    player.GetTempBucks = (int)player.Bucks;
                     if (currentRewardType == 0)
                     {
-                        player2.GetTempCoins += currentRewardValue;
+                        player.GetTempCoins += currentRewardValue;
                     }
                     else
                     {
                         if (currentRewardType == 1)
                         {
-                            player2.GetTempBucks += currentRewardValue;
+                            player.GetTempBucks += currentRewardValue;
                         }
                     }
-                    int questID2 = int.Parse(dictionary2["qIndex"].ToString());
-                    int missionCnt2 = int.Parse(dictionary2["qGoal"].ToString());
-                    int rewardID2 = int.Parse(dictionary2["rewardID"].ToString());
-                    int rewardCnt2 = int.Parse(dictionary2["rewardValue"].ToString());
-                    this.mFriendEvent.mRF2UI_Control.spotAlbumQuestt_Mgr.ChangeCurrentQuest(new SpotAlbumQuestData(questID2, missionCnt2, rewardID2, rewardCnt2));
+                    int questID = int.Parse(data["qIndex"].ToString());
+                    int missionCnt = int.Parse(data["qGoal"].ToString());
+                    int rewardID = int.Parse(data["rewardID"].ToString());
+                    int rewardCnt = int.Parse(data["rewardValue"].ToString());
+                    this.mFriendEvent.mRF2UI_Control.spotAlbumQuestt_Mgr.ChangeCurrentQuest(new SpotAlbumQuestData(questID, missionCnt, rewardID, rewardCnt));
                     this.mFriendEvent.mRF2UI_Control.popup_control.ChangeSpotAlbumQuest();
                     RF2UI_Control.instance().popup_control.SetRewardPopupIcon(currentRewardType);
                     RF2UI_Control.instance().popup_control.SetRewardPopup_Value(currentRewardValue.ToString());
@@ -597,10 +597,10 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 this.mFriendEvent.mRF2UI_Control.spotAlbumQuestt_Mgr.ClearCatchFishList();
                 if (this.result_Json_4019.ret == 1)
                 {
-                    List<object> list5 = dictionary2["fish_list"] as List<object>;
-                    foreach (Dictionary<string, object> current4 in list5)
+                    List<object> fishList = data["fish_list"] as List<object>;
+                    foreach (Dictionary<string, object> fish in fishList)
                     {
-                        int fishId = int.Parse(current4["f_id"].ToString());
+                        int fishId = int.Parse(fish["f_id"].ToString());
                         this.mFriendEvent.mRF2UI_Control.spotAlbumQuestt_Mgr.AddCatchFish(fishId);
                     }
                     this.mFriendEvent.mRF2UI_Control.popup_control.ShowSpotAlbum(this.m_iSpotAlbumeMapIndex);
@@ -617,9 +617,9 @@ public partial class RF2Facebook_Json : MonoBehaviour
             case 2050:
                 result_Json_2050 = new Result_2040();
                 result_Json_2050.ret = ret;
-                if (obj != null)
+                if (error != null)
                 {
-                    result_Json_2050.error = int.Parse(obj.ToString());
+                    result_Json_2050.error = int.Parse(error.ToString());
                 }
                 else
                 {
@@ -633,7 +633,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 {
                     // A successful reply carries the server address to use from now on, and the
                     // chain continues with request 2010.
-                    GlobalData.Str_Server_Ip = dictionary2["serverIP"].ToString();
+                    GlobalData.Str_Server_Ip = data["serverIP"].ToString();
                     SetJsonData(2010, false, null);
                 }
                 break;
@@ -644,7 +644,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 if (result_Json_2040.ret == 1)
                 {
                     // The notice list is cleared first, so a failed reply shows no stale notices.
-                    NoticeMgr.Instance().setNotice(dictionary2["notice"] as List<object>);
+                    NoticeMgr.Instance().setNotice(data["notice"] as List<object>);
                 }
                 else
                 {
@@ -658,32 +658,32 @@ public partial class RF2Facebook_Json : MonoBehaviour
                     result_Json_2070.ret = ret;
                     if (result_Json_2070.ret == 1)
                     {
-                        Player player3 = Player.Instance();
-                        result_Json_2070.data.mailCount = int.Parse(dictionary2["mailCount"].ToString());
-                        result_Json_2070.data.fInviteCount = int.Parse(dictionary2["fInviteCount"].ToString());
-                        result_Json_2070.data.fMessageCount = int.Parse(dictionary2["fMessageCount"].ToString());
-                        player3.HotTimeEndTime = long.Parse(dictionary2["end_hot_time"].ToString());
-                        player3.HotTimeHotEnergy = int.Parse(dictionary2["hot_time_energy"].ToString());
-                        player3.HotTimeOrgEnergy = int.Parse(dictionary2["original_energy"].ToString());
-                        player3.HotTimeRareRatio = int.Parse(dictionary2["rare_fish_ratio"].ToString());
+                        Player player = Player.Instance();
+                        result_Json_2070.data.mailCount = int.Parse(data["mailCount"].ToString());
+                        result_Json_2070.data.fInviteCount = int.Parse(data["fInviteCount"].ToString());
+                        result_Json_2070.data.fMessageCount = int.Parse(data["fMessageCount"].ToString());
+                        player.HotTimeEndTime = long.Parse(data["end_hot_time"].ToString());
+                        player.HotTimeHotEnergy = int.Parse(data["hot_time_energy"].ToString());
+                        player.HotTimeOrgEnergy = int.Parse(data["original_energy"].ToString());
+                        player.HotTimeRareRatio = int.Parse(data["rare_fish_ratio"].ToString());
                         mFriendEvent.SetMessageCount(result_Json_2070.data.mailCount, result_Json_2070.data.fInviteCount, result_Json_2070.data.fMessageCount);
-                        List<object> list6 = dictionary2["spot_fish"] as List<object>;
-                        int count5 = list6.Count;
+                        List<object> spotFish = data["spot_fish"] as List<object>;
+                        int spotCount = spotFish.Count;
                         // The catch counts are resized to the server's list length before each
                         // slot is set.
-                        RF2UI_Control.instance().spotAlbumQuestt_Mgr.ResetCatchCount(count5);
-                        for (int num10 = 0; num10 < count5; num10++)
+                        RF2UI_Control.instance().spotAlbumQuestt_Mgr.ResetCatchCount(spotCount);
+                        for (int spotIndex = 0; spotIndex < spotCount; spotIndex++)
                         {
-                            RF2UI_Control.instance().spotAlbumQuestt_Mgr.SetCatchCount(num10, Convert.ToInt32(list6[num10]));
+                            RF2UI_Control.instance().spotAlbumQuestt_Mgr.SetCatchCount(spotIndex, Convert.ToInt32(spotFish[spotIndex]));
                         }
                         RF2UI_Control.instance().spotAlbumQuestt_Mgr.CheckEndQuest();
                         ReddotManager.Instance.Init();
-                        int rivalGroup = int.Parse(dictionary2["rivalGroup"].ToString());
-                        int rivalRank = int.Parse(dictionary2["rivalRank"].ToString());
-                        int rivalPoint = int.Parse(dictionary2["rivalPoint"].ToString());
-                        int rivalResult = int.Parse(dictionary2["rivalResult"].ToString());
-                        int rivalTimes = int.Parse(dictionary2["rivalTimes"].ToString());
-                        long rivalEndTime = long.Parse(dictionary2["rivalEndTime"].ToString());
+                        int rivalGroup = int.Parse(data["rivalGroup"].ToString());
+                        int rivalRank = int.Parse(data["rivalRank"].ToString());
+                        int rivalPoint = int.Parse(data["rivalPoint"].ToString());
+                        int rivalResult = int.Parse(data["rivalResult"].ToString());
+                        int rivalTimes = int.Parse(data["rivalTimes"].ToString());
+                        long rivalEndTime = long.Parse(data["rivalEndTime"].ToString());
                         RF2UI_Control.instance().rival_Manager.UpdateRivalGroupInfo(rivalGroup, rivalRank, rivalPoint, rivalResult, rivalTimes, rivalEndTime);
                         // Chains to the daily mission list once the counts and rival info are
                         // applied.
@@ -713,10 +713,10 @@ public partial class RF2Facebook_Json : MonoBehaviour
                     {
                         this.mFriendEvent.mRF2UI_Control.CurrentTournament = new TournamentData();
                     }
-                    List<object> list7 = dictionary2["list"] as List<object>;
-                    foreach (Dictionary<string, object> current5 in list7)
+                    List<object> tournaments = data["list"] as List<object>;
+                    foreach (Dictionary<string, object> tournament in tournaments)
                     {
-                        this.mFriendEvent.mRF2UI_Control.TournamentList.Add(new TournamentData(int.Parse(current5["tIndex"].ToString()), int.Parse(current5["tMap"].ToString()), int.Parse(current5["tFish"].ToString()), int.Parse(current5["tType"].ToString()), this.GetLocalTime(int.Parse(current5["tStTime"].ToString())), this.GetLocalTime(int.Parse(current5["tEndTime"].ToString())), false));
+                        this.mFriendEvent.mRF2UI_Control.TournamentList.Add(new TournamentData(int.Parse(tournament["tIndex"].ToString()), int.Parse(tournament["tMap"].ToString()), int.Parse(tournament["tFish"].ToString()), int.Parse(tournament["tType"].ToString()), this.GetLocalTime(int.Parse(tournament["tStTime"].ToString())), this.GetLocalTime(int.Parse(tournament["tEndTime"].ToString())), false));
                     }
                     // The first tournament becomes the current one when the list is not empty.
                     if (this.mFriendEvent.mRF2UI_Control.TournamentList.Count > 0)
@@ -747,8 +747,8 @@ public partial class RF2Facebook_Json : MonoBehaviour
             {
                 this.result_Json_7105 = new Result_7105();
                 this.result_Json_7105.ret = ret;
-                int num11 = this.result_Json_7105.ret;
-                if (num11 != 0)
+                int retCode = this.result_Json_7105.ret;
+                if (retCode != 0)
                 {
                     if (this.result_Json_7105.ret == 1)
                     {
@@ -758,22 +758,22 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         // each list entry.
                         if (this.tourRankingType == 0)
                         {
-                            int count6 = this.mFriendEvent.mRF2UI_Control.TournamentList.Count;
-                            for (int num12 = 0; num12 < count6; num12++)
+                            int tournamentCount = this.mFriendEvent.mRF2UI_Control.TournamentList.Count;
+                            for (int tournamentIndex = 0; tournamentIndex < tournamentCount; tournamentIndex++)
                             {
-                                this.mFriendEvent.mRF2UI_Control.TournamentList[num12].myRanking = int.Parse(dictionary2["myRank" + num12].ToString());
-                                this.mFriendEvent.mRF2UI_Control.TournamentList[num12].myScore = float.Parse(dictionary2["myScore" + num12].ToString());
+                                this.mFriendEvent.mRF2UI_Control.TournamentList[tournamentIndex].myRanking = int.Parse(data["myRank" + tournamentIndex].ToString());
+                                this.mFriendEvent.mRF2UI_Control.TournamentList[tournamentIndex].myScore = float.Parse(data["myScore" + tournamentIndex].ToString());
                             }
                             // After the open-tournament rankings, this chains to the results list.
                             this.SetJsonData(7106, false, null);
                         }
                         else
                         {
-                            int count7 = this.mFriendEvent.mRF2UI_Control.TournamentResultList.Count;
-                            for (int num13 = 0; num13 < count7; num13++)
+                            int resultCount = this.mFriendEvent.mRF2UI_Control.TournamentResultList.Count;
+                            for (int resultIndex = 0; resultIndex < resultCount; resultIndex++)
                             {
-                                this.mFriendEvent.mRF2UI_Control.TournamentResultList[num13].myRanking = int.Parse(dictionary2["myRank" + num13].ToString());
-                                this.mFriendEvent.mRF2UI_Control.TournamentResultList[num13].myScore = float.Parse(dictionary2["myScore" + num13].ToString());
+                                this.mFriendEvent.mRF2UI_Control.TournamentResultList[resultIndex].myRanking = int.Parse(data["myRank" + resultIndex].ToString());
+                                this.mFriendEvent.mRF2UI_Control.TournamentResultList[resultIndex].myScore = float.Parse(data["myScore" + resultIndex].ToString());
                             }
                             this.mFriendEvent.mRF2UI_Control.tournamentMgr.showTournament();
                         }
@@ -791,10 +791,10 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 mFriendEvent.mRF2UI_Control.TournamentResultList.Clear();
                 if (result_Json_7100.ret == 1)
                 {
-                    List<object> list8 = dictionary2["list"] as List<object>;
-                    foreach (Dictionary<string, object> current6 in list8)
+                    List<object> tournaments = data["list"] as List<object>;
+                    foreach (Dictionary<string, object> tournament in tournaments)
                     {
-                        mFriendEvent.mRF2UI_Control.TournamentResultList.Add(new TournamentData(int.Parse(current6["tIndex"].ToString()), int.Parse(current6["tMap"].ToString()), int.Parse(current6["tFish"].ToString()), int.Parse(current6["tType"].ToString()), GetLocalTime(int.Parse(current6["tStTime"].ToString())), GetLocalTime(int.Parse(current6["tEndTime"].ToString())), true));
+                        mFriendEvent.mRF2UI_Control.TournamentResultList.Add(new TournamentData(int.Parse(tournament["tIndex"].ToString()), int.Parse(tournament["tMap"].ToString()), int.Parse(tournament["tFish"].ToString()), int.Parse(tournament["tType"].ToString()), GetLocalTime(int.Parse(tournament["tStTime"].ToString())), GetLocalTime(int.Parse(tournament["tEndTime"].ToString())), true));
                     }
                 }
                 // If there are finished tournaments, this fetches my rankings for them (type 1).
@@ -813,16 +813,16 @@ public partial class RF2Facebook_Json : MonoBehaviour
             {
                 this.result_Json_7101 = new Result_7101();
                 this.result_Json_7101.ret = ret;
-                int num14 = 0;
+                int gainedEnergy = 0;
                 int energy = 0;
                 if (this.result_Json_7101.ret == 1)
                 {
-                    num14 = int.Parse(dictionary2["getEnergy"].ToString());
-                    energy = int.Parse(dictionary2["myEnergy"].ToString());
+                    gainedEnergy = int.Parse(data["getEnergy"].ToString());
+                    energy = int.Parse(data["myEnergy"].ToString());
                 }
                 // EnterTournament gets the raw "ret" in every case. On failure the energy values
                 // passed are zero.
-                this.mFriendEvent.mRF2UI_Control.EnterTournament(this.result_Json_7101.ret, num14, energy);
+                this.mFriendEvent.mRF2UI_Control.EnterTournament(this.result_Json_7101.ret, gainedEnergy, energy);
                 Support.StopIndicator();
                 break;
             }
@@ -837,10 +837,10 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         mFriendEvent.mRF2UI_Control.TournamentPrizeList = new List<TournamentPrizeData>();
                     }
                     mFriendEvent.mRF2UI_Control.TournamentPrizeList.Clear();
-                    List<object> list9 = dictionary2["list"] as List<object>;
-                    foreach (Dictionary<string, object> current7 in list9)
+                    List<object> prizes = data["list"] as List<object>;
+                    foreach (Dictionary<string, object> prize in prizes)
                     {
-                        mFriendEvent.mRF2UI_Control.TournamentPrizeList.Add(new TournamentPrizeData(int.Parse(current7["rRank"].ToString()), int.Parse(current7["rewardId"].ToString()), int.Parse(current7["rReward"].ToString())));
+                        mFriendEvent.mRF2UI_Control.TournamentPrizeList.Add(new TournamentPrizeData(int.Parse(prize["rRank"].ToString()), int.Parse(prize["rewardId"].ToString()), int.Parse(prize["rReward"].ToString())));
                     }
                     mFriendEvent.mRF2UI_Control.popup_control.ShowTournamentReward();
                 }
@@ -862,12 +862,12 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         this.mFriendEvent.mRF2UI_Control.TournamentRanking.rankList = new List<RankData>();
                     }
                     this.mFriendEvent.mRF2UI_Control.TournamentRanking.rankList.Clear();
-                    this.mFriendEvent.mRF2UI_Control.TournamentRanking.myRanking = int.Parse(dictionary2["myRank"].ToString());
-                    this.mFriendEvent.mRF2UI_Control.TournamentRanking.myScore = float.Parse(dictionary2["myScore"].ToString());
-                    List<object> list10 = dictionary2["list"] as List<object>;
-                    foreach (Dictionary<string, object> current8 in list10)
+                    this.mFriendEvent.mRF2UI_Control.TournamentRanking.myRanking = int.Parse(data["myRank"].ToString());
+                    this.mFriendEvent.mRF2UI_Control.TournamentRanking.myScore = float.Parse(data["myScore"].ToString());
+                    List<object> rankers = data["list"] as List<object>;
+                    foreach (Dictionary<string, object> ranker in rankers)
                     {
-                        this.mFriendEvent.mRF2UI_Control.TournamentRanking.rankList.Add(new RankData(current8["userName"].ToString(), int.Parse(current8["userLv"].ToString()), float.Parse(current8["score"].ToString()), current8["country"].ToString()));
+                        this.mFriendEvent.mRF2UI_Control.TournamentRanking.rankList.Add(new RankData(ranker["userName"].ToString(), int.Parse(ranker["userLv"].ToString()), float.Parse(ranker["score"].ToString()), ranker["country"].ToString()));
                     }
                 }
                 // The ranking popup opens on every "ret". On failure it shows the ranking data
@@ -882,7 +882,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 switch (ret)
                 {
                     case 1:
-                        result_Json_2000.data.coin = int.Parse(dictionary2["coin"].ToString());
+                        result_Json_2000.data.coin = int.Parse(data["coin"].ToString());
                         // During a recharge purchase only the temp bucks are updated. Otherwise
                         // the balance is set directly.
                         if (!this.isBuyRechargeBuck)
@@ -905,7 +905,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         PopupManager.Instance().ShowPopup(PopupWindowUI.WindowType.PW_SHORT, PopupWindowUI.ButtonType.PB_OK, 31);
                         break;
                     case 1:
-                        result_Json_2003.data.userIndex = int.Parse(dictionary2["userIndex"].ToString());
+                        result_Json_2003.data.userIndex = int.Parse(data["userIndex"].ToString());
                         GlobalData.Instance().UserIndexID = result_Json_2003.data.userIndex;
                         break;
                 }
@@ -913,9 +913,9 @@ public partial class RF2Facebook_Json : MonoBehaviour
             case 2010:
                 result_Json_2010 = new Result_2010();
                 result_Json_2010.ret = ret;
-                if (obj != null)
+                if (error != null)
                 {
-                    result_Json_2010.error = int.Parse(obj.ToString());
+                    result_Json_2010.error = int.Parse(error.ToString());
                 }
                 else
                 {
@@ -928,17 +928,17 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         Support.StopIndicator();
                         break;
                     case 1:
-                        if (obj2 == null)
+                        if (dataObject == null)
                         {
                             mFriendEvent.mRF2UI_Control.popup_control.ShowGeneralPopup(85, RF2UI_Popup_Control.PopupType.PB_OK);
                             Support.StopIndicator();
                         }
                         else
                         {
-                            result_Json_2010.data.adStatus = int.Parse(dictionary2["adStatus"].ToString());
-                            result_Json_2010.data.access = int.Parse(dictionary2["access"].ToString());
-                            result_Json_2010.data.fbStatus = int.Parse(dictionary2["fbStatus"].ToString());
-                            result_Json_2010.data.curServerVer = int.Parse(dictionary2["curServerVer"].ToString());
+                            result_Json_2010.data.adStatus = int.Parse(data["adStatus"].ToString());
+                            result_Json_2010.data.access = int.Parse(data["access"].ToString());
+                            result_Json_2010.data.fbStatus = int.Parse(data["fbStatus"].ToString());
+                            result_Json_2010.data.curServerVer = int.Parse(data["curServerVer"].ToString());
                             GlobalData.Instance().ShareON = result_Json_2010.data.adStatus;
                             GlobalData.Instance().ServerFBStateAD = result_Json_2010.data.fbStatus;
                             GlobalData.Instance().ServerVersion = result_Json_2010.data.curServerVer;
@@ -947,8 +947,8 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             // stacking on top.
                             if (result_Json_2010.data.access == 0)
                             {
-                                GameObject obj4 = NGUITools.AddChild(RF2UI_Control.instance().popup_control.PopupPoint.transform.parent.gameObject, AssetBundleMgr.LoadAsset<GameObject>("Assets/AB_Prefab/Popup2/", "Maintainance_Popup"));
-                                obj4.GetComponent<Maintenance>().OpenUpdateNotice(true);
+                                GameObject maintenancePopup = NGUITools.AddChild(RF2UI_Control.instance().popup_control.PopupPoint.transform.parent.gameObject, AssetBundleMgr.LoadAsset<GameObject>("Assets/AB_Prefab/Popup2/", "Maintainance_Popup"));
+                                maintenancePopup.GetComponent<Maintenance>().OpenUpdateNotice(true);
                                 this.bBlackOrMain = true;
                                 Support.StopIndicator();
                             }
@@ -958,8 +958,8 @@ public partial class RF2Facebook_Json : MonoBehaviour
                                 // its flag clear, and the login chain stops here.
                                 if (GlobalData.Instance().ServerVersion > gamever)
                                 {
-                                    GameObject obj5 = NGUITools.AddChild(RF2UI_Control.instance().popup_control.PopupPoint.transform.parent.gameObject, AssetBundleMgr.LoadAsset<GameObject>("Assets/AB_Prefab/Popup2/", "Maintainance_Popup"));
-                                    obj5.GetComponent<Maintenance>().OpenUpdateNotice(false);
+                                    GameObject maintenancePopup = NGUITools.AddChild(RF2UI_Control.instance().popup_control.PopupPoint.transform.parent.gameObject, AssetBundleMgr.LoadAsset<GameObject>("Assets/AB_Prefab/Popup2/", "Maintainance_Popup"));
+                                    maintenancePopup.GetComponent<Maintenance>().OpenUpdateNotice(false);
                                     Support.StopIndicator();
                                 }
                                 else
@@ -983,9 +983,9 @@ public partial class RF2Facebook_Json : MonoBehaviour
             case 2020:
                 result_Json_2020 = new Result_2020();
                 result_Json_2020.ret = ret;
-                if (obj != null)
+                if (error != null)
                 {
-                    result_Json_2020.error = int.Parse(obj.ToString());
+                    result_Json_2020.error = int.Parse(error.ToString());
                 }
                 else
                 {
@@ -998,18 +998,18 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         Support.StopIndicator();
                         break;
                     case 1:
-                        if (obj2 == null)
+                        if (dataObject == null)
                         {
                             mFriendEvent.mRF2UI_Control.popup_control.ShowGeneralPopup(85, RF2UI_Popup_Control.PopupType.PB_OK);
                             Support.StopIndicator();
                         }
                         else
                         {
-                            result_Json_2020.data.adStatus = int.Parse(dictionary2["adStatus"].ToString());
-                            result_Json_2020.data.freeBucks = int.Parse(dictionary2["freeBucks"].ToString());
-                            result_Json_2020.data.adTime = int.Parse(dictionary2["adTime"].ToString());
-                            Analytics.AdManager instance2 = Analytics.AdManager.Instance;
-                            instance2.SetAdStatus(result_Json_2020.data.adStatus, result_Json_2020.data.adTime);
+                            result_Json_2020.data.adStatus = int.Parse(data["adStatus"].ToString());
+                            result_Json_2020.data.freeBucks = int.Parse(data["freeBucks"].ToString());
+                            result_Json_2020.data.adTime = int.Parse(data["adTime"].ToString());
+                            Analytics.AdManager adManager = Analytics.AdManager.Instance;
+                            adManager.SetAdStatus(result_Json_2020.data.adStatus, result_Json_2020.data.adTime);
                             Analytics.AdManager.Instance.ADRewardValue = result_Json_2020.data.freeBucks;
                             // Startup goes on to 7100; outside startup the chain continues with
                             // 2060.
@@ -1038,9 +1038,9 @@ public partial class RF2Facebook_Json : MonoBehaviour
             case 2030:
                 result_Json_2030 = new Result_2030();
                 result_Json_2030.ret = ret;
-                if (obj != null)
+                if (error != null)
                 {
-                    result_Json_2030.error = int.Parse(obj.ToString());
+                    result_Json_2030.error = int.Parse(error.ToString());
                 }
                 else
                 {
@@ -1054,9 +1054,9 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 {
                     // Bucks are set directly here. The popup shows the configured ad reward, not
                     // the difference in bucks.
-                    result_Json_2030.data.bucks = int.Parse(dictionary2["bucks"].ToString());
-                    Player player4 = Player.Instance();
-                    player4.Bucks = result_Json_2030.data.bucks;
+                    result_Json_2030.data.bucks = int.Parse(data["bucks"].ToString());
+                    Player player = Player.Instance();
+                    player.Bucks = result_Json_2030.data.bucks;
                     mFriendEvent.mRF2UI_Control.popup_control.ShowGetFreeBucksPopup(Analytics.AdManager.Instance.ADRewardValue);
                 }
                 Support.StopIndicator();
@@ -1098,34 +1098,34 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 {
                     // "getCount" sits next to the numbered gift entries, so the gift count is one
                     // less than the number of data keys. For example, 4 keys means gifts "0".."2".
-                    this.m_iGetTodayPcount = int.Parse(dictionary2["getCount"].ToString());
-                    int num15 = dictionary2.Count - 1;
-                    if (num15 > 0)
+                    this.m_iGetTodayPcount = int.Parse(data["getCount"].ToString());
+                    int giftCount = data.Count - 1;
+                    if (giftCount > 0)
                     {
-                        Result_3005.Result_3005_Data[] array = new Result_3005.Result_3005_Data[num15];
-                        for (int num16 = 0; num16 < num15; num16++)
+                        Result_3005.Result_3005_Data[] gifts = new Result_3005.Result_3005_Data[giftCount];
+                        for (int giftIndex = 0; giftIndex < giftCount; giftIndex++)
                         {
-                            Dictionary<string, object> dictionary7 = dictionary2[string.Concat(new object[]
+                            Dictionary<string, object> entry = data[string.Concat(new object[]
                             {
                                 string.Empty,
-                                num16
+                                giftIndex
                             })] as Dictionary<string, object>;
-                            array[num16] = new Result_3005.Result_3005_Data();
-                            array[num16].pIndex = long.Parse(dictionary7["pIndex"].ToString());
-                            array[num16].sender = dictionary7["sender"].ToString();
-                            array[num16].socialID = long.Parse(dictionary7["socialID"].ToString());
-                            array[num16].endTime = long.Parse(dictionary7["endTime"].ToString());
-                            array[num16].socialID2 = dictionary7["socialID2"].ToString();
-                            array[num16].socialType = int.Parse(dictionary7["socialType"].ToString());
+                            gifts[giftIndex] = new Result_3005.Result_3005_Data();
+                            gifts[giftIndex].pIndex = long.Parse(entry["pIndex"].ToString());
+                            gifts[giftIndex].sender = entry["sender"].ToString();
+                            gifts[giftIndex].socialID = long.Parse(entry["socialID"].ToString());
+                            gifts[giftIndex].endTime = long.Parse(entry["endTime"].ToString());
+                            gifts[giftIndex].socialID2 = entry["socialID2"].ToString();
+                            gifts[giftIndex].socialType = int.Parse(entry["socialType"].ToString());
                         }
                         result_Json_3005.getCount = this.m_iGetTodayPcount;
-                        result_Json_3005.SetData(array);
+                        result_Json_3005.SetData(gifts);
                     }
                     mFriendEvent.SetInbox();
                 }
                 else if (result_Json_3005.ret < 0)
                 {
-                    this.m_iGetTodayPcount = int.Parse(dictionary2["getCount"].ToString());
+                    this.m_iGetTodayPcount = int.Parse(data["getCount"].ToString());
                     result_Json_3005.getCount = this.m_iGetTodayPcount;
                     mFriendEvent.SetInbox();
                 }
@@ -1151,11 +1151,11 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         this.mFriendEvent.mRF2UI_Control.popup_control.ShowGeneralPopup(32, RF2UI_Popup_Control.PopupType.PB_OK);
                         break;
                     case 1:
-                        result_Json_3006.data.getItem = int.Parse(dictionary2["getItem"].ToString());
-                        result_Json_3006.data.getCount = int.Parse(dictionary2["getCount"].ToString());
-                        result_Json_3006.data.SC = int.Parse(dictionary2["SC"].ToString());
-                        result_Json_3006.data.energy = int.Parse(dictionary2["energy"].ToString());
-                        result_Json_3006.data.coin = int.Parse(dictionary2["coin"].ToString());
+                        result_Json_3006.data.getItem = int.Parse(data["getItem"].ToString());
+                        result_Json_3006.data.getCount = int.Parse(data["getCount"].ToString());
+                        result_Json_3006.data.SC = int.Parse(data["SC"].ToString());
+                        result_Json_3006.data.energy = int.Parse(data["energy"].ToString());
+                        result_Json_3006.data.coin = int.Parse(data["coin"].ToString());
                         // The amounts go to the temp balances, not to Coins/Bucks directly. Energy
                         // is set directly, and the alarm is rescheduled after the gift list is
                         // refreshed.
@@ -1203,12 +1203,12 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         break;
                     case 1:
                         {
-                            Player player5 = Player.Instance();
+                            Player player = Player.Instance();
                             // Unlike 3006, this path sets the balances directly rather than
                             // through the temp values.
-                            player5.Bucks = result_Json_3014.data.coin;
-                            player5.Coins = result_Json_3014.data.SC;
-                            player5.Energy = result_Json_3014.data.energy;
+                            player.Bucks = result_Json_3014.data.coin;
+                            player.Coins = result_Json_3014.data.SC;
+                            player.Energy = result_Json_3014.data.energy;
                             RF2UI_Control.instance().popup_control.ShowGeneralPopup_Mail(88, RF2UI_Popup_Control.PopupType.PB_OK, -1, 0);
                             this.Friend_MyGift_List();
                             Player.Instance().SetEnergyAlarm();
@@ -1221,18 +1221,18 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 result_Json_4000.ret = ret;
                 if (result_Json_4000.ret == 1)
                 {
-                    result_Json_4000.data.energy = int.Parse(dictionary2["energy"].ToString());
-                    result_Json_4000.data.energytime = dictionary2["energytime"];
-                    result_Json_4000.data.curTime = long.Parse(dictionary2["curTime"].ToString());
-                    result_Json_4000.data.e_charge_time = int.Parse(dictionary2["e_charge_time"].ToString());
-                    List<object> list11 = dictionary2["energy_list"] as List<object>;
-                    foreach (Dictionary<string, object> current9 in list11)
+                    result_Json_4000.data.energy = int.Parse(data["energy"].ToString());
+                    result_Json_4000.data.energytime = data["energytime"];
+                    result_Json_4000.data.curTime = long.Parse(data["curTime"].ToString());
+                    result_Json_4000.data.e_charge_time = int.Parse(data["e_charge_time"].ToString());
+                    List<object> energyList = data["energy_list"] as List<object>;
+                    foreach (Dictionary<string, object> entry in energyList)
                     {
-                        int num17 = int.Parse(current9["code"].ToString());
-                        int num18 = int.Parse(current9["minusEnergy"].ToString());
+                        int code = int.Parse(entry["code"].ToString());
+                        int cost = int.Parse(entry["minusEnergy"].ToString());
                         // Fills the energy cost table by request code. spendEnergy must already
                         // cover every code the server sends.
-                        RF2UI_Control.instance().spendEnergy[num17] = num18;
+                        RF2UI_Control.instance().spendEnergy[code] = cost;
                     }
                     Player.Instance().Energy = result_Json_4000.data.energy;
                     Player.Instance().EnergyTime = long.Parse(result_Json_4000.data.energytime.ToString());
@@ -1244,8 +1244,8 @@ public partial class RF2Facebook_Json : MonoBehaviour
                     this.mFriendEvent.mRF2UI_Control.bCheck_Energy = false;
                     // Root_grp[8] is the group whose prepare window shows the energy cost, so it
                     // is refreshed only while that group is active.
-                    bool activeSelf = this.mFriendEvent.mRF2UI_Control.Root_grp[8].activeSelf;
-                    if (activeSelf)
+                    bool prepareShown = this.mFriendEvent.mRF2UI_Control.Root_grp[8].activeSelf;
+                    if (prepareShown)
                     {
                         this.mFriendEvent.mRF2UI_Control.Prepare_grp.m_PrepareWindow.SetSpendEnergy();
                     }
@@ -1263,17 +1263,17 @@ public partial class RF2Facebook_Json : MonoBehaviour
                     case 1:
                         // These fields are optional. They are read in a fixed order based on how
                         // many keys are present, which assumes the keys arrive in this order.
-                        if (dictionary2.Count > 0)
+                        if (data.Count > 0)
                         {
-                            result_Json_4002.data.pCount = int.Parse(dictionary2["pCount"].ToString());
+                            result_Json_4002.data.pCount = int.Parse(data["pCount"].ToString());
                         }
-                        if (dictionary2.Count > 1)
+                        if (data.Count > 1)
                         {
-                            result_Json_4002.data.nBody = dictionary2["nBody"].ToString();
+                            result_Json_4002.data.nBody = data["nBody"].ToString();
                         }
-                        if (dictionary2.Count > 2)
+                        if (data.Count > 2)
                         {
-                            result_Json_4002.data.nLink = dictionary2["nLink"].ToString();
+                            result_Json_4002.data.nLink = data["nLink"].ToString();
                         }
                         break;
                     case -1:
@@ -1289,13 +1289,13 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         PopupManager.Instance().ShowPopup(PopupWindowUI.WindowType.PW_SHORT, PopupWindowUI.ButtonType.PB_OK, 31);
                         break;
                     case 1:
-                        if (dictionary2.Count > 0)
+                        if (data.Count > 0)
                         {
-                            result_Json_4003.data.nBody = dictionary2["nBody"].ToString();
+                            result_Json_4003.data.nBody = data["nBody"].ToString();
                         }
-                        if (dictionary2.Count > 1)
+                        if (data.Count > 1)
                         {
-                            result_Json_4003.data.nLink = dictionary2["nLink"].ToString();
+                            result_Json_4003.data.nLink = data["nLink"].ToString();
                         }
                         break;
                 }
@@ -1310,22 +1310,22 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         break;
                     case 1:
                         {
-                            int count8 = dictionary2.Count;
-                            if (count8 > 0)
+                            int entryCount = data.Count;
+                            if (entryCount > 0)
                             {
                                 if (this.list_4004 == null)
                                 {
                                     this.list_4004 = new List<Result_4004.Result_4004_Data>();
                                 }
                                 this.list_4004.Clear();
-                                for (int num19 = 0; num19 < count8; num19++)
+                                for (int index = 0; index < entryCount; index++)
                                 {
-                                    Dictionary<string, object> dictionary8 = dictionary2[string.Concat(new object[]
+                                    Dictionary<string, object> entry = data[string.Concat(new object[]
                                     {
                                         string.Empty,
-                                        num19
+                                        index
                                     })] as Dictionary<string, object>;
-                                    this.list_4004.Add(new Result_4004.Result_4004_Data(int.Parse(dictionary8["pIndex"].ToString()), int.Parse(dictionary8["amount"].ToString())));
+                                    this.list_4004.Add(new Result_4004.Result_4004_Data(int.Parse(entry["pIndex"].ToString()), int.Parse(entry["amount"].ToString())));
                                 }
                                 result_Json_4004.SetData(this.list_4004);
                             }
@@ -1362,8 +1362,8 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 this.result_Json_4008.ret = ret;
                 if (this.result_Json_4008.ret == 1)
                 {
-                    int count9 = dictionary2.Count;
-                    if (count9 > 0)
+                    int entryCount = data.Count;
+                    if (entryCount > 0)
                     {
                         if (this.result_Json_4008.storeData == null)
                         {
@@ -1374,17 +1374,17 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         int sales = 0;
                         int price = 0;
                         int rangeIndex = 0;
-                        for (int num20 = 0; num20 < count9; num20++)
+                        for (int index = 0; index < entryCount; index++)
                         {
-                            Dictionary<string, object> dictionary9 = dictionary2[string.Concat(new object[]
+                            Dictionary<string, object> entry = data[string.Concat(new object[]
                             {
                                 string.Empty,
-                                num20
+                                index
                             })] as Dictionary<string, object>;
-                            shopIndex = int.Parse(dictionary9["shopindex"].ToString());
-                            sales = int.Parse(dictionary9["sales"].ToString());
-                            price = int.Parse(dictionary9["price"].ToString());
-                            rangeIndex = int.Parse(dictionary9["rangeIndex"].ToString());
+                            shopIndex = int.Parse(entry["shopindex"].ToString());
+                            sales = int.Parse(entry["sales"].ToString());
+                            price = int.Parse(entry["price"].ToString());
+                            rangeIndex = int.Parse(entry["rangeIndex"].ToString());
                             this.result_Json_4008.storeData.Add(new Result_4008.Result_4008_Data(shopIndex, sales, price, rangeIndex));
                         }
                         // Prices are applied in blocks by shop index, and each block starts at its
@@ -1392,119 +1392,119 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         // is above zero.
                         if (this.result_Json_4008.storeData.Count > 0)
                         {
-                            Player player6 = Player.Instance();
-                            int[] array2 = new int[2];
-                            for (int num21 = 0; num21 < 8; num21++)
+                            Player player = Player.Instance();
+                            int[] storeInfo = new int[2];
+                            for (int tackleBoxIndex = 0; tackleBoxIndex < 8; tackleBoxIndex++)
                             {
-                                array2 = this.result_Json_4008.GetStoreInfo_Sales_Price(1000500 + num21);
-                                if (array2 != null && array2[1] > 0)
+                                storeInfo = this.result_Json_4008.GetStoreInfo_Sales_Price(1000500 + tackleBoxIndex);
+                                if (storeInfo != null && storeInfo[1] > 0)
                                 {
-                                    ShopInvenMgr.Instance.SetTackleBoxPrice(num21, array2[0], array2[1]);
+                                    ShopInvenMgr.Instance.SetTackleBoxPrice(tackleBoxIndex, storeInfo[0], storeInfo[1]);
                                 }
                             }
-                            for (int num22 = 0; num22 < 6; num22++)
+                            for (int upgradeIndex = 0; upgradeIndex < 6; upgradeIndex++)
                             {
-                                array2 = this.result_Json_4008.GetStoreInfo_Sales_Price(1001000 + num22);
-                                if (array2 != null && array2[1] > 0)
+                                storeInfo = this.result_Json_4008.GetStoreInfo_Sales_Price(1001000 + upgradeIndex);
+                                if (storeInfo != null && storeInfo[1] > 0)
                                 {
-                                    player6.FishTanks.SetUpgradeCost(num22, array2[1]);
+                                    player.FishTanks.SetUpgradeCost(upgradeIndex, storeInfo[1]);
                                 }
                             }
-                            for (int num23 = 0; num23 < 10; num23++)
+                            for (int instantUpIndex = 0; instantUpIndex < 10; instantUpIndex++)
                             {
-                                array2 = this.result_Json_4008.GetStoreInfo_Sales_Price(1002000 + num23);
-                                if (array2 != null && array2[1] > 0)
+                                storeInfo = this.result_Json_4008.GetStoreInfo_Sales_Price(1002000 + instantUpIndex);
+                                if (storeInfo != null && storeInfo[1] > 0)
                                 {
-                                    player6.InstantFishTankUp[num23] = array2[1];
+                                    player.InstantFishTankUp[instantUpIndex] = storeInfo[1];
                                 }
                             }
-                            array2 = this.result_Json_4008.GetStoreInfo_Sales_Price(1003000);
-                            if (array2 != null && array2[1] > 0)
+                            storeInfo = this.result_Json_4008.GetStoreInfo_Sales_Price(1003000);
+                            if (storeInfo != null && storeInfo[1] > 0)
                             {
-                                player6.QuickItemPrice417 = array2[1];
+                                player.QuickItemPrice417 = storeInfo[1];
                             }
-                            array2 = this.result_Json_4008.GetStoreInfo_Sales_Price(1003001);
-                            if (array2 != null && array2[1] > 0)
+                            storeInfo = this.result_Json_4008.GetStoreInfo_Sales_Price(1003001);
+                            if (storeInfo != null && storeInfo[1] > 0)
                             {
-                                player6.QuickItemPrice418 = array2[1];
+                                player.QuickItemPrice418 = storeInfo[1];
                             }
-                            Player player7 = Player.Instance();
-                            int num24 = player7.Inventory.GetRodListCount();
-                            int num25 = player7.Inventory.GetLineListCount();
-                            int num26 = player7.Inventory.GetLureListCount();
-                            for (int num27 = 0; num27 < num24; num27++)
+                            Player inventoryOwner = Player.Instance();
+                            int rodCount = inventoryOwner.Inventory.GetRodListCount();
+                            int lineCount = inventoryOwner.Inventory.GetLineListCount();
+                            int lureCount = inventoryOwner.Inventory.GetLureListCount();
+                            for (int rodIndex = 0; rodIndex < rodCount; rodIndex++)
                             {
-                                RodData rodDataFromIndex = player7.Inventory.GetRodDataFromIndex(num27);
-                                if (rodDataFromIndex != null)
+                                RodData rod = inventoryOwner.Inventory.GetRodDataFromIndex(rodIndex);
+                                if (rod != null)
                                 {
                                     // Rods, lines and lures use their item id + 1000000 as the
                                     // shop index. Unlike the blocks above, there is no null check
                                     // here, so every owned item must have an entry.
-                                    array2 = this.result_Json_4008.GetStoreInfo_Sales_Price((int)rodDataFromIndex.id + 1000000);
-                                    rodDataFromIndex.Sales = array2[0];
-                                    rodDataFromIndex.bucks = array2[1];
-                                    rodDataFromIndex.rangeIndex = array2[2];
+                                    storeInfo = this.result_Json_4008.GetStoreInfo_Sales_Price((int)rod.id + 1000000);
+                                    rod.Sales = storeInfo[0];
+                                    rod.bucks = storeInfo[1];
+                                    rod.rangeIndex = storeInfo[2];
                                 }
                             }
-                            for (int num28 = 0; num28 < num25; num28++)
+                            for (int lineIndex = 0; lineIndex < lineCount; lineIndex++)
                             {
-                                LineData lineDataFromIndex = player7.Inventory.GetLineDataFromIndex(num28);
-                                if (lineDataFromIndex != null)
+                                LineData line = inventoryOwner.Inventory.GetLineDataFromIndex(lineIndex);
+                                if (line != null)
                                 {
-                                    array2 = this.result_Json_4008.GetStoreInfo_Sales_Price((int)lineDataFromIndex.id + 1000000);
-                                    lineDataFromIndex.Sales = array2[0];
-                                    lineDataFromIndex.bucks = array2[1];
-                                    lineDataFromIndex.rangeIndex = array2[2];
+                                    storeInfo = this.result_Json_4008.GetStoreInfo_Sales_Price((int)line.id + 1000000);
+                                    line.Sales = storeInfo[0];
+                                    line.bucks = storeInfo[1];
+                                    line.rangeIndex = storeInfo[2];
                                 }
                             }
-                            for (int num29 = 0; num29 < num26; num29++)
+                            for (int lureIndex = 0; lureIndex < lureCount; lureIndex++)
                             {
-                                LureData lureDataFromIndex = player7.Inventory.GetLureDataFromIndex(num29);
-                                if (lureDataFromIndex != null)
+                                LureData lure = inventoryOwner.Inventory.GetLureDataFromIndex(lureIndex);
+                                if (lure != null)
                                 {
-                                    array2 = this.result_Json_4008.GetStoreInfo_Sales_Price((int)lureDataFromIndex.id + 1000000);
-                                    lureDataFromIndex.Sales = array2[0];
-                                    lureDataFromIndex.bucks = array2[1];
-                                    lureDataFromIndex.rangeIndex = array2[2];
+                                    storeInfo = this.result_Json_4008.GetStoreInfo_Sales_Price((int)lure.id + 1000000);
+                                    lure.Sales = storeInfo[0];
+                                    lure.bucks = storeInfo[1];
+                                    lure.rangeIndex = storeInfo[2];
                                 }
                             }
-                            int reelListCount = player7.Inventory.GetReelListCount();
-                            for (int num30 = 0; num30 < reelListCount; num30++)
+                            int reelListCount = inventoryOwner.Inventory.GetReelListCount();
+                            for (int reelIndex = 0; reelIndex < reelListCount; reelIndex++)
                             {
-                                ReelData reelDataFromIndex = player7.Inventory.GetReelDataFromIndex(num30);
-                                if (reelDataFromIndex != null)
+                                ReelData reel = inventoryOwner.Inventory.GetReelDataFromIndex(reelIndex);
+                                if (reel != null)
                                 {
                                     // Reels use a shop index based on reel ids starting at 800.
                                     // For example, reel id 802 maps to 1000402.
-                                    array2 = this.result_Json_4008.GetStoreInfo_Sales_Price(reelDataFromIndex.id - 800 + 1000400);
-                                    reelDataFromIndex.Sales = array2[0];
-                                    reelDataFromIndex.bucks = array2[1];
+                                    storeInfo = this.result_Json_4008.GetStoreInfo_Sales_Price(reel.id - 800 + 1000400);
+                                    reel.Sales = storeInfo[0];
+                                    reel.bucks = storeInfo[1];
                                 }
                             }
-                            for (int num31 = 0; num31 < 6; num31++)
+                            for (int slot = 0; slot < 6; slot++)
                             {
-                                array2 = this.result_Json_4008.GetStoreInfo_Sales_Price(num31 + 1000600);
-                                this.mFriendEvent.mRF2UI_Control.SetRecharge_Bucks(1, num31, array2[0], array2[1]);
+                                storeInfo = this.result_Json_4008.GetStoreInfo_Sales_Price(slot + 1000600);
+                                this.mFriendEvent.mRF2UI_Control.SetRecharge_Bucks(1, slot, storeInfo[0], storeInfo[1]);
                             }
-                            for (int num32 = 0; num32 < 6; num32++)
+                            for (int slot = 0; slot < 6; slot++)
                             {
-                                array2 = this.result_Json_4008.GetStoreInfo_Sales_Price(num32 + 1000700);
-                                this.mFriendEvent.mRF2UI_Control.SetRecharge_Bucks(2, num32, array2[0], array2[1]);
-                                this.mFriendEvent.mRF2UI_Control.SetRecharge_Item_OrderIndex(num32, array2[2]);
+                                storeInfo = this.result_Json_4008.GetStoreInfo_Sales_Price(slot + 1000700);
+                                this.mFriendEvent.mRF2UI_Control.SetRecharge_Bucks(2, slot, storeInfo[0], storeInfo[1]);
+                                this.mFriendEvent.mRF2UI_Control.SetRecharge_Item_OrderIndex(slot, storeInfo[2]);
                             }
                             // Shop indexes 1000707..1000718 fill item slots 6..17. Index 1000706
                             // is skipped, so these slots follow straight after the six from the
                             // loop above.
-                            for (int num33 = 7; num33 < 19; num33++)
+                            for (int shopOffset = 7; shopOffset < 19; shopOffset++)
                             {
-                                array2 = this.result_Json_4008.GetStoreInfo_Sales_Price(num33 + 1000700);
-                                this.mFriendEvent.mRF2UI_Control.SetRecharge_Bucks(2, num33 - 1, array2[0], array2[1]);
-                                this.mFriendEvent.mRF2UI_Control.SetRecharge_Item_OrderIndex(num33 - 1, array2[2]);
+                                storeInfo = this.result_Json_4008.GetStoreInfo_Sales_Price(shopOffset + 1000700);
+                                this.mFriendEvent.mRF2UI_Control.SetRecharge_Bucks(2, shopOffset - 1, storeInfo[0], storeInfo[1]);
+                                this.mFriendEvent.mRF2UI_Control.SetRecharge_Item_OrderIndex(shopOffset - 1, storeInfo[2]);
                             }
-                            for (int num34 = 0; num34 < 6; num34++)
+                            for (int slot = 0; slot < 6; slot++)
                             {
-                                array2 = this.result_Json_4008.GetStoreInfo_Sales_Price(num34 + 1000610);
-                                this.mFriendEvent.mRF2UI_Control.SetRecharge_Bucks(3, num34, array2[0], array2[1]);
+                                storeInfo = this.result_Json_4008.GetStoreInfo_Sales_Price(slot + 1000610);
+                                this.mFriendEvent.mRF2UI_Control.SetRecharge_Bucks(3, slot, storeInfo[0], storeInfo[1]);
                             }
                         }
                         // Marks the price table as loaded. This happens even when no entries were
@@ -1524,7 +1524,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 result_Json_4009.ret = ret;
                 if (result_Json_4009.ret == 1)
                 {
-                    result_Json_4009.data.ver = int.Parse(dictionary2["ver"].ToString());
+                    result_Json_4009.data.ver = int.Parse(data["ver"].ToString());
                     // The price table is fetched again only when the server's version differs from
                     // the cached one.
                     if (result_Json_4009.data.ver != this.m_iVerShopInfo)
@@ -1542,32 +1542,32 @@ public partial class RF2Facebook_Json : MonoBehaviour
             {
                 result_Json_4010 = new Result_4010();
                 result_Json_4010.ret = ret;
-                if (obj != null)
+                if (error != null)
                 {
-                    result_Json_4010.error = int.Parse(obj.ToString());
+                    result_Json_4010.error = int.Parse(error.ToString());
                 }
                 else
                 {
                     result_Json_4010.error = 0;
                 }
-                if (obj2 != null)
+                if (dataObject != null)
                 {
-                    int count10 = dictionary2.Count;
-                    for (int num35 = 0; num35 < count10; num35++)
+                    int mailCount = data.Count;
+                    for (int index = 0; index < mailCount; index++)
                     {
-                        Dictionary<string, object> dictionary10 = dictionary2[string.Concat(new object[]
+                        Dictionary<string, object> mail = data[string.Concat(new object[]
                         {
                             string.Empty,
-                            num35
+                            index
                         })] as Dictionary<string, object>;
-                        long num36 = long.Parse(dictionary10["mailIndex"].ToString());
-                        int messageType = int.Parse(dictionary10["messageType"].ToString());
-                        int rewardItemType = int.Parse(dictionary10["rewardItemType"].ToString());
-                        int rewardItemAmount = int.Parse(dictionary10["rewardItemAmount"].ToString());
-                        long expTime = long.Parse(dictionary10["expTime"].ToString());
-                        result_Json_4010.AddList(num36, messageType, rewardItemType, rewardItemAmount, expTime);
+                        long mailIndex = long.Parse(mail["mailIndex"].ToString());
+                        int messageType = int.Parse(mail["messageType"].ToString());
+                        int rewardItemType = int.Parse(mail["rewardItemType"].ToString());
+                        int rewardItemAmount = int.Parse(mail["rewardItemAmount"].ToString());
+                        long expTime = long.Parse(mail["expTime"].ToString());
+                        result_Json_4010.AddList(mailIndex, messageType, rewardItemType, rewardItemAmount, expTime);
                     }
-                    mFriendEvent.SetInbox_Mail_List(count10);
+                    mFriendEvent.SetInbox_Mail_List(mailCount);
                 }
                 else
                 {
@@ -1580,9 +1580,9 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 Support.StopIndicator();
                 this.result_Json_4011 = new Result_4011();
                 this.result_Json_4011.ret = ret;
-                if (obj != null)
+                if (error != null)
                 {
-                    this.result_Json_4011.error = int.Parse(obj.ToString());
+                    this.result_Json_4011.error = int.Parse(error.ToString());
                 }
                 switch (ret)
                 {
@@ -1593,9 +1593,9 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         // server.
                         if (this.m_iRewardType >= 100 && this.m_iRewardType < 400)
                         {
-                            long rIndex = long.Parse(dictionary2["rIndex"].ToString());
-                            int rewardItemAmount2 = this.m_iRewardItemAmount;
-                            GetItemUI.Instance.GetItem(this.m_iRewardType, rIndex, rewardItemAmount2, false);
+                            long rIndex = long.Parse(data["rIndex"].ToString());
+                            int rewardItemAmount = this.m_iRewardItemAmount;
+                            GetItemUI.Instance.GetItem(this.m_iRewardType, rIndex, rewardItemAmount, false);
                         }
                         else
                         {
@@ -1603,8 +1603,8 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             // is not refreshed here.
                             if (this.m_iRewardType == 1000 || this.m_iRewardType == 1001)
                             {
-                                Result_5015 result_ = JsonReader.Deserialize<Result_5015>(wwwData);
-                                GotchaUI.GotchaByMail(this.m_iRewardType, result_.data);
+                                Result_5015 gotchaResult = JsonReader.Deserialize<Result_5015>(wwwData);
+                                GotchaUI.GotchaByMail(this.m_iRewardType, gotchaResult.data);
                                 return;
                             }
                             this.mFriendEvent.mRF2UI_Control.popup_control.ShowGeneralPopup_Mail(88, RF2UI_Popup_Control.PopupType.PB_OK, this.m_iRewardType, this.m_iRewardItemAmount);
@@ -1628,32 +1628,32 @@ public partial class RF2Facebook_Json : MonoBehaviour
             {
                 this.result_Json_4012 = new Result_4012();
                 this.result_Json_4012.ret = ret;
-                if (obj != null)
+                if (error != null)
                 {
-                    this.result_Json_4012.error = int.Parse(obj.ToString());
+                    this.result_Json_4012.error = int.Parse(error.ToString());
                 }
                 else
                 {
                     this.result_Json_4012.error = 0;
                 }
-                if (obj2 != null)
+                if (dataObject != null)
                 {
-                    this.result_Json_4012.newMail = int.Parse(dictionary2["newMail"].ToString());
-                    this.result_Json_4012.month = int.Parse(dictionary2["month"].ToString());
-                    this.result_Json_4012.conCount = int.Parse(dictionary2["conCount"].ToString());
-                    this.result_Json_4012.fw_day = int.Parse(dictionary2["fw_day"].ToString());
-                    this.result_Json_4012.fw_flag = int.Parse(dictionary2["fw_flag"].ToString());
-                    Dictionary<string, object> dictionary11 = dictionary2["Data"] as Dictionary<string, object>;
-                    int count11 = dictionary11.Count;
-                    for (int num37 = 0; num37 < count11; num37++)
+                    this.result_Json_4012.newMail = int.Parse(data["newMail"].ToString());
+                    this.result_Json_4012.month = int.Parse(data["month"].ToString());
+                    this.result_Json_4012.conCount = int.Parse(data["conCount"].ToString());
+                    this.result_Json_4012.fw_day = int.Parse(data["fw_day"].ToString());
+                    this.result_Json_4012.fw_flag = int.Parse(data["fw_flag"].ToString());
+                    Dictionary<string, object> dailyRewards = data["Data"] as Dictionary<string, object>;
+                    int rewardCount = dailyRewards.Count;
+                    for (int index = 0; index < rewardCount; index++)
                     {
                         // The daily reward entries are keyed "1".."n", not from "0".
-                        Dictionary<string, object> dictionary12 = dictionary11[string.Concat(new object[]
+                        Dictionary<string, object> reward = dailyRewards[string.Concat(new object[]
                         {
                             string.Empty,
-                            num37 + 1
+                            index + 1
                         })] as Dictionary<string, object>;
-                        this.result_Json_4012.addList(int.Parse(dictionary12["rewardId"].ToString()), int.Parse(dictionary12["rewardAmount"].ToString()));
+                        this.result_Json_4012.addList(int.Parse(reward["rewardId"].ToString()), int.Parse(reward["rewardAmount"].ToString()));
                     }
                     if (ret == 1)
                     {
@@ -1672,30 +1672,30 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 switch (result_Json_5000.ret)
                 {
                     case 1:
-                        result_Json_5000.data.SC = int.Parse(dictionary2["SC"].ToString());
-                        result_Json_5000.data.coin = int.Parse(dictionary2["coin"].ToString());
+                        result_Json_5000.data.SC = int.Parse(data["SC"].ToString());
+                        result_Json_5000.data.coin = int.Parse(data["coin"].ToString());
                         mFriendEvent.mRF2UI_Control.popup_control.ShowGeneralPopup(12, RF2UI_Popup_Control.PopupType.PB_OK);
                         Player.Instance().GetTempCoins = result_Json_5000.data.SC;
                         Player.Instance().GetTempBucks = result_Json_5000.data.coin;
                         string eventName = "ITEM_REPAIR";
-                        int m_Equip_type_i = this.m_Equip_type_i;
-                        switch (m_Equip_type_i)
+                        int equipType = this.m_Equip_type_i;
+                        switch (equipType)
                         {
                             case 0:
                             {
-                                RodData rodDataFromID = Player.Instance().Inventory.GetRodDataFromID(this.m_Equip_id_i);
+                                RodData rod = Player.Instance().Inventory.GetRodDataFromID(this.m_Equip_id_i);
                                 // A repair restores the item to full durability on the client once
                                 // the server confirms it. The log id uses the same +1000000 offset
                                 // as the shop indexes.
-                                rodDataFromID.CurDuration = rodDataFromID.CurMaxDuration;
+                                rod.CurDuration = rod.CurMaxDuration;
                                 ShopInvenMgr.Instance.ChangeCurrentRodInfo();
                                 eventName += "_Rod";
                                 break;
                             }
                             case 1:
                             {
-                                LineData lineDataFromID = Player.Instance().Inventory.GetLineDataFromID(this.m_Equip_id_i);
-                                lineDataFromID.CurDuration = lineDataFromID.CurMaxDuration;
+                                LineData line = Player.Instance().Inventory.GetLineDataFromID(this.m_Equip_id_i);
+                                line.CurDuration = line.CurMaxDuration;
                                 ShopInvenMgr.Instance.ChangeCurrentLineInfo();
                                 eventName += "_Line";
                                 break;
@@ -1717,40 +1717,40 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 switch (result_Json_5001.ret)
                 {
                     case 1:
-                        result_Json_5001.data.SC = int.Parse(dictionary2["SC"].ToString());
-                        result_Json_5001.data.coin = int.Parse(dictionary2["coin"].ToString());
-                        result_Json_5001.data.curCount = int.Parse(dictionary2["curCount"].ToString());
-                        result_Json_5001.data.getToken = int.Parse(dictionary2["getToken"].ToString());
-                        result_Json_5001.data.token = int.Parse(dictionary2["token"].ToString());
+                        result_Json_5001.data.SC = int.Parse(data["SC"].ToString());
+                        result_Json_5001.data.coin = int.Parse(data["coin"].ToString());
+                        result_Json_5001.data.curCount = int.Parse(data["curCount"].ToString());
+                        result_Json_5001.data.getToken = int.Parse(data["getToken"].ToString());
+                        result_Json_5001.data.token = int.Parse(data["token"].ToString());
                         mFriendEvent.mRF2UI_Control.popup_control.ShowGeneralPopup(36, RF2UI_Popup_Control.PopupType.PB_OK);
                         Player.Instance().GetTempCoins = result_Json_5001.data.SC;
                         Player.Instance().GetTempBucks = result_Json_5001.data.coin;
                         Player.Instance().GotchaPoint = result_Json_5001.data.token;
                         int curCount = result_Json_5001.data.curCount;
-                        string eventName2 = "ITEM_UPGRADE";
-                        int m_Equip_type_i = this.m_Equip_type_i;
-                        switch (m_Equip_type_i)
+                        string eventName = "ITEM_UPGRADE";
+                        int equipType = this.m_Equip_type_i;
+                        switch (equipType)
                         {
                             case 0:
                             {
-                                RodData rodDataFromID2 = Player.Instance().Inventory.GetRodDataFromID(this.m_Equip_id_i);
-                                rodDataFromID2.Upgrade();
-                                rodDataFromID2.CurCount = curCount;
+                                RodData rod = Player.Instance().Inventory.GetRodDataFromID(this.m_Equip_id_i);
+                                rod.Upgrade();
+                                rod.CurCount = curCount;
                                 ShopInvenMgr.Instance.ChangeCurrentRodInfo();
-                                eventName2 += "_Rod";
+                                eventName += "_Rod";
                                 break;
                             }
                             case 1:
                             {
-                                LineData lineDataFromID2 = Player.Instance().Inventory.GetLineDataFromID(this.m_Equip_id_i);
-                                lineDataFromID2.Upgrade();
-                                lineDataFromID2.CurCount = curCount;
+                                LineData line = Player.Instance().Inventory.GetLineDataFromID(this.m_Equip_id_i);
+                                line.Upgrade();
+                                line.CurCount = curCount;
                                 ShopInvenMgr.Instance.ChangeCurrentLineInfo();
-                                eventName2 += "_Line";
+                                eventName += "_Line";
                                 break;
                             }
                         }
-                        RF2UI_Control.instance().SendLogItemMgr(eventName2, this.m_Equip_id_i + 1000000, this.m_Equip_coin_bucks_type_i);
+                        RF2UI_Control.instance().SendLogItemMgr(eventName, this.m_Equip_id_i + 1000000, this.m_Equip_coin_bucks_type_i);
                         break;
                     default:
                         this.mFriendEvent.mRF2UI_Control.popup_control.ShowGeneralPopup(32, RF2UI_Popup_Control.PopupType.PB_OK);
@@ -1761,46 +1761,46 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 {
                     result_Json_5002 = new Result_5002();
                     result_Json_5002.ret = ret;
-                    int num38 = ret;
-                    if (num38 == 1)
+                    int retCode = ret;
+                    if (retCode == 1)
                     {
-                        int count12 = dictionary2.Count;
-                        int num39 = 0;
-                        long rIndex2 = 0L;
+                        int itemCount = data.Count;
+                        int itemType = 0;
+                        long itemIndex = 0L;
                         int rID = 0;
-                        Player player8 = Player.Instance();
-                        for (int num40 = 0; num40 < count12; num40++)
+                        Player player = Player.Instance();
+                        for (int index = 0; index < itemCount; index++)
                         {
-                            Dictionary<string, object> dictionary13 = dictionary2[string.Concat(new object[]
+                            Dictionary<string, object> entry = data[string.Concat(new object[]
                             {
                                 string.Empty,
-                                num40
+                                index
                             })] as Dictionary<string, object>;
-                            num39 = int.Parse(dictionary13["rType"].ToString());
-                            rIndex2 = long.Parse(dictionary13["rIndex"].ToString());
-                            rID = int.Parse(dictionary13["rID"].ToString());
-                            string key = num39.ToString();
-                            switch (key)
+                            itemType = int.Parse(entry["rType"].ToString());
+                            itemIndex = long.Parse(entry["rIndex"].ToString());
+                            rID = int.Parse(entry["rID"].ToString());
+                            string typeKey = itemType.ToString();
+                            switch (typeKey)
                             {
                                 case "0":
                                     // The server sends levels starting at 1; the inventory stores
                                     // them starting at 0.
-                                    player8.Inventory.SetRodData(rID, rIndex2, int.Parse(dictionary13["rLv"].ToString()) - 1, int.Parse(dictionary13["rDur"].ToString()), int.Parse(dictionary13["rCount"].ToString()));
+                                    player.Inventory.SetRodData(rID, itemIndex, int.Parse(entry["rLv"].ToString()) - 1, int.Parse(entry["rDur"].ToString()), int.Parse(entry["rCount"].ToString()));
                                     break;
                                 case "1":
-                                    player8.Inventory.SetLineData(rID, rIndex2, int.Parse(dictionary13["rLv"].ToString()) - 1, int.Parse(dictionary13["rDur"].ToString()), int.Parse(dictionary13["rCount"].ToString()));
+                                    player.Inventory.SetLineData(rID, itemIndex, int.Parse(entry["rLv"].ToString()) - 1, int.Parse(entry["rDur"].ToString()), int.Parse(entry["rCount"].ToString()));
                                     break;
                                 case "2":
-                                    player8.Inventory.SetLureData(rID, rIndex2, int.Parse(dictionary13["rCount"].ToString()));
+                                    player.Inventory.SetLureData(rID, itemIndex, int.Parse(entry["rCount"].ToString()));
                                     break;
                                 case "3":
-                                    player8.Inventory.SetReelData(rID, rIndex2);
+                                    player.Inventory.SetReelData(rID, itemIndex);
                                     break;
                             }
                         }
                         // After rebuilding the inventory, default gear is equipped.
                         // Equip_change(-1, 0) then stores the loadout on the server.
-                        player8.Inventory.EquipDefalult();
+                        player.Inventory.EquipDefalult();
                         this.Equip_change(-1, 0L);
                         return;
                     }
@@ -1810,19 +1810,19 @@ public partial class RF2Facebook_Json : MonoBehaviour
             {
                 result_Json_5003 = new Result_5003();
                 result_Json_5003.ret = ret;
-                int num42 = this.result_Json_5003.ret;
-                if (num42 == 1)
+                int retCode = this.result_Json_5003.ret;
+                if (retCode == 1)
                 {
-                    this.result_Json_5003.data.rodIndex = dictionary2["rodIndex"];
-                    this.result_Json_5003.data.lineIndex = dictionary2["lineIndex"];
-                    this.result_Json_5003.data.lureIndex = dictionary2["lureIndex"];
-                    this.result_Json_5003.data.reelIndex = dictionary2["reelIndex"];
-                    Player player9 = Player.Instance();
-                    player9.Inventory.EquipRodByLongIndex(long.Parse(this.result_Json_5003.data.rodIndex.ToString()));
-                    player9.Inventory.EquipLineByLongIndex(long.Parse(this.result_Json_5003.data.lineIndex.ToString()));
-                    player9.Inventory.EquipLureByLongIndex(long.Parse(this.result_Json_5003.data.lureIndex.ToString()));
-                    player9.Inventory.EquipReelByLongIndex(long.Parse(this.result_Json_5003.data.reelIndex.ToString()));
-                    ReelData equipReelData = player9.Inventory.GetEquipReelData();
+                    this.result_Json_5003.data.rodIndex = data["rodIndex"];
+                    this.result_Json_5003.data.lineIndex = data["lineIndex"];
+                    this.result_Json_5003.data.lureIndex = data["lureIndex"];
+                    this.result_Json_5003.data.reelIndex = data["reelIndex"];
+                    Player player = Player.Instance();
+                    player.Inventory.EquipRodByLongIndex(long.Parse(this.result_Json_5003.data.rodIndex.ToString()));
+                    player.Inventory.EquipLineByLongIndex(long.Parse(this.result_Json_5003.data.lineIndex.ToString()));
+                    player.Inventory.EquipLureByLongIndex(long.Parse(this.result_Json_5003.data.lureIndex.ToString()));
+                    player.Inventory.EquipReelByLongIndex(long.Parse(this.result_Json_5003.data.reelIndex.ToString()));
+                    ReelData equipReelData = player.Inventory.GetEquipReelData();
                     // Reel ids start at 800, so the skin type is id − 800.
                     int reelSkinType = equipReelData.id - 800;
                     SettingData.Instance().reelSkinType = reelSkinType;
@@ -1849,35 +1849,35 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 Support.StopIndicator();
                 result_Json_5004 = new Result_5004();
                 result_Json_5004.ret = ret;
-                int num43 = this.result_Json_5004.ret;
-                if (num43 != 1)
+                int retCode = this.result_Json_5004.ret;
+                if (retCode != 1)
                 {
                     this.mFriendEvent.mRF2UI_Control.popup_control.ShowGeneralPopup(32, RF2UI_Popup_Control.PopupType.PB_OK);
                 }
                 else
                 {
-                    this.result_Json_5004.data.rIndex = long.Parse(dictionary2["rIndex"].ToString());
-                    this.result_Json_5004.data.rCount = int.Parse(dictionary2["rCount"].ToString());
-                    this.result_Json_5004.data.SC = int.Parse(dictionary2["SC"].ToString());
-                    this.result_Json_5004.data.bucks = int.Parse(dictionary2["bucks"].ToString());
+                    this.result_Json_5004.data.rIndex = long.Parse(data["rIndex"].ToString());
+                    this.result_Json_5004.data.rCount = int.Parse(data["rCount"].ToString());
+                    this.result_Json_5004.data.SC = int.Parse(data["SC"].ToString());
+                    this.result_Json_5004.data.bucks = int.Parse(data["bucks"].ToString());
                     this.mFriendEvent.mRF2UI_Control.popup_control.SetEquipBuyType(this.m_Equip_type_i, this.m_Equip_buyType);
                     this.mFriendEvent.mRF2UI_Control.popup_control.ShowGeneralPopup(10106, RF2UI_Popup_Control.PopupType.PB_OK);
-                    Player player10 = Player.Instance();
-                    player10.GetTempCoins = result_Json_5004.data.SC;
-                    player10.GetTempBucks = result_Json_5004.data.bucks;
-                    int m_Equip_type_i = this.m_Equip_type_i;
-                    switch (m_Equip_type_i)
+                    Player player = Player.Instance();
+                    player.GetTempCoins = result_Json_5004.data.SC;
+                    player.GetTempBucks = result_Json_5004.data.bucks;
+                    int boughtType = this.m_Equip_type_i;
+                    switch (boughtType)
                     {
                         case 0:
-                            player10.Inventory.AddRodByID(this.m_Equip_id_i, this.result_Json_5004.data.rIndex, 1);
-                            player10.Inventory.EquipRodByID(this.m_Equip_id_i);
+                            player.Inventory.AddRodByID(this.m_Equip_id_i, this.result_Json_5004.data.rIndex, 1);
+                            player.Inventory.EquipRodByID(this.m_Equip_id_i);
                             ShopInvenMgr.Instance.ChangeCurrentRodInfo();
                             RF2UI_Control.instance().rankQuest_Mamanger.QuestCheck_Type6(this.m_Equip_id_i);
                             RF2UI_Control.instance().SendLogItemMgr("ITEM_PURCHASE_Rod", this.m_Equip_id_i + 1000000, this.m_Equip_buyType);
                             break;
                         case 1:
-                            player10.Inventory.AddLineByID(this.m_Equip_id_i, this.result_Json_5004.data.rIndex, 1);
-                            player10.Inventory.EquipLineByID(this.m_Equip_id_i);
+                            player.Inventory.AddLineByID(this.m_Equip_id_i, this.result_Json_5004.data.rIndex, 1);
+                            player.Inventory.EquipLineByID(this.m_Equip_id_i);
                             ShopInvenMgr.Instance.ChangeCurrentLineInfo();
                             RF2UI_Control.instance().rankQuest_Mamanger.QuestCheck_Type6(this.m_Equip_id_i);
                             RF2UI_Control.instance().SendLogItemMgr("ITEM_PURCHASE_Line", this.m_Equip_id_i + 1000000, this.m_Equip_buyType);
@@ -1886,9 +1886,9 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         {
                             // The server's rCount is the new total. Only the part above what is
                             // already held is added. For example, total 15 with 10 held adds 5.
-                            int remainLureCount = player10.GetRemainLureCount(this.m_Equip_id_i);
-                            player10.Inventory.AddLureByID(this.m_Equip_id_i, this.result_Json_5004.data.rIndex, this.result_Json_5004.data.rCount - remainLureCount);
-                            player10.Inventory.EquipLureByID(this.m_Equip_id_i);
+                            int remainLureCount = player.GetRemainLureCount(this.m_Equip_id_i);
+                            player.Inventory.AddLureByID(this.m_Equip_id_i, this.result_Json_5004.data.rIndex, this.result_Json_5004.data.rCount - remainLureCount);
+                            player.Inventory.EquipLureByID(this.m_Equip_id_i);
                             LureManager lureManager = LureManager.Instance();
                             if (lureManager != null)
                             {
@@ -1896,7 +1896,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                                 {
                                     // The active lure object is refreshed only when the equipped
                                     // id changed, or when no lure is loaded.
-                                    if (player10.Inventory.m_iEquipLureID != (int)lureManager.lureData.id)
+                                    if (player.Inventory.m_iEquipLureID != (int)lureManager.lureData.id)
                                     {
                                         lureManager.ChangeLure();
                                     }
@@ -1916,7 +1916,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             // A reel id minus 800 picks a bit flag, and the flag is ORed into the
                             // owned-reel mask. For example, reel 803 sets bit 4. Index 0 adds
                             // nothing, and ids above 804 would throw.
-                            int[] array3 = new int[]
+                            int[] reelFlags = new int[]
                             {
                                 0,
                                 1,
@@ -1924,18 +1924,18 @@ public partial class RF2Facebook_Json : MonoBehaviour
                                 4,
                                 8
                             };
-                            player10.MaxReelType |= array3[this.m_Equip_id_i - 800];
+                            player.MaxReelType |= reelFlags[this.m_Equip_id_i - 800];
                             SettingData.Instance().reelSkinType = this.m_Equip_id_i - 800;
-                            player10.Inventory.AddReelByID(this.m_Equip_id_i, this.result_Json_5004.data.rIndex);
-                            player10.Inventory.EquipReelByID(this.m_Equip_id_i);
+                            player.Inventory.AddReelByID(this.m_Equip_id_i, this.result_Json_5004.data.rIndex);
+                            player.Inventory.EquipReelByID(this.m_Equip_id_i);
                             ShopInvenMgr.Instance.ChangeCurrentReelInfo();
                             RF2UI_Control.instance().SendLogItemMgr("ITEM_PURCHASE_Reel", this.m_Equip_id_i + 1000000, this.m_Equip_buyType);
                             break;
                         }
                     }
-                    int m_Equip_type_i2 = this.m_Equip_type_i;
+                    int equipType = this.m_Equip_type_i;
                     long lIndex = long.Parse(this.result_Json_5004.data.rIndex.ToString());
-                    this.Equip_change(m_Equip_type_i2, lIndex);
+                    this.Equip_change(equipType, lIndex);
                 }
                 break;
             }
@@ -1948,14 +1948,14 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 {
                     case 1:
                     {
-                        result_Json_5006.data.SC = int.Parse(dictionary2["SC"].ToString());
-                        result_Json_5006.data.energy = int.Parse(dictionary2["energy"].ToString());
-                        result_Json_5006.data.bucks = int.Parse(dictionary2["bucks"].ToString());
-                        List<object> list12 = (List<object>)dictionary2["itemAmounts"];
-                        result_Json_5006.data.itemAmounts = new int[list12.Count];
-                        for (int num44 = 0; num44 < list12.Count; num44++)
+                        result_Json_5006.data.SC = int.Parse(data["SC"].ToString());
+                        result_Json_5006.data.energy = int.Parse(data["energy"].ToString());
+                        result_Json_5006.data.bucks = int.Parse(data["bucks"].ToString());
+                        List<object> itemAmounts = (List<object>)data["itemAmounts"];
+                        result_Json_5006.data.itemAmounts = new int[itemAmounts.Count];
+                        for (int amountIndex = 0; amountIndex < itemAmounts.Count; amountIndex++)
                         {
-                            result_Json_5006.data.itemAmounts[num44] = Convert.ToInt32(list12[num44]);
+                            result_Json_5006.data.itemAmounts[amountIndex] = Convert.ToInt32(itemAmounts[amountIndex]);
                         }
                         RF2UI_Control.instance().SendLogItemMgr("ITEM_PURCHASE_Energy", this.m_Equip_shopIndex, 1);
                         if (this.m_Equip_type_i == 2)
@@ -1971,25 +1971,25 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             this.mFriendEvent.mRF2UI_Control.popup_control.SetBuyGetEffectKind(2);
                         }
                         this.mFriendEvent.mRF2UI_Control.popup_control.ShowGeneralPopup(40, RF2UI_Popup_Control.PopupType.PB_OK);
-                        Player player11 = Player.Instance();
-                        player11.GetTempCoins = result_Json_5006.data.SC;
-                        player11.GetTempBucks = result_Json_5006.data.bucks;
-                        player11.Energy = result_Json_5006.data.energy;
+                        Player player = Player.Instance();
+                        player.GetTempCoins = result_Json_5006.data.SC;
+                        player.GetTempBucks = result_Json_5006.data.bucks;
+                        player.Energy = result_Json_5006.data.energy;
                         Player.Instance().SetEnergyAlarm();
-                        for (int num45 = 0; num45 < result_Json_5006.data.itemAmounts.Length; num45++)
+                        for (int amountIndex = 0; amountIndex < result_Json_5006.data.itemAmounts.Length; amountIndex++)
                         {
                             // itemAmounts are listed from item 408 upward. The first three entries
                             // also update buff icons in the order 2, 0, 1.
-                            player11.SetItem(408 + num45, result_Json_5006.data.itemAmounts[num45]);
-                            if (num45 == 0)
+                            player.SetItem(408 + amountIndex, result_Json_5006.data.itemAmounts[amountIndex]);
+                            if (amountIndex == 0)
                             {
-                                this.mFriendEvent.mRF2UI_Control.BuffIconView_Grp[2].SetCount(result_Json_5006.data.itemAmounts[num45]);
+                                this.mFriendEvent.mRF2UI_Control.BuffIconView_Grp[2].SetCount(result_Json_5006.data.itemAmounts[amountIndex]);
                             }
                             else
                             {
-                                if (num45 == 1 || num45 == 2)
+                                if (amountIndex == 1 || amountIndex == 2)
                                 {
-                                    this.mFriendEvent.mRF2UI_Control.BuffIconView_Grp[num45 - 1].SetCount(result_Json_5006.data.itemAmounts[num45]);
+                                    this.mFriendEvent.mRF2UI_Control.BuffIconView_Grp[amountIndex - 1].SetCount(result_Json_5006.data.itemAmounts[amountIndex]);
                                 }
                             }
                         }
@@ -1997,8 +1997,8 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         {
                             if (GameMain.Instance().CurrentScene == GameMain.SceneNum.MapSelect)
                             {
-                                bool activeSelf2 = this.mFriendEvent.mRF2UI_Control.Root_grp[8].activeSelf;
-                                if (activeSelf2)
+                                bool prepareShown = this.mFriendEvent.mRF2UI_Control.Root_grp[8].activeSelf;
+                                if (prepareShown)
                                 {
                                     this.mFriendEvent.mRF2UI_Control.SetItemSlotCount();
                                     // Buying shop item 1000706 during help talk 9 moves the
@@ -2018,24 +2018,24 @@ public partial class RF2Facebook_Json : MonoBehaviour
                                     // lucky item, each with its own icon slot.
                                     if (this.m_Equip_shopIndex == 1000700)
                                     {
-                                        player11.UseReelItem = true;
-                                        player11.ChangeUseItemState(GlobalData.Instance().UserIndexID, 0, player11.UseReelItem);
+                                        player.UseReelItem = true;
+                                        player.ChangeUseItemState(GlobalData.Instance().UserIndexID, 0, player.UseReelItem);
                                         this.mFriendEvent.mRF2UI_Control.SetBuffIcon(2, true);
                                     }
                                     else
                                     {
                                         if (this.m_Equip_shopIndex == 1000701)
                                         {
-                                            player11.UsePeromon = true;
-                                            player11.ChangeUseItemState(GlobalData.Instance().UserIndexID, 1, player11.UsePeromon);
+                                            player.UsePeromon = true;
+                                            player.ChangeUseItemState(GlobalData.Instance().UserIndexID, 1, player.UsePeromon);
                                             this.mFriendEvent.mRF2UI_Control.SetBuffIcon(0, true);
                                         }
                                         else
                                         {
                                             if (this.m_Equip_shopIndex == 1000702)
                                             {
-                                                player11.UseLuckyItem = true;
-                                                player11.ChangeUseItemState(GlobalData.Instance().UserIndexID, 2, player11.UseLuckyItem);
+                                                player.UseLuckyItem = true;
+                                                player.ChangeUseItemState(GlobalData.Instance().UserIndexID, 2, player.UseLuckyItem);
                                                 this.mFriendEvent.mRF2UI_Control.SetBuffIcon(1, true);
                                             }
                                         }
@@ -2061,37 +2061,37 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 switch (result_Json_5007.ret)
                 {
                     case 1:
-                        result_Json_5007.data.map0 = int.Parse(dictionary2["map0"].ToString());
-                        result_Json_5007.data.map1 = int.Parse(dictionary2["map1"].ToString());
-                        result_Json_5007.data.map2 = int.Parse(dictionary2["map2"].ToString());
-                        result_Json_5007.data.map3 = int.Parse(dictionary2["map3"].ToString());
-                        result_Json_5007.data.map4 = int.Parse(dictionary2["map4"].ToString());
-                        result_Json_5007.data.map5 = int.Parse(dictionary2["map5"].ToString());
-                        result_Json_5007.data.map6 = int.Parse(dictionary2["map6"].ToString());
-                        result_Json_5007.data.map7 = int.Parse(dictionary2["map7"].ToString());
-                        result_Json_5007.data.map8 = int.Parse(dictionary2["map8"].ToString());
-                        result_Json_5007.data.map9 = int.Parse(dictionary2["map9"].ToString());
-                        result_Json_5007.data.map10 = int.Parse(dictionary2["map10"].ToString());
-                        result_Json_5007.data.map11 = int.Parse(dictionary2["map11"].ToString());
-                        result_Json_5007.data.map12 = int.Parse(dictionary2["map12"].ToString());
-                        result_Json_5007.data.map13 = int.Parse(dictionary2["map13"].ToString());
-                        result_Json_5007.data.bucks = int.Parse(dictionary2["bucks"].ToString());
-                        Player player12 = Player.Instance();
-                        player12.MapOpenState_Normal[0] = result_Json_5007.data.map0;
-                        player12.MapOpenState_Normal[1] = result_Json_5007.data.map1;
-                        player12.MapOpenState_Normal[2] = result_Json_5007.data.map2;
-                        player12.MapOpenState_Normal[3] = result_Json_5007.data.map3;
-                        player12.MapOpenState_Normal[4] = result_Json_5007.data.map4;
-                        player12.MapOpenState_Normal[5] = result_Json_5007.data.map5;
-                        player12.MapOpenState_Normal[6] = result_Json_5007.data.map6;
-                        player12.MapOpenState_Ex[0] = result_Json_5007.data.map7;
-                        player12.MapOpenState_Ex[1] = result_Json_5007.data.map8;
-                        player12.MapOpenState_Ex[2] = result_Json_5007.data.map9;
-                        player12.MapOpenState_Ex[3] = result_Json_5007.data.map10;
-                        player12.MapOpenState_Ex[4] = result_Json_5007.data.map11;
-                        player12.MapOpenState_Ex[5] = result_Json_5007.data.map12;
-                        player12.MapOpenState_Ex[6] = result_Json_5007.data.map13;
-                        player12.Bucks = result_Json_5007.data.bucks;
+                        result_Json_5007.data.map0 = int.Parse(data["map0"].ToString());
+                        result_Json_5007.data.map1 = int.Parse(data["map1"].ToString());
+                        result_Json_5007.data.map2 = int.Parse(data["map2"].ToString());
+                        result_Json_5007.data.map3 = int.Parse(data["map3"].ToString());
+                        result_Json_5007.data.map4 = int.Parse(data["map4"].ToString());
+                        result_Json_5007.data.map5 = int.Parse(data["map5"].ToString());
+                        result_Json_5007.data.map6 = int.Parse(data["map6"].ToString());
+                        result_Json_5007.data.map7 = int.Parse(data["map7"].ToString());
+                        result_Json_5007.data.map8 = int.Parse(data["map8"].ToString());
+                        result_Json_5007.data.map9 = int.Parse(data["map9"].ToString());
+                        result_Json_5007.data.map10 = int.Parse(data["map10"].ToString());
+                        result_Json_5007.data.map11 = int.Parse(data["map11"].ToString());
+                        result_Json_5007.data.map12 = int.Parse(data["map12"].ToString());
+                        result_Json_5007.data.map13 = int.Parse(data["map13"].ToString());
+                        result_Json_5007.data.bucks = int.Parse(data["bucks"].ToString());
+                        Player player = Player.Instance();
+                        player.MapOpenState_Normal[0] = result_Json_5007.data.map0;
+                        player.MapOpenState_Normal[1] = result_Json_5007.data.map1;
+                        player.MapOpenState_Normal[2] = result_Json_5007.data.map2;
+                        player.MapOpenState_Normal[3] = result_Json_5007.data.map3;
+                        player.MapOpenState_Normal[4] = result_Json_5007.data.map4;
+                        player.MapOpenState_Normal[5] = result_Json_5007.data.map5;
+                        player.MapOpenState_Normal[6] = result_Json_5007.data.map6;
+                        player.MapOpenState_Ex[0] = result_Json_5007.data.map7;
+                        player.MapOpenState_Ex[1] = result_Json_5007.data.map8;
+                        player.MapOpenState_Ex[2] = result_Json_5007.data.map9;
+                        player.MapOpenState_Ex[3] = result_Json_5007.data.map10;
+                        player.MapOpenState_Ex[4] = result_Json_5007.data.map11;
+                        player.MapOpenState_Ex[5] = result_Json_5007.data.map12;
+                        player.MapOpenState_Ex[6] = result_Json_5007.data.map13;
+                        player.Bucks = result_Json_5007.data.bucks;
                         this.mFriendEvent.mRF2UI_Control.RefreshSelectMap();
                         // The map shop indexes start at 1000800, so subtracting it gives the map
                         // number.
@@ -2105,33 +2105,33 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 break;
             case 5017:
             {
-                Result_5017 result_5 = JsonReader.Deserialize<Result_5017>(wwwData);
-                if (result_5.ret == 1)
+                Result_5017 mapResult = JsonReader.Deserialize<Result_5017>(wwwData);
+                if (mapResult.ret == 1)
                 {
-                    Player player13 = Player.Instance();
-                    int count13 = result_5.data.map_list.Count;
-                    for (int num46 = 0; num46 < count13; num46++)
+                    Player player = Player.Instance();
+                    int mapCount = mapResult.data.map_list.Count;
+                    for (int index = 0; index < mapCount; index++)
                     {
-                        int mapindex = result_5.data.map_list[num46].mapIndex;
+                        int mapindex = mapResult.data.map_list[index].mapIndex;
                         // Map indexes of 100 and above are the extra maps; the value modulo 100 is
                         // the slot. For example, 103 is extra map 3.
                         if (mapindex < 100)
                         {
-                            player13.MapOpenState_Normal[mapindex] = result_5.data.map_list[num46].opened;
+                            player.MapOpenState_Normal[mapindex] = mapResult.data.map_list[index].opened;
                             // A map the player's rank already qualifies for is shown as opened
                             // even when the server reports 0.
-                            if (player13.Rank >= RF2UI_Control.instance().aRequireRank[mapindex] && player13.MapOpenState_Normal[mapindex] == 0)
+                            if (player.Rank >= RF2UI_Control.instance().aRequireRank[mapindex] && player.MapOpenState_Normal[mapindex] == 0)
                             {
-                                player13.MapOpenState_Normal[mapindex] = 1;
+                                player.MapOpenState_Normal[mapindex] = 1;
                             }
                         }
                         else
                         {
                             mapindex %= 100;
-                            player13.MapOpenState_Ex[mapindex] = result_5.data.map_list[num46].opened;
-                            if (player13.Rank >= RF2UI_Control.instance().aRequireRankEx[mapindex] && player13.MapOpenState_Ex[mapindex] == 0)
+                            player.MapOpenState_Ex[mapindex] = mapResult.data.map_list[index].opened;
+                            if (player.Rank >= RF2UI_Control.instance().aRequireRankEx[mapindex] && player.MapOpenState_Ex[mapindex] == 0)
                             {
-                                player13.MapOpenState_Ex[mapindex] = 1;
+                                player.MapOpenState_Ex[mapindex] = 1;
                             }
                         }
                     }
@@ -2146,25 +2146,25 @@ public partial class RF2Facebook_Json : MonoBehaviour
             }
             case 5018:
             {
-                Result_5018 result_5018 = JsonReader.Deserialize<Result_5018>(wwwData);
-                if (result_5018.ret == 1)
+                Result_5018 mapResult = JsonReader.Deserialize<Result_5018>(wwwData);
+                if (mapResult.ret == 1)
                 {
-                    Player player14 = Player.Instance();
-                    int count14 = result_5018.data.map_list.Count;
-                    for (int num47 = 0; num47 < count14; num47++)
+                    Player player = Player.Instance();
+                    int mapCount = mapResult.data.map_list.Count;
+                    for (int index = 0; index < mapCount; index++)
                     {
-                        int mapindex2 = result_5018.data.map_list[num47].mapIndex;
-                        if (mapindex2 < 100)
+                        int mapindex = mapResult.data.map_list[index].mapIndex;
+                        if (mapindex < 100)
                         {
-                            player14.MapOpenState_Normal[mapindex2] = result_5018.data.map_list[num47].opened;
+                            player.MapOpenState_Normal[mapindex] = mapResult.data.map_list[index].opened;
                         }
                         else
                         {
-                            mapindex2 %= 100;
-                            player14.MapOpenState_Ex[mapindex2] = result_5018.data.map_list[num47].opened;
+                            mapindex %= 100;
+                            player.MapOpenState_Ex[mapindex] = mapResult.data.map_list[index].opened;
                         }
                     }
-                    player14.Bucks = result_5018.data.bucks;
+                    player.Bucks = mapResult.data.bucks;
                     this.mFriendEvent.mRF2UI_Control.RefreshSelectMap();
                     this.mFriendEvent.mRF2UI_Control.popup_control.ShowBuyMapOpen(this.m_Equip_shopIndex - 1000800);
                     RF2UI_Control.instance().SendLogItemMgr("ITEM_PURCHASE_Map", this.m_Equip_shopIndex, 1);
@@ -2179,7 +2179,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
             {
                 result_Json_5008 = new Result_5008();
                 result_Json_5008.ret = ret;
-                Player player15 = Player.Instance();
+                Player player = Player.Instance();
                 switch (result_Json_5008.ret)
                 {
                     case 0:
@@ -2187,18 +2187,18 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         mFriendEvent.mRF2UI_Control.popup_control.ShowGeneralPopup(32, RF2UI_Popup_Control.PopupType.PB_OK);
                         break;
                     case 1:
-                        result_Json_5008.data.fishTank = int.Parse(dictionary2["fishTank"].ToString());
-                        result_Json_5008.data.tempUpgrade = int.Parse(dictionary2["tempUpgrade"].ToString());
-                        result_Json_5008.data.SC = int.Parse(dictionary2["SC"].ToString());
-                        result_Json_5008.data.bucks = int.Parse(dictionary2["bucks"].ToString());
-                        player15.GetTempCoins = result_Json_5008.data.SC;
-                        player15.GetTempBucks = result_Json_5008.data.bucks;
+                        result_Json_5008.data.fishTank = int.Parse(data["fishTank"].ToString());
+                        result_Json_5008.data.tempUpgrade = int.Parse(data["tempUpgrade"].ToString());
+                        result_Json_5008.data.SC = int.Parse(data["SC"].ToString());
+                        result_Json_5008.data.bucks = int.Parse(data["bucks"].ToString());
+                        player.GetTempCoins = result_Json_5008.data.SC;
+                        player.GetTempBucks = result_Json_5008.data.bucks;
                         // The server sends the tank level starting at 1; the client stores it
                         // starting at 0.
-                        player15.FishTanks.SetLevel(result_Json_5008.data.fishTank - 1);
-                        player15.TempUpgrade = result_Json_5008.data.tempUpgrade;
-                        int num48 = m_Equip_shopIndex;
-                        switch (num48)
+                        player.FishTanks.SetLevel(result_Json_5008.data.fishTank - 1);
+                        player.TempUpgrade = result_Json_5008.data.tempUpgrade;
+                        int shopIndex = m_Equip_shopIndex;
+                        switch (shopIndex)
                         {
                             case 1001000:
                             case 1001001:
@@ -2208,18 +2208,18 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             case 1001005:
                                 // Permanent tank upgrades apply the balances directly and then run
                                 // the upgrade.
-                                player15.Coins = result_Json_5008.data.SC;
-                                player15.GetTempCoins = (int)player15.Coins;
-                                player15.Bucks = result_Json_5008.data.bucks;
-                                player15.GetTempBucks = (int)player15.Bucks;
-                                player15.FishTanks.Upgrade();
-                                bool activeSelf3 = mFriendEvent.mRF2UI_Control.Root_grp[12].activeSelf;
-                                if (activeSelf3)
+                                player.Coins = result_Json_5008.data.SC;
+                                player.GetTempCoins = (int)player.Coins;
+                                player.Bucks = result_Json_5008.data.bucks;
+                                player.GetTempBucks = (int)player.Bucks;
+                                player.FishTanks.Upgrade();
+                                bool resultGroupShown = mFriendEvent.mRF2UI_Control.Root_grp[12].activeSelf;
+                                if (resultGroupShown)
                                 {
                                     mFriendEvent.mRF2UI_Control.SetBattleResultFishTankInfo();
                                 }
-                                bool activeSelf4 = mFriendEvent.mRF2UI_Control.Root_grp[11].activeSelf;
-                                if (activeSelf4)
+                                bool playerGroupShown = mFriendEvent.mRF2UI_Control.Root_grp[11].activeSelf;
+                                if (playerGroupShown)
                                 {
                                     mFriendEvent.mRF2UI_Control.SetPlayerFishTankInfo();
                                 }
@@ -2237,11 +2237,11 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             case 1002008:
                             case 1002009:
                             {
-                                player15.FishTanks.AddFishDataTemp(GameData.Instance().fishData);
+                                player.FishTanks.AddFishDataTemp(GameData.Instance().fishData);
                                 string size = string.Format("{0:f2}", GameData.Instance().fishData.Size);
                                 Game_FishTank_IN(GameData.Instance().fishData.id.ToString(), size);
                                 mFriendEvent.mRF2UI_Control.popup_control.SetBuyKind(1);
-                                if (player15.FishTanks.Level < player15.FishTanks.MaxLevel)
+                                if (player.FishTanks.Level < player.FishTanks.MaxLevel)
                                 {
                                     mFriendEvent.mRF2UI_Control.popup_control.ShowGeneralPopup(7, RF2UI_Popup_Control.PopupType.PB_OK);
                                 }
@@ -2275,30 +2275,30 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 {
                     case 1:
                     {
-                        result_Json_5009.data.SC = int.Parse(dictionary2["SC"].ToString());
-                        result_Json_5009.data.coin = int.Parse(dictionary2["coin"].ToString());
+                        result_Json_5009.data.SC = int.Parse(data["SC"].ToString());
+                        result_Json_5009.data.coin = int.Parse(data["coin"].ToString());
                         mFriendEvent.mRF2UI_Control.popup_control.ShowGeneralPopup(12, RF2UI_Popup_Control.PopupType.PB_OK);
-                        Player player16 = Player.Instance();
-                        player16.GetTempCoins = result_Json_5009.data.SC;
-                        player16.GetTempBucks = result_Json_5009.data.coin;
+                        Player player = Player.Instance();
+                        player.GetTempCoins = result_Json_5009.data.SC;
+                        player.GetTempBucks = result_Json_5009.data.coin;
                         if (this.m_iEquip_Rid > -1)
                         {
-                            RodData rodDataFromID3 = player16.Inventory.GetRodDataFromID(this.m_iEquip_Rid);
+                            RodData rod = player.Inventory.GetRodDataFromID(this.m_iEquip_Rid);
                             // The daily mission counts only when the item was actually damaged.
-                            if (rodDataFromID3.CurDuration < rodDataFromID3.CurMaxDuration)
+                            if (rod.CurDuration < rod.CurMaxDuration)
                             {
                                 this.mFriendEvent.mRF2UI_Control.mDailyMissionEvent.CheckDailyMission(1);
                             }
-                            rodDataFromID3.CurDuration = rodDataFromID3.CurMaxDuration;
+                            rod.CurDuration = rod.CurMaxDuration;
                         }
                         if (this.m_iEquip_Lid > -1)
                         {
-                            LineData lineDataFromID3 = player16.Inventory.GetLineDataFromID(this.m_iEquip_Lid);
-                            if (lineDataFromID3.CurDuration < lineDataFromID3.CurMaxDuration)
+                            LineData line = player.Inventory.GetLineDataFromID(this.m_iEquip_Lid);
+                            if (line.CurDuration < line.CurMaxDuration)
                             {
                                 this.mFriendEvent.mRF2UI_Control.mDailyMissionEvent.CheckDailyMission(1);
                             }
-                            lineDataFromID3.CurDuration = lineDataFromID3.CurMaxDuration;
+                            line.CurDuration = line.CurMaxDuration;
                         }
                         RF2UI_Control.instance().SendLogItemMgr("ITEM_REPAIR_ALL", 0, this.m_Equip_coin_bucks_type_i);
                         BattleUI.Instance().EquipmentWindow_grp.ChangeData();
@@ -2317,32 +2317,32 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 {
                     case 1:
                     {
-                        result_Json_5010.data.coin = int.Parse(dictionary2["coin"].ToString());
-                        Player player17 = Player.Instance();
-                        player17.GetTempBucks = result_Json_5010.data.coin;
+                        result_Json_5010.data.coin = int.Parse(data["coin"].ToString());
+                        Player player = Player.Instance();
+                        player.GetTempBucks = result_Json_5010.data.coin;
                         // The lost lure and its index come from the popup that asked for the
                         // recovery.
                         int lID = (int)this.mFriendEvent.mRF2UI_Control.popup_control.LostLure.id;
-                        long result = this.mFriendEvent.mRF2UI_Control.popup_control.LostLureIndex;
-                        player17.Inventory.AddLureByID(lID, result, 1);
-                        player17.Inventory.EquipLureByID(lID);
-                        LureManager lureManager2 = LureManager.Instance();
-                        if (lureManager2 != null)
+                        long lureIndex = this.mFriendEvent.mRF2UI_Control.popup_control.LostLureIndex;
+                        player.Inventory.AddLureByID(lID, lureIndex, 1);
+                        player.Inventory.EquipLureByID(lID);
+                        LureManager lureManager = LureManager.Instance();
+                        if (lureManager != null)
                         {
-                            if (lureManager2.lureData != null)
+                            if (lureManager.lureData != null)
                             {
-                                if (player17.Inventory.m_iEquipLureID != (int)lureManager2.lureData.id)
+                                if (player.Inventory.m_iEquipLureID != (int)lureManager.lureData.id)
                                 {
-                                    lureManager2.ChangeLure();
+                                    lureManager.ChangeLure();
                                 }
                             }
                             else
                             {
-                                lureManager2.ChangeLure();
+                                lureManager.ChangeLure();
                             }
                         }
                         RF2UI_Control.instance().SendLogItemMgr("Recover_LURE", lID + 1000000, 1);
-                        this.Equip_change(2, result);
+                        this.Equip_change(2, lureIndex);
                         mFriendEvent.mRF2UI_Control.popup_control.ShowGeneralPopup(10100, RF2UI_Popup_Control.PopupType.PB_OK);
                         break;
                     }
@@ -2372,83 +2372,83 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 switch (result_Json_6000.ret)
                 {
                     case 1:
-                        result_Json_6000.data.q0id = int.Parse(dictionary2["q0id"].ToString());
-                        result_Json_6000.data.q0cnt = int.Parse(dictionary2["q0cnt"].ToString());
-                        result_Json_6000.data.q0rewardid = int.Parse(dictionary2["q0rewardid"].ToString());
-                        result_Json_6000.data.q0rewardcnt = int.Parse(dictionary2["q0rewardcnt"].ToString());
-                        result_Json_6000.data.qm0id = int.Parse(dictionary2["qm0id"].ToString());
-                        result_Json_6000.data.qm0cnt = int.Parse(dictionary2["qm0cnt"].ToString());
-                        result_Json_6000.data.qm0rewardid = int.Parse(dictionary2["qm0rewardid"].ToString());
-                        result_Json_6000.data.qm0rewardcnt = int.Parse(dictionary2["qm0rewardcnt"].ToString());
-                        result_Json_6000.data.qm1id = int.Parse(dictionary2["qm1id"].ToString());
-                        result_Json_6000.data.qm1cnt = int.Parse(dictionary2["qm1cnt"].ToString());
-                        result_Json_6000.data.qm1rewardid = int.Parse(dictionary2["qm1rewardid"].ToString());
-                        result_Json_6000.data.qm1rewardcnt = int.Parse(dictionary2["qm1rewardcnt"].ToString());
-                        result_Json_6000.data.qm2id = int.Parse(dictionary2["qm2id"].ToString());
-                        result_Json_6000.data.qm2cnt = int.Parse(dictionary2["qm2cnt"].ToString());
-                        result_Json_6000.data.qm2rewardid = int.Parse(dictionary2["qm2rewardid"].ToString());
-                        result_Json_6000.data.qm2rewardcnt = int.Parse(dictionary2["qm2rewardcnt"].ToString());
-                        result_Json_6000.data.qm3id = int.Parse(dictionary2["qm3id"].ToString());
-                        result_Json_6000.data.qm3cnt = int.Parse(dictionary2["qm3cnt"].ToString());
-                        result_Json_6000.data.qm3rewardid = int.Parse(dictionary2["qm3rewardid"].ToString());
-                        result_Json_6000.data.qm3rewardcnt = int.Parse(dictionary2["qm3rewardcnt"].ToString());
-                        result_Json_6000.data.qm4id = int.Parse(dictionary2["qm4id"].ToString());
-                        result_Json_6000.data.qm4cnt = int.Parse(dictionary2["qm4cnt"].ToString());
-                        result_Json_6000.data.qm4rewardid = int.Parse(dictionary2["qm4rewardid"].ToString());
-                        result_Json_6000.data.qm4rewardcnt = int.Parse(dictionary2["qm4rewardcnt"].ToString());
-                        result_Json_6000.data.qm5id = int.Parse(dictionary2["qm5id"].ToString());
-                        result_Json_6000.data.qm5cnt = int.Parse(dictionary2["qm5cnt"].ToString());
-                        result_Json_6000.data.qm5rewardid = int.Parse(dictionary2["qm5rewardid"].ToString());
-                        result_Json_6000.data.qm5rewardcnt = int.Parse(dictionary2["qm5rewardcnt"].ToString());
-                        result_Json_6000.data.qm6id = int.Parse(dictionary2["qm6id"].ToString());
-                        result_Json_6000.data.qm6cnt = int.Parse(dictionary2["qm6cnt"].ToString());
-                        result_Json_6000.data.qm6rewardid = int.Parse(dictionary2["qm6rewardid"].ToString());
-                        result_Json_6000.data.qm6rewardcnt = int.Parse(dictionary2["qm6rewardcnt"].ToString());
-                        result_Json_6000.data.qm7id = int.Parse(dictionary2["qm7id"].ToString());
-                        result_Json_6000.data.qm7cnt = int.Parse(dictionary2["qm7cnt"].ToString());
-                        result_Json_6000.data.qm7rewardid = int.Parse(dictionary2["qm7rewardid"].ToString());
-                        result_Json_6000.data.qm7rewardcnt = int.Parse(dictionary2["qm7rewardcnt"].ToString());
-                        result_Json_6000.data.qm8id = int.Parse(dictionary2["qm8id"].ToString());
-                        result_Json_6000.data.qm8cnt = int.Parse(dictionary2["qm8cnt"].ToString());
-                        result_Json_6000.data.qm8rewardid = int.Parse(dictionary2["qm8rewardid"].ToString());
-                        result_Json_6000.data.qm8rewardcnt = int.Parse(dictionary2["qm8rewardcnt"].ToString());
-                        result_Json_6000.data.qm9id = int.Parse(dictionary2["qm9id"].ToString());
-                        result_Json_6000.data.qm9cnt = int.Parse(dictionary2["qm9cnt"].ToString());
-                        result_Json_6000.data.qm9rewardid = int.Parse(dictionary2["qm9rewardid"].ToString());
-                        result_Json_6000.data.qm9rewardcnt = int.Parse(dictionary2["qm9rewardcnt"].ToString());
-                        result_Json_6000.data.qm10id = int.Parse(dictionary2["qm10id"].ToString());
-                        result_Json_6000.data.qm10cnt = int.Parse(dictionary2["qm10cnt"].ToString());
-                        result_Json_6000.data.qm10rewardid = int.Parse(dictionary2["qm10rewardid"].ToString());
-                        result_Json_6000.data.qm10rewardcnt = int.Parse(dictionary2["qm10rewardcnt"].ToString());
-                        result_Json_6000.data.qm11id = int.Parse(dictionary2["qm11id"].ToString());
-                        result_Json_6000.data.qm11cnt = int.Parse(dictionary2["qm11cnt"].ToString());
-                        result_Json_6000.data.qm11rewardid = int.Parse(dictionary2["qm11rewardid"].ToString());
-                        result_Json_6000.data.qm11rewardcnt = int.Parse(dictionary2["qm11rewardcnt"].ToString());
-                        result_Json_6000.data.qm12id = int.Parse(dictionary2["qm12id"].ToString());
-                        result_Json_6000.data.qm12cnt = int.Parse(dictionary2["qm12cnt"].ToString());
-                        result_Json_6000.data.qm12rewardid = int.Parse(dictionary2["qm12rewardid"].ToString());
-                        result_Json_6000.data.qm12rewardcnt = int.Parse(dictionary2["qm12rewardcnt"].ToString());
-                        result_Json_6000.data.qm13id = int.Parse(dictionary2["qm13id"].ToString());
-                        result_Json_6000.data.qm13cnt = int.Parse(dictionary2["qm13cnt"].ToString());
-                        result_Json_6000.data.qm13rewardid = int.Parse(dictionary2["qm13rewardid"].ToString());
-                        result_Json_6000.data.qm13rewardcnt = int.Parse(dictionary2["qm13rewardcnt"].ToString());
+                        result_Json_6000.data.q0id = int.Parse(data["q0id"].ToString());
+                        result_Json_6000.data.q0cnt = int.Parse(data["q0cnt"].ToString());
+                        result_Json_6000.data.q0rewardid = int.Parse(data["q0rewardid"].ToString());
+                        result_Json_6000.data.q0rewardcnt = int.Parse(data["q0rewardcnt"].ToString());
+                        result_Json_6000.data.qm0id = int.Parse(data["qm0id"].ToString());
+                        result_Json_6000.data.qm0cnt = int.Parse(data["qm0cnt"].ToString());
+                        result_Json_6000.data.qm0rewardid = int.Parse(data["qm0rewardid"].ToString());
+                        result_Json_6000.data.qm0rewardcnt = int.Parse(data["qm0rewardcnt"].ToString());
+                        result_Json_6000.data.qm1id = int.Parse(data["qm1id"].ToString());
+                        result_Json_6000.data.qm1cnt = int.Parse(data["qm1cnt"].ToString());
+                        result_Json_6000.data.qm1rewardid = int.Parse(data["qm1rewardid"].ToString());
+                        result_Json_6000.data.qm1rewardcnt = int.Parse(data["qm1rewardcnt"].ToString());
+                        result_Json_6000.data.qm2id = int.Parse(data["qm2id"].ToString());
+                        result_Json_6000.data.qm2cnt = int.Parse(data["qm2cnt"].ToString());
+                        result_Json_6000.data.qm2rewardid = int.Parse(data["qm2rewardid"].ToString());
+                        result_Json_6000.data.qm2rewardcnt = int.Parse(data["qm2rewardcnt"].ToString());
+                        result_Json_6000.data.qm3id = int.Parse(data["qm3id"].ToString());
+                        result_Json_6000.data.qm3cnt = int.Parse(data["qm3cnt"].ToString());
+                        result_Json_6000.data.qm3rewardid = int.Parse(data["qm3rewardid"].ToString());
+                        result_Json_6000.data.qm3rewardcnt = int.Parse(data["qm3rewardcnt"].ToString());
+                        result_Json_6000.data.qm4id = int.Parse(data["qm4id"].ToString());
+                        result_Json_6000.data.qm4cnt = int.Parse(data["qm4cnt"].ToString());
+                        result_Json_6000.data.qm4rewardid = int.Parse(data["qm4rewardid"].ToString());
+                        result_Json_6000.data.qm4rewardcnt = int.Parse(data["qm4rewardcnt"].ToString());
+                        result_Json_6000.data.qm5id = int.Parse(data["qm5id"].ToString());
+                        result_Json_6000.data.qm5cnt = int.Parse(data["qm5cnt"].ToString());
+                        result_Json_6000.data.qm5rewardid = int.Parse(data["qm5rewardid"].ToString());
+                        result_Json_6000.data.qm5rewardcnt = int.Parse(data["qm5rewardcnt"].ToString());
+                        result_Json_6000.data.qm6id = int.Parse(data["qm6id"].ToString());
+                        result_Json_6000.data.qm6cnt = int.Parse(data["qm6cnt"].ToString());
+                        result_Json_6000.data.qm6rewardid = int.Parse(data["qm6rewardid"].ToString());
+                        result_Json_6000.data.qm6rewardcnt = int.Parse(data["qm6rewardcnt"].ToString());
+                        result_Json_6000.data.qm7id = int.Parse(data["qm7id"].ToString());
+                        result_Json_6000.data.qm7cnt = int.Parse(data["qm7cnt"].ToString());
+                        result_Json_6000.data.qm7rewardid = int.Parse(data["qm7rewardid"].ToString());
+                        result_Json_6000.data.qm7rewardcnt = int.Parse(data["qm7rewardcnt"].ToString());
+                        result_Json_6000.data.qm8id = int.Parse(data["qm8id"].ToString());
+                        result_Json_6000.data.qm8cnt = int.Parse(data["qm8cnt"].ToString());
+                        result_Json_6000.data.qm8rewardid = int.Parse(data["qm8rewardid"].ToString());
+                        result_Json_6000.data.qm8rewardcnt = int.Parse(data["qm8rewardcnt"].ToString());
+                        result_Json_6000.data.qm9id = int.Parse(data["qm9id"].ToString());
+                        result_Json_6000.data.qm9cnt = int.Parse(data["qm9cnt"].ToString());
+                        result_Json_6000.data.qm9rewardid = int.Parse(data["qm9rewardid"].ToString());
+                        result_Json_6000.data.qm9rewardcnt = int.Parse(data["qm9rewardcnt"].ToString());
+                        result_Json_6000.data.qm10id = int.Parse(data["qm10id"].ToString());
+                        result_Json_6000.data.qm10cnt = int.Parse(data["qm10cnt"].ToString());
+                        result_Json_6000.data.qm10rewardid = int.Parse(data["qm10rewardid"].ToString());
+                        result_Json_6000.data.qm10rewardcnt = int.Parse(data["qm10rewardcnt"].ToString());
+                        result_Json_6000.data.qm11id = int.Parse(data["qm11id"].ToString());
+                        result_Json_6000.data.qm11cnt = int.Parse(data["qm11cnt"].ToString());
+                        result_Json_6000.data.qm11rewardid = int.Parse(data["qm11rewardid"].ToString());
+                        result_Json_6000.data.qm11rewardcnt = int.Parse(data["qm11rewardcnt"].ToString());
+                        result_Json_6000.data.qm12id = int.Parse(data["qm12id"].ToString());
+                        result_Json_6000.data.qm12cnt = int.Parse(data["qm12cnt"].ToString());
+                        result_Json_6000.data.qm12rewardid = int.Parse(data["qm12rewardid"].ToString());
+                        result_Json_6000.data.qm12rewardcnt = int.Parse(data["qm12rewardcnt"].ToString());
+                        result_Json_6000.data.qm13id = int.Parse(data["qm13id"].ToString());
+                        result_Json_6000.data.qm13cnt = int.Parse(data["qm13cnt"].ToString());
+                        result_Json_6000.data.qm13rewardid = int.Parse(data["qm13rewardid"].ToString());
+                        result_Json_6000.data.qm13rewardcnt = int.Parse(data["qm13rewardcnt"].ToString());
                         this.mFriendEvent.mRF2UI_Control.rankQuest_Mamanger.SetSyncParameter(result_Json_6000.data.q0id, result_Json_6000.data.q0cnt, result_Json_6000.data.q0rewardid, result_Json_6000.data.q0rewardcnt);
-                        Player player18 = Player.Instance();
-                        player18.SetMapQuestMaxCount();
-                        player18.SetMapQuestSyncValue(result_Json_6000.data.qm0id, result_Json_6000.data.qm0cnt, result_Json_6000.data.qm0rewardid, result_Json_6000.data.qm0rewardcnt);
-                        player18.SetMapQuestSyncValue(result_Json_6000.data.qm1id, result_Json_6000.data.qm1cnt, result_Json_6000.data.qm1rewardid, result_Json_6000.data.qm1rewardcnt);
-                        player18.SetMapQuestSyncValue(result_Json_6000.data.qm2id, result_Json_6000.data.qm2cnt, result_Json_6000.data.qm2rewardid, result_Json_6000.data.qm2rewardcnt);
-                        player18.SetMapQuestSyncValue(result_Json_6000.data.qm3id, result_Json_6000.data.qm3cnt, result_Json_6000.data.qm3rewardid, result_Json_6000.data.qm3rewardcnt);
-                        player18.SetMapQuestSyncValue(result_Json_6000.data.qm4id, result_Json_6000.data.qm4cnt, result_Json_6000.data.qm4rewardid, result_Json_6000.data.qm4rewardcnt);
-                        player18.SetMapQuestSyncValue(result_Json_6000.data.qm5id, result_Json_6000.data.qm5cnt, result_Json_6000.data.qm5rewardid, result_Json_6000.data.qm5rewardcnt);
-                        player18.SetMapQuestSyncValue(result_Json_6000.data.qm6id, result_Json_6000.data.qm6cnt, result_Json_6000.data.qm6rewardid, result_Json_6000.data.qm6rewardcnt);
-                        player18.SetMapQuestSyncValue(result_Json_6000.data.qm7id, result_Json_6000.data.qm7cnt, result_Json_6000.data.qm7rewardid, result_Json_6000.data.qm7rewardcnt);
-                        player18.SetMapQuestSyncValue(result_Json_6000.data.qm8id, result_Json_6000.data.qm8cnt, result_Json_6000.data.qm8rewardid, result_Json_6000.data.qm8rewardcnt);
-                        player18.SetMapQuestSyncValue(result_Json_6000.data.qm9id, result_Json_6000.data.qm9cnt, result_Json_6000.data.qm9rewardid, result_Json_6000.data.qm9rewardcnt);
-                        player18.SetMapQuestSyncValue(result_Json_6000.data.qm10id, result_Json_6000.data.qm10cnt, result_Json_6000.data.qm10rewardid, result_Json_6000.data.qm10rewardcnt);
-                        player18.SetMapQuestSyncValue(result_Json_6000.data.qm11id, result_Json_6000.data.qm11cnt, result_Json_6000.data.qm11rewardid, result_Json_6000.data.qm11rewardcnt);
-                        player18.SetMapQuestSyncValue(result_Json_6000.data.qm12id, result_Json_6000.data.qm12cnt, result_Json_6000.data.qm12rewardid, result_Json_6000.data.qm12rewardcnt);
-                        player18.SetMapQuestSyncValue(result_Json_6000.data.qm13id, result_Json_6000.data.qm13cnt, result_Json_6000.data.qm13rewardid, result_Json_6000.data.qm13rewardcnt);
+                        Player player = Player.Instance();
+                        player.SetMapQuestMaxCount();
+                        player.SetMapQuestSyncValue(result_Json_6000.data.qm0id, result_Json_6000.data.qm0cnt, result_Json_6000.data.qm0rewardid, result_Json_6000.data.qm0rewardcnt);
+                        player.SetMapQuestSyncValue(result_Json_6000.data.qm1id, result_Json_6000.data.qm1cnt, result_Json_6000.data.qm1rewardid, result_Json_6000.data.qm1rewardcnt);
+                        player.SetMapQuestSyncValue(result_Json_6000.data.qm2id, result_Json_6000.data.qm2cnt, result_Json_6000.data.qm2rewardid, result_Json_6000.data.qm2rewardcnt);
+                        player.SetMapQuestSyncValue(result_Json_6000.data.qm3id, result_Json_6000.data.qm3cnt, result_Json_6000.data.qm3rewardid, result_Json_6000.data.qm3rewardcnt);
+                        player.SetMapQuestSyncValue(result_Json_6000.data.qm4id, result_Json_6000.data.qm4cnt, result_Json_6000.data.qm4rewardid, result_Json_6000.data.qm4rewardcnt);
+                        player.SetMapQuestSyncValue(result_Json_6000.data.qm5id, result_Json_6000.data.qm5cnt, result_Json_6000.data.qm5rewardid, result_Json_6000.data.qm5rewardcnt);
+                        player.SetMapQuestSyncValue(result_Json_6000.data.qm6id, result_Json_6000.data.qm6cnt, result_Json_6000.data.qm6rewardid, result_Json_6000.data.qm6rewardcnt);
+                        player.SetMapQuestSyncValue(result_Json_6000.data.qm7id, result_Json_6000.data.qm7cnt, result_Json_6000.data.qm7rewardid, result_Json_6000.data.qm7rewardcnt);
+                        player.SetMapQuestSyncValue(result_Json_6000.data.qm8id, result_Json_6000.data.qm8cnt, result_Json_6000.data.qm8rewardid, result_Json_6000.data.qm8rewardcnt);
+                        player.SetMapQuestSyncValue(result_Json_6000.data.qm9id, result_Json_6000.data.qm9cnt, result_Json_6000.data.qm9rewardid, result_Json_6000.data.qm9rewardcnt);
+                        player.SetMapQuestSyncValue(result_Json_6000.data.qm10id, result_Json_6000.data.qm10cnt, result_Json_6000.data.qm10rewardid, result_Json_6000.data.qm10rewardcnt);
+                        player.SetMapQuestSyncValue(result_Json_6000.data.qm11id, result_Json_6000.data.qm11cnt, result_Json_6000.data.qm11rewardid, result_Json_6000.data.qm11rewardcnt);
+                        player.SetMapQuestSyncValue(result_Json_6000.data.qm12id, result_Json_6000.data.qm12cnt, result_Json_6000.data.qm12rewardid, result_Json_6000.data.qm12rewardcnt);
+                        player.SetMapQuestSyncValue(result_Json_6000.data.qm13id, result_Json_6000.data.qm13cnt, result_Json_6000.data.qm13rewardid, result_Json_6000.data.qm13rewardcnt);
                         this.Game_SpotAlubmQuestList();
                         break;
                 }
@@ -2458,23 +2458,23 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 Result_6019 result_6019 = JsonReader.Deserialize<Result_6019>(wwwData);
                 if (result_6019.ret == 1)
                 {
-                    int count15 = result_6019.data.questList.Count;
-                    Player player19 = Player.Instance();
-                    player19.SetMapQuestMaxCount();
-                    for (int num49 = 0; num49 < count15; num49++)
+                    int questCount = result_6019.data.questList.Count;
+                    Player player = Player.Instance();
+                    player.SetMapQuestMaxCount();
+                    for (int index = 0; index < questCount; index++)
                     {
-                        int questID3 = result_6019.data.questList[num49].questID;
-                        int progressCol = result_6019.data.questList[num49].questCnt;
-                        int rewardID2 = result_6019.data.questList[num49].rewardID;
-                        int rewardCnt2 = result_6019.data.questList[num49].rewardCnt;
+                        int questID = result_6019.data.questList[index].questID;
+                        int progressCol = result_6019.data.questList[index].questCnt;
+                        int rewardID = result_6019.data.questList[index].rewardID;
+                        int rewardCnt = result_6019.data.questList[index].rewardCnt;
                         // Quest ids below 10000 are rank quests; higher ids are map quests.
-                        if (questID3 < 10000)
+                        if (questID < 10000)
                         {
-                            this.mFriendEvent.mRF2UI_Control.rankQuest_Mamanger.SetSyncParameter(questID3, progressCol, rewardID2, rewardCnt2);
+                            this.mFriendEvent.mRF2UI_Control.rankQuest_Mamanger.SetSyncParameter(questID, progressCol, rewardID, rewardCnt);
                         }
                         else
                         {
-                            player19.SetMapQuestSyncValue(questID3, progressCol, rewardID2, rewardCnt2);
+                            player.SetMapQuestSyncValue(questID, progressCol, rewardID, rewardCnt);
                         }
                     }
                     this.Game_SpotAlubmQuestList();
@@ -2491,20 +2491,20 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 {
                     case 1:
                     {
-                        Player player20 = Player.Instance();
-                        player20.GetTempCoins = result_6020.data.SC;
-                        player20.GetTempBucks = result_6020.data.bucks;
-                        player20.rankMan.SetCurRank(result_6020.data.myLv - 1, 0, 0);
-                        player20.CurExp = result_6020.data.uExp;
-                        player20.NextExp = result_6020.data.nextExp;
-                        player20.TotalExp = result_6020.data.totalExp;
-                        player20.SetItem(408, result_6020.data.item408);
-                        player20.SetItem(409, result_6020.data.item409);
-                        player20.SetItem(410, result_6020.data.item410);
+                        Player player = Player.Instance();
+                        player.GetTempCoins = result_6020.data.SC;
+                        player.GetTempBucks = result_6020.data.bucks;
+                        player.rankMan.SetCurRank(result_6020.data.myLv - 1, 0, 0);
+                        player.CurExp = result_6020.data.uExp;
+                        player.NextExp = result_6020.data.nextExp;
+                        player.TotalExp = result_6020.data.totalExp;
+                        player.SetItem(408, result_6020.data.item408);
+                        player.SetItem(409, result_6020.data.item409);
+                        player.SetItem(410, result_6020.data.item410);
                         this.mFriendEvent.SetFriendship_Point(result_6020.data.fPoint);
-                        player20.Energy = result_6020.data.myEnergy;
-                        player20.EnergyTime = result_6020.data.myEnergyTime;
-                        player20.SetEnergyAlarm();
+                        player.Energy = result_6020.data.myEnergy;
+                        player.EnergyTime = result_6020.data.myEnergyTime;
+                        player.SetEnergyAlarm();
                         // When m_qEnd is 1, the quest reward was claimed. Otherwise only progress
                         // was synced, and completed quests are queued for display.
                         if (this.m_qEnd == 1)
@@ -2512,8 +2512,8 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             if (this.m_qType < 0)
                             {
                                 this.mFriendEvent.mRF2UI_Control.rankQuest_Mamanger.ChangeQuestNumber();
-                                bool activeSelf5 = NGUITools.GetActive(this.mFriendEvent.mRF2UI_Control.popup_control.Popup_030_Queset_Panel.Root);
-                                if (activeSelf5)
+                                bool questWindowOpen = NGUITools.GetActive(this.mFriendEvent.mRF2UI_Control.popup_control.Popup_030_Queset_Panel.Root);
+                                if (questWindowOpen)
                                 {
                                     this.mFriendEvent.mRF2UI_Control.popup_control.Popup_030_Queset_Panel.Root.GetComponent<QuestWindow>().ChangeInfo(0, 0, -1);
                                 }
@@ -2530,17 +2530,17 @@ public partial class RF2Facebook_Json : MonoBehaviour
                                 // missions.
                                 if (this.m_qType < 1000)
                                 {
-                                    int num50 = this.m_qType % 100;
-                                    int num51 = this.m_qType / 100;
-                                    player20.SetMapQuestChange(num50, num51);
-                                    bool activeSelf6 = NGUITools.GetActive(this.mFriendEvent.mRF2UI_Control.popup_control.Popup_030_Queset_Panel.Root);
-                                    if (activeSelf6)
+                                    int mapIndex = this.m_qType % 100;
+                                    int mode = this.m_qType / 100;
+                                    player.SetMapQuestChange(mapIndex, mode);
+                                    bool questWindowOpen = NGUITools.GetActive(this.mFriendEvent.mRF2UI_Control.popup_control.Popup_030_Queset_Panel.Root);
+                                    if (questWindowOpen)
                                     {
-                                        this.mFriendEvent.mRF2UI_Control.popup_control.Popup_030_Queset_Panel.Root.GetComponent<QuestWindow>().ChangeInfo(num50, num51, num50 * 2 + num51);
+                                        this.mFriendEvent.mRF2UI_Control.popup_control.Popup_030_Queset_Panel.Root.GetComponent<QuestWindow>().ChangeInfo(mapIndex, mode, mapIndex * 2 + mode);
                                     }
                                     else
                                     {
-                                        this.mFriendEvent.mRF2UI_Control.popup_control.ShowQuest_030_Window(0, num50, num51);
+                                        this.mFriendEvent.mRF2UI_Control.popup_control.ShowQuest_030_Window(0, mapIndex, mode);
                                     }
                                     RF2UI_Control.instance().SendLogQuestComplete("SubQuest" + this.m_qType + "_Complete", this.m_qID);
                                 }
@@ -2583,18 +2583,18 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             {
                                 if (this.m_qType < 1000)
                                 {
-                                    int num52 = this.m_qType % 100;
-                                    int num53 = this.m_qType / 100;
-                                    bool mapQuestFishState_Clear = player20.GetMapQuestFishState_Clear(num52, num53);
-                                    if (mapQuestFishState_Clear)
+                                    int mapIndex = this.m_qType % 100;
+                                    int mode = this.m_qType / 100;
+                                    bool questCleared = player.GetMapQuestFishState_Clear(mapIndex, mode);
+                                    if (questCleared)
                                     {
                                         if (!this.mFriendEvent.mRF2UI_Control.popup_control.Popup_030_Queset_Panel.Root.activeSelf)
                                         {
-                                            this.mFriendEvent.mRF2UI_Control.popup_control.showQuestList.Add(new Class_QuestShowLIst(2, num52, num53));
+                                            this.mFriendEvent.mRF2UI_Control.popup_control.showQuestList.Add(new Class_QuestShowLIst(2, mapIndex, mode));
                                         }
                                         else
                                         {
-                                            this.mFriendEvent.mRF2UI_Control.popup_control.ShowQuest_030_Window(2, num52, num53);
+                                            this.mFriendEvent.mRF2UI_Control.popup_control.ShowQuest_030_Window(2, mapIndex, mode);
                                         }
                                     }
                                 }
@@ -2630,39 +2630,39 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 switch (result_Json_6001.ret)
                 {
                     case 1:
-                        result_Json_6001.data.SC = int.Parse(dictionary2["SC"].ToString());
-                        result_Json_6001.data.bucks = int.Parse(dictionary2["bucks"].ToString());
-                        result_Json_6001.data.myLv = int.Parse(dictionary2["myLv"].ToString());
-                        result_Json_6001.data.uExp = int.Parse(dictionary2["uExp"].ToString());
-                        result_Json_6001.data.nextExp = int.Parse(dictionary2["nextExp"].ToString());
-                        result_Json_6001.data.totalExp = int.Parse(dictionary2["totalExp"].ToString());
-                        result_Json_6001.data.item408 = int.Parse(dictionary2["item408"].ToString());
-                        result_Json_6001.data.item409 = int.Parse(dictionary2["item409"].ToString());
-                        result_Json_6001.data.item410 = int.Parse(dictionary2["item410"].ToString());
-                        result_Json_6001.data.fPoint = int.Parse(dictionary2["fPoint"].ToString());
-                        result_Json_6001.data.myEnergy = int.Parse(dictionary2["myEnergy"].ToString());
-                        result_Json_6001.data.myEnergyTime = dictionary2["myEnergyTime"];
-                        Player player21 = Player.Instance();
-                        player21.GetTempCoins = result_Json_6001.data.SC;
-                        player21.GetTempBucks = result_Json_6001.data.bucks;
-                        player21.rankMan.SetCurRank(result_Json_6001.data.myLv - 1, 0, 0);
-                        player21.CurExp = result_Json_6001.data.uExp;
-                        player21.NextExp = result_Json_6001.data.nextExp;
-                        player21.TotalExp = result_Json_6001.data.totalExp;
-                        player21.SetItem(408, result_Json_6001.data.item408);
-                        player21.SetItem(409, result_Json_6001.data.item409);
-                        player21.SetItem(410, result_Json_6001.data.item410);
+                        result_Json_6001.data.SC = int.Parse(data["SC"].ToString());
+                        result_Json_6001.data.bucks = int.Parse(data["bucks"].ToString());
+                        result_Json_6001.data.myLv = int.Parse(data["myLv"].ToString());
+                        result_Json_6001.data.uExp = int.Parse(data["uExp"].ToString());
+                        result_Json_6001.data.nextExp = int.Parse(data["nextExp"].ToString());
+                        result_Json_6001.data.totalExp = int.Parse(data["totalExp"].ToString());
+                        result_Json_6001.data.item408 = int.Parse(data["item408"].ToString());
+                        result_Json_6001.data.item409 = int.Parse(data["item409"].ToString());
+                        result_Json_6001.data.item410 = int.Parse(data["item410"].ToString());
+                        result_Json_6001.data.fPoint = int.Parse(data["fPoint"].ToString());
+                        result_Json_6001.data.myEnergy = int.Parse(data["myEnergy"].ToString());
+                        result_Json_6001.data.myEnergyTime = data["myEnergyTime"];
+                        Player player = Player.Instance();
+                        player.GetTempCoins = result_Json_6001.data.SC;
+                        player.GetTempBucks = result_Json_6001.data.bucks;
+                        player.rankMan.SetCurRank(result_Json_6001.data.myLv - 1, 0, 0);
+                        player.CurExp = result_Json_6001.data.uExp;
+                        player.NextExp = result_Json_6001.data.nextExp;
+                        player.TotalExp = result_Json_6001.data.totalExp;
+                        player.SetItem(408, result_Json_6001.data.item408);
+                        player.SetItem(409, result_Json_6001.data.item409);
+                        player.SetItem(410, result_Json_6001.data.item410);
                         this.mFriendEvent.SetFriendship_Point(result_Json_6001.data.fPoint);
-                        player21.Energy = result_Json_6001.data.myEnergy;
-                        player21.EnergyTime = long.Parse(result_Json_6001.data.myEnergyTime.ToString());
+                        player.Energy = result_Json_6001.data.myEnergy;
+                        player.EnergyTime = long.Parse(result_Json_6001.data.myEnergyTime.ToString());
                         Player.Instance().SetEnergyAlarm();
                         if (this.m_qEnd == 1)
                         {
                             if (this.m_qType < 0)
                             {
                                 this.mFriendEvent.mRF2UI_Control.rankQuest_Mamanger.ChangeQuestNumber();
-                                bool activeSelf7 = RF2UI_Control.instance().Root_grp[8].activeSelf;
-                                if (activeSelf7)
+                                bool prepareShown = RF2UI_Control.instance().Root_grp[8].activeSelf;
+                                if (prepareShown)
                                 {
                                     RF2UI_Control.instance().ShowPrepare(0);
                                 }
@@ -2679,9 +2679,9 @@ public partial class RF2Facebook_Json : MonoBehaviour
                                 // are daily missions.
                                 if (this.m_qType < 7)
                                 {
-                                    player21.SetMapQuestChange(this.m_qType, 0);
-                                    bool activeSelf8 = RF2UI_Control.instance().Root_grp[8].activeSelf;
-                                    if (activeSelf8)
+                                    player.SetMapQuestChange(this.m_qType, 0);
+                                    bool prepareShown = RF2UI_Control.instance().Root_grp[8].activeSelf;
+                                    if (prepareShown)
                                     {
                                         RF2UI_Control.instance().ShowPrepare(1);
                                     }
@@ -2695,9 +2695,9 @@ public partial class RF2Facebook_Json : MonoBehaviour
                                 {
                                     if (this.m_qType < 14)
                                     {
-                                        player21.SetMapQuestChange(this.m_qType - 7, 1);
-                                        bool activeSelf9 = RF2UI_Control.instance().Root_grp[8].activeSelf;
-                                        if (activeSelf9)
+                                        player.SetMapQuestChange(this.m_qType - 7, 1);
+                                        bool prepareShown = RF2UI_Control.instance().Root_grp[8].activeSelf;
+                                        if (prepareShown)
                                         {
                                             RF2UI_Control.instance().ShowPrepare(1);
                                         }
@@ -2744,8 +2744,8 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             {
                                 if (this.m_qType < 7)
                                 {
-                                    bool mapQuestFishState_Clear2 = player21.GetMapQuestFishState_Clear(this.m_qType, 0);
-                                    if (mapQuestFishState_Clear2)
+                                    bool questCleared = player.GetMapQuestFishState_Clear(this.m_qType, 0);
+                                    if (questCleared)
                                     {
                                         if (!this.mFriendEvent.mRF2UI_Control.popup_control.Popup_030_Queset_Panel.Root.activeSelf)
                                         {
@@ -2761,8 +2761,8 @@ public partial class RF2Facebook_Json : MonoBehaviour
                                 {
                                     if (this.m_qType < 14)
                                     {
-                                        bool mapQuestFishState_Clear3 = player21.GetMapQuestFishState_Clear(this.m_qType - 7, 1);
-                                        if (mapQuestFishState_Clear3)
+                                        bool questCleared = player.GetMapQuestFishState_Clear(this.m_qType - 7, 1);
+                                        if (questCleared)
                                         {
                                             if (!this.mFriendEvent.mRF2UI_Control.popup_control.Popup_030_Queset_Panel.Root.activeSelf)
                                             {
@@ -2802,32 +2802,32 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         this.list_fishAlbum = new List<Result_6002.Result_6002_Data>();
                     }
                     this.list_fishAlbum.Clear();
-                    int count16 = dictionary2.Count;
-                    for (int num54 = 0; num54 < count16; num54++)
+                    int entryCount = data.Count;
+                    for (int index = 0; index < entryCount; index++)
                     {
-                        Dictionary<string, object> dictionary14 = dictionary2[string.Concat(new object[]
+                        Dictionary<string, object> entry = data[string.Concat(new object[]
                         {
                             string.Empty,
-                            num54
+                            index
                         })] as Dictionary<string, object>;
-                        this.list_fishAlbum.Add(new Result_6002.Result_6002_Data(long.Parse(dictionary14["fishid"].ToString()), dictionary14["fishrecord"].ToString()));
+                        this.list_fishAlbum.Add(new Result_6002.Result_6002_Data(long.Parse(entry["fishid"].ToString()), entry["fishrecord"].ToString()));
                     }
-                    int count17 = this.list_fishAlbum.Count;
-                    if (count17 > 0)
+                    int recordCount = this.list_fishAlbum.Count;
+                    if (recordCount > 0)
                     {
-                        Player player22 = Player.Instance();
-                        int num55 = 0;
-                        float num56 = 0f;
-                        int num57 = 0;
-                        for (int num58 = 0; num58 < count17; num58++)
+                        Player player = Player.Instance();
+                        int fishId = 0;
+                        float recordSize = 0f;
+                        int fishIndex = 0;
+                        for (int recordIndex = 0; recordIndex < recordCount; recordIndex++)
                         {
-                            num56 = float.Parse(this.list_fishAlbum[num58].fishrecord.ToString());
-                            num55 = int.Parse(this.list_fishAlbum[num58].fishid.ToString());
-                            num57 = (int)GlobalData.Instance().GetFishDataOriginal(num55).index;
+                            recordSize = float.Parse(this.list_fishAlbum[recordIndex].fishrecord.ToString());
+                            fishId = int.Parse(this.list_fishAlbum[recordIndex].fishid.ToString());
+                            fishIndex = (int)GlobalData.Instance().GetFishDataOriginal(fishId).index;
                             // Only records larger than the tank's stored best size replace it.
-                            if (num56 > player22.FishTanks.GetBesFishSize(num57))
+                            if (recordSize > player.FishTanks.GetBesFishSize(fishIndex))
                             {
-                                player22.FishTanks.SetBestSize(num57, num56);
+                                player.FishTanks.SetBestSize(fishIndex, recordSize);
                             }
                         }
                     }
@@ -2842,17 +2842,17 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 switch (result_Json_6003.ret)
                 {
                     case 1:
-                        result_Json_6003.data.energy = int.Parse(dictionary2["energy"].ToString());
-                        result_Json_6003.data.energyTime = dictionary2["energyTime"];
-                        result_Json_6003.data.item408 = int.Parse(dictionary2["item408"].ToString());
-                        result_Json_6003.data.item409 = int.Parse(dictionary2["item409"].ToString());
-                        result_Json_6003.data.item410 = int.Parse(dictionary2["item410"].ToString());
-                        Player player23 = Player.Instance();
-                        player23.Energy = result_Json_6003.data.energy;
-                        player23.EnergyTime = long.Parse(result_Json_6003.data.energyTime.ToString());
-                        player23.SetItem(408, result_Json_6003.data.item408);
-                        player23.SetItem(409, result_Json_6003.data.item409);
-                        player23.SetItem(410, result_Json_6003.data.item410);
+                        result_Json_6003.data.energy = int.Parse(data["energy"].ToString());
+                        result_Json_6003.data.energyTime = data["energyTime"];
+                        result_Json_6003.data.item408 = int.Parse(data["item408"].ToString());
+                        result_Json_6003.data.item409 = int.Parse(data["item409"].ToString());
+                        result_Json_6003.data.item410 = int.Parse(data["item410"].ToString());
+                        Player player = Player.Instance();
+                        player.Energy = result_Json_6003.data.energy;
+                        player.EnergyTime = long.Parse(result_Json_6003.data.energyTime.ToString());
+                        player.SetItem(408, result_Json_6003.data.item408);
+                        player.SetItem(409, result_Json_6003.data.item409);
+                        player.SetItem(410, result_Json_6003.data.item410);
                         this.mFriendEvent.mRF2UI_Control.SetBuffIcon(-1, true);
                         Player.Instance().SetEnergyAlarm();
                         break;
@@ -2865,60 +2865,60 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 {
                     case 1:
                     {
-                        result_Json_6004.data.myLv = int.Parse(dictionary2["myLv"].ToString());
-                        result_Json_6004.data.uExp = int.Parse(dictionary2["uExp"].ToString());
-                        result_Json_6004.data.nExp = int.Parse(dictionary2["nExp"].ToString());
-                        result_Json_6004.data.tExp = int.Parse(dictionary2["tExp"].ToString());
-                        result_Json_6004.data.SC = int.Parse(dictionary2["SC"].ToString());
-                        result_Json_6004.data.bucks = int.Parse(dictionary2["bucks"].ToString());
-                        result_Json_6004.data.album = int.Parse(dictionary2["album"].ToString());
-                        result_Json_6004.data.worldRank = int.Parse(dictionary2["worldRank"].ToString());
-                        List<object> list13 = (List<object>)dictionary2["itemAmounts"];
-                        result_Json_6004.data.itemAmount = new int[list13.Count];
-                        for (int num59 = 0; num59 < list13.Count; num59++)
+                        result_Json_6004.data.myLv = int.Parse(data["myLv"].ToString());
+                        result_Json_6004.data.uExp = int.Parse(data["uExp"].ToString());
+                        result_Json_6004.data.nExp = int.Parse(data["nExp"].ToString());
+                        result_Json_6004.data.tExp = int.Parse(data["tExp"].ToString());
+                        result_Json_6004.data.SC = int.Parse(data["SC"].ToString());
+                        result_Json_6004.data.bucks = int.Parse(data["bucks"].ToString());
+                        result_Json_6004.data.album = int.Parse(data["album"].ToString());
+                        result_Json_6004.data.worldRank = int.Parse(data["worldRank"].ToString());
+                        List<object> itemAmounts = (List<object>)data["itemAmounts"];
+                        result_Json_6004.data.itemAmount = new int[itemAmounts.Count];
+                        for (int amountIndex = 0; amountIndex < itemAmounts.Count; amountIndex++)
                         {
-                            result_Json_6004.data.itemAmount[num59] = Convert.ToInt32(list13[num59]);
+                            result_Json_6004.data.itemAmount[amountIndex] = Convert.ToInt32(itemAmounts[amountIndex]);
                         }
-                        result_Json_6004.data.myEnergy = int.Parse(dictionary2["myEnergy"].ToString());
-                        result_Json_6004.data.myEnergyTime = dictionary2["myEnergyTime"];
-                        Player player24 = Player.Instance();
+                        result_Json_6004.data.myEnergy = int.Parse(data["myEnergy"].ToString());
+                        result_Json_6004.data.myEnergyTime = data["myEnergyTime"];
+                        Player player = Player.Instance();
                         // A level higher than the local rank means a level-up, so the level-up
                         // alarm is cancelled.
-                        if (player24.Rank < result_Json_6004.data.myLv - 1)
+                        if (player.Rank < result_Json_6004.data.myLv - 1)
                         {
-                            player24.IsLevelUp = true;
+                            player.IsLevelUp = true;
                             Support.cancelAlarm(0);
                         }
                         else
                         {
-                            player24.IsLevelUp = false;
+                            player.IsLevelUp = false;
                         }
-                        player24.rankMan.SetCurRank(result_Json_6004.data.myLv - 1, 0, 0);
-                        player24.CurExp = result_Json_6004.data.uExp;
-                        player24.NextExp = result_Json_6004.data.nExp;
-                        player24.TotalExp = result_Json_6004.data.tExp;
+                        player.rankMan.SetCurRank(result_Json_6004.data.myLv - 1, 0, 0);
+                        player.CurExp = result_Json_6004.data.uExp;
+                        player.NextExp = result_Json_6004.data.nExp;
+                        player.TotalExp = result_Json_6004.data.tExp;
                         // Fish id 902 updates only the temp balances. All other fish set
                         // Coins/Bucks directly.
                         if ((int)mGame_FishID != 902)
                         {
-                            player24.Coins = result_Json_6004.data.SC;
-                            player24.GetTempCoins = (int)player24.Coins;
-                            player24.Bucks = result_Json_6004.data.bucks;
-                            player24.GetTempBucks = (int)player24.Bucks;
+                            player.Coins = result_Json_6004.data.SC;
+                            player.GetTempCoins = (int)player.Coins;
+                            player.Bucks = result_Json_6004.data.bucks;
+                            player.GetTempBucks = (int)player.Bucks;
                         }
                         else
                         {
-                            player24.GetTempCoins = result_Json_6004.data.SC;
-                            player24.GetTempBucks = result_Json_6004.data.bucks;
+                            player.GetTempCoins = result_Json_6004.data.SC;
+                            player.GetTempBucks = result_Json_6004.data.bucks;
                         }
-                        for (int num60 = 0; num60 < result_Json_6004.data.itemAmount.Length; num60++)
+                        for (int amountIndex = 0; amountIndex < result_Json_6004.data.itemAmount.Length; amountIndex++)
                         {
-                            player24.SetItem(408 + num60, result_Json_6004.data.itemAmount[num60]);
+                            player.SetItem(408 + amountIndex, result_Json_6004.data.itemAmount[amountIndex]);
                         }
-                        this.mFriendEvent.mRF2UI_Control.BattleResult_grp.Exp_Bar_Slider.value = player24.CurExp / player24.NextExp;
-                        this.mFriendEvent.mRF2UI_Control.BattleResult_grp.Exp_Lv.text = (player24.Rank + 1).ToString();
-                        player24.Energy = result_Json_6004.data.myEnergy;
-                        player24.EnergyTime = long.Parse(result_Json_6004.data.myEnergyTime.ToString());
+                        this.mFriendEvent.mRF2UI_Control.BattleResult_grp.Exp_Bar_Slider.value = player.CurExp / player.NextExp;
+                        this.mFriendEvent.mRF2UI_Control.BattleResult_grp.Exp_Lv.text = (player.Rank + 1).ToString();
+                        player.Energy = result_Json_6004.data.myEnergy;
+                        player.EnergyTime = long.Parse(result_Json_6004.data.myEnergyTime.ToString());
                         Player.Instance().SetEnergyAlarm();
                         // Fish ids below 900 count toward the daily missions, with mission 2 or 3
                         // chosen by the map mode.
@@ -2936,8 +2936,8 @@ public partial class RF2Facebook_Json : MonoBehaviour
                                 }
                             }
                         }
-                        player24.BeforeWorldRanking = player24.WorldRanking;
-                        player24.WorldRanking = result_Json_6004.data.worldRank;
+                        player.BeforeWorldRanking = player.WorldRanking;
+                        player.WorldRanking = result_Json_6004.data.worldRank;
                         break;
                     }
                 }
@@ -2949,59 +2949,59 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 {
                     case 1:
                     {
-                        result_Json_6023.data.myLv = int.Parse(dictionary2["myLv"].ToString());
-                        result_Json_6023.data.uExp = int.Parse(dictionary2["uExp"].ToString());
-                        result_Json_6023.data.nExp = int.Parse(dictionary2["nExp"].ToString());
-                        result_Json_6023.data.tExp = int.Parse(dictionary2["tExp"].ToString());
-                        result_Json_6023.data.SC = int.Parse(dictionary2["SC"].ToString());
-                        result_Json_6023.data.bucks = int.Parse(dictionary2["bucks"].ToString());
-                        result_Json_6023.data.album = int.Parse(dictionary2["album"].ToString());
-                        result_Json_6023.data.worldRank = int.Parse(dictionary2["worldRank"].ToString());
-                        List<object> list14 = (List<object>)dictionary2["itemAmounts"];
-                        result_Json_6023.data.itemAmount = new int[list14.Count];
-                        for (int num61 = 0; num61 < list14.Count; num61++)
+                        result_Json_6023.data.myLv = int.Parse(data["myLv"].ToString());
+                        result_Json_6023.data.uExp = int.Parse(data["uExp"].ToString());
+                        result_Json_6023.data.nExp = int.Parse(data["nExp"].ToString());
+                        result_Json_6023.data.tExp = int.Parse(data["tExp"].ToString());
+                        result_Json_6023.data.SC = int.Parse(data["SC"].ToString());
+                        result_Json_6023.data.bucks = int.Parse(data["bucks"].ToString());
+                        result_Json_6023.data.album = int.Parse(data["album"].ToString());
+                        result_Json_6023.data.worldRank = int.Parse(data["worldRank"].ToString());
+                        List<object> itemAmounts = (List<object>)data["itemAmounts"];
+                        result_Json_6023.data.itemAmount = new int[itemAmounts.Count];
+                        for (int amountIndex = 0; amountIndex < itemAmounts.Count; amountIndex++)
                         {
-                            result_Json_6023.data.itemAmount[num61] = Convert.ToInt32(list14[num61]);
+                            result_Json_6023.data.itemAmount[amountIndex] = Convert.ToInt32(itemAmounts[amountIndex]);
                         }
-                        result_Json_6023.data.myEnergy = int.Parse(dictionary2["myEnergy"].ToString());
-                        result_Json_6023.data.myEnergyTime = dictionary2["myEnergyTime"];
-                        result_Json_6023.data.rivalRank = int.Parse(dictionary2["rivalRank"].ToString());
-                        result_Json_6023.data.rivalPoint = int.Parse(dictionary2["rivalPoint"].ToString());
-                        result_Json_6023.data.curRivalPoint = int.Parse(dictionary2["curRivalPoint"].ToString());
-                        Player player25 = Player.Instance();
-                        if (player25.Rank < result_Json_6023.data.myLv - 1)
+                        result_Json_6023.data.myEnergy = int.Parse(data["myEnergy"].ToString());
+                        result_Json_6023.data.myEnergyTime = data["myEnergyTime"];
+                        result_Json_6023.data.rivalRank = int.Parse(data["rivalRank"].ToString());
+                        result_Json_6023.data.rivalPoint = int.Parse(data["rivalPoint"].ToString());
+                        result_Json_6023.data.curRivalPoint = int.Parse(data["curRivalPoint"].ToString());
+                        Player player = Player.Instance();
+                        if (player.Rank < result_Json_6023.data.myLv - 1)
                         {
-                            player25.IsLevelUp = true;
+                            player.IsLevelUp = true;
                             Support.cancelAlarm(0);
                         }
                         else
                         {
-                            player25.IsLevelUp = false;
+                            player.IsLevelUp = false;
                         }
-                        player25.rankMan.SetCurRank(result_Json_6023.data.myLv - 1, 0, 0);
-                        player25.CurExp = result_Json_6023.data.uExp;
-                        player25.NextExp = result_Json_6023.data.nExp;
-                        player25.TotalExp = result_Json_6023.data.tExp;
+                        player.rankMan.SetCurRank(result_Json_6023.data.myLv - 1, 0, 0);
+                        player.CurExp = result_Json_6023.data.uExp;
+                        player.NextExp = result_Json_6023.data.nExp;
+                        player.TotalExp = result_Json_6023.data.tExp;
                         if ((int)mGame_FishID != 902)
                         {
-                            player25.Coins = result_Json_6023.data.SC;
-                            player25.GetTempCoins = (int)player25.Coins;
-                            player25.Bucks = result_Json_6023.data.bucks;
-                            player25.GetTempBucks = (int)player25.Bucks;
+                            player.Coins = result_Json_6023.data.SC;
+                            player.GetTempCoins = (int)player.Coins;
+                            player.Bucks = result_Json_6023.data.bucks;
+                            player.GetTempBucks = (int)player.Bucks;
                         }
                         else
                         {
-                            player25.GetTempCoins = result_Json_6023.data.SC;
-                            player25.GetTempBucks = result_Json_6023.data.bucks;
+                            player.GetTempCoins = result_Json_6023.data.SC;
+                            player.GetTempBucks = result_Json_6023.data.bucks;
                         }
-                        for (int num62 = 0; num62 < result_Json_6023.data.itemAmount.Length; num62++)
+                        for (int amountIndex = 0; amountIndex < result_Json_6023.data.itemAmount.Length; amountIndex++)
                         {
-                            player25.SetItem(408 + num62, result_Json_6023.data.itemAmount[num62]);
+                            player.SetItem(408 + amountIndex, result_Json_6023.data.itemAmount[amountIndex]);
                         }
-                        this.mFriendEvent.mRF2UI_Control.BattleResult_grp.Exp_Bar_Slider.value = player25.CurExp / player25.NextExp;
-                        this.mFriendEvent.mRF2UI_Control.BattleResult_grp.Exp_Lv.text = (player25.Rank + 1).ToString();
-                        player25.Energy = result_Json_6023.data.myEnergy;
-                        player25.EnergyTime = long.Parse(result_Json_6023.data.myEnergyTime.ToString());
+                        this.mFriendEvent.mRF2UI_Control.BattleResult_grp.Exp_Bar_Slider.value = player.CurExp / player.NextExp;
+                        this.mFriendEvent.mRF2UI_Control.BattleResult_grp.Exp_Lv.text = (player.Rank + 1).ToString();
+                        player.Energy = result_Json_6023.data.myEnergy;
+                        player.EnergyTime = long.Parse(result_Json_6023.data.myEnergyTime.ToString());
                         Player.Instance().SetEnergyAlarm();
                         if ((int)mGame_FishID < 900)
                         {
@@ -3018,8 +3018,8 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             }
                             this.mFriendEvent.mRF2UI_Control.rival_Manager.UpdatePoint(result_Json_6023.data.rivalRank, result_Json_6023.data.rivalPoint, result_Json_6023.data.curRivalPoint);
                         }
-                        player25.BeforeWorldRanking = player25.WorldRanking;
-                        player25.WorldRanking = result_Json_6023.data.worldRank;
+                        player.BeforeWorldRanking = player.WorldRanking;
+                        player.WorldRanking = result_Json_6023.data.worldRank;
                         break;
                     }
                 }
@@ -3030,14 +3030,14 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 switch (result_Json_6005.ret)
                 {
                     case 1:
-                        result_Json_6005.data.SC = int.Parse(dictionary2["SC"].ToString());
-                        result_Json_6005.data.item416 = int.Parse(dictionary2["item416"].ToString());
-                        Player player29 = Player.Instance();
-                        player29.Coins = result_Json_6005.data.SC;
-                        player29.SetItem(416, result_Json_6005.data.item416);
-                        while (player29.FishTanks.GetFishCount() > 0)
+                        result_Json_6005.data.SC = int.Parse(data["SC"].ToString());
+                        result_Json_6005.data.item416 = int.Parse(data["item416"].ToString());
+                        Player player = Player.Instance();
+                        player.Coins = result_Json_6005.data.SC;
+                        player.SetItem(416, result_Json_6005.data.item416);
+                        while (player.FishTanks.GetFishCount() > 0)
                         {
-                            player29.FishTanks.RemoveFish(0);
+                            player.FishTanks.RemoveFish(0);
                         }
                         break;
                 }
@@ -3057,15 +3057,15 @@ public partial class RF2Facebook_Json : MonoBehaviour
                                 RF2UI_Control.instance().result_RankList_friend = new List<Result_6006.Result_6006_Data>();
                             }
                             RF2UI_Control.instance().result_RankList_friend.Clear();
-                            int count18 = dictionary2.Count;
-                            for (int num63 = 0; num63 < count18; num63++)
+                            int rankCount = data.Count;
+                            for (int index = 0; index < rankCount; index++)
                             {
-                                Dictionary<string, object> dictionary15 = dictionary2[string.Concat(new object[]
+                                Dictionary<string, object> entry = data[string.Concat(new object[]
                                 {
                                     string.Empty,
-                                    num63
+                                    index
                                 })] as Dictionary<string, object>;
-                                RF2UI_Control.instance().result_RankList_friend.Add(new Result_6006.Result_6006_Data(dictionary15["userid"].ToString(), dictionary15["nickName"].ToString(), dictionary15["fishrecord"].ToString(), dictionary15["so_userid"].ToString(), int.Parse(dictionary15["soType"].ToString())));
+                                RF2UI_Control.instance().result_RankList_friend.Add(new Result_6006.Result_6006_Data(entry["userid"].ToString(), entry["nickName"].ToString(), entry["fishrecord"].ToString(), entry["so_userid"].ToString(), int.Parse(entry["soType"].ToString())));
                             }
                             this.SetJsonData(6024, false, null);
                         }
@@ -3076,15 +3076,15 @@ public partial class RF2Facebook_Json : MonoBehaviour
                                 this.mFriendEvent.mRF2UI_Control.AlbumRankingList = new List<AlbumRankingData>();
                             }
                             this.mFriendEvent.mRF2UI_Control.AlbumRankingList.Clear();
-                            int count19 = dictionary2.Count;
-                            for (int num64 = 0; num64 < count19; num64++)
+                            int rankCount = data.Count;
+                            for (int index = 0; index < rankCount; index++)
                             {
-                                Dictionary<string, object> dictionary16 = dictionary2[string.Concat(new object[]
+                                Dictionary<string, object> entry = data[string.Concat(new object[]
                                 {
                                     string.Empty,
-                                    num64
+                                    index
                                 })] as Dictionary<string, object>;
-                                this.mFriendEvent.mRF2UI_Control.AlbumRankingList.Add(new AlbumRankingData(long.Parse(dictionary16["userid"].ToString()), dictionary16["nickName"].ToString(), float.Parse(dictionary16["fishrecord"].ToString()), dictionary16["so_userid"].ToString(), int.Parse(dictionary16["soType"].ToString())));
+                                this.mFriendEvent.mRF2UI_Control.AlbumRankingList.Add(new AlbumRankingData(long.Parse(entry["userid"].ToString()), entry["nickName"].ToString(), float.Parse(entry["fishrecord"].ToString()), entry["so_userid"].ToString(), int.Parse(entry["soType"].ToString())));
                             }
                             this.mFriendEvent.mRF2UI_Control.SetFishAlbumRank();
                         }
@@ -3121,15 +3121,15 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             RF2UI_Control.instance().result_RankList_rival = new List<Result_6006.Result_6006_Data>();
                         }
                         RF2UI_Control.instance().result_RankList_rival.Clear();
-                        int count20 = dictionary2.Count;
-                        for (int num65 = 0; num65 < count20; num65++)
+                        int rankCount = data.Count;
+                        for (int index = 0; index < rankCount; index++)
                         {
-                            Dictionary<string, object> dictionary17 = dictionary2[string.Concat(new object[]
+                            Dictionary<string, object> entry = data[string.Concat(new object[]
                             {
                                 string.Empty,
-                                num65
+                                index
                             })] as Dictionary<string, object>;
-                            RF2UI_Control.instance().result_RankList_rival.Add(new Result_6006.Result_6006_Data(dictionary17["userid"].ToString(), dictionary17["nickName"].ToString(), dictionary17["fishrecord"].ToString(), dictionary17["so_userid"].ToString(), int.Parse(dictionary17["soType"].ToString())));
+                            RF2UI_Control.instance().result_RankList_rival.Add(new Result_6006.Result_6006_Data(entry["userid"].ToString(), entry["nickName"].ToString(), entry["fishrecord"].ToString(), entry["so_userid"].ToString(), int.Parse(entry["soType"].ToString())));
                         }
                         break;
                     }
@@ -3151,8 +3151,8 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 switch (result_Json_6007.ret)
                 {
                     case 1:
-                        result_Json_6007.data.fishid = dictionary2["fishid"].ToString();
-                        result_Json_6007.data.fishid = dictionary2["fishwe"].ToString();
+                        result_Json_6007.data.fishid = data["fishid"].ToString();
+                        result_Json_6007.data.fishid = data["fishwe"].ToString();
                         break;
                 }
                 break;
@@ -3162,7 +3162,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 switch (result_Json_6008.ret)
                 {
                     case 1:
-                        result_Json_6008.data.item408 = int.Parse(dictionary2["item408"].ToString());
+                        result_Json_6008.data.item408 = int.Parse(data["item408"].ToString());
                         Player.Instance().SetItem(408, result_Json_6008.data.item408);
                         break;
                 }
@@ -3173,7 +3173,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 switch (result_Json_6009.ret)
                 {
                     case 1:
-                        result_Json_6009.data.rCount = int.Parse(dictionary2["rCount"].ToString());
+                        result_Json_6009.data.rCount = int.Parse(data["rCount"].ToString());
                         Player.Instance().Inventory.SetLureCountByLongIndex(this.game_rIndex, result_Json_6009.data.rCount);
                         break;
                 }
@@ -3184,22 +3184,22 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 this.result_Json_6012.ret = ret;
                 if (this.result_Json_6012.ret == 1)
                 {
-                    this.result_Json_6012.data.mProgress1 = int.Parse(dictionary2["mProgress1"].ToString());
-                    this.result_Json_6012.data.getReward1 = int.Parse(dictionary2["getReward1"].ToString());
-                    this.result_Json_6012.data.mProgress2 = int.Parse(dictionary2["mProgress2"].ToString());
-                    this.result_Json_6012.data.getReward2 = int.Parse(dictionary2["getReward2"].ToString());
-                    this.result_Json_6012.data.mProgress3 = int.Parse(dictionary2["mProgress3"].ToString());
-                    this.result_Json_6012.data.getReward3 = int.Parse(dictionary2["getReward3"].ToString());
-                    this.result_Json_6012.data.mProgress4 = int.Parse(dictionary2["mProgress4"].ToString());
-                    this.result_Json_6012.data.getReward4 = int.Parse(dictionary2["getReward4"].ToString());
-                    this.result_Json_6012.data.mProgress5 = int.Parse(dictionary2["mProgress5"].ToString());
-                    this.result_Json_6012.data.getReward5 = int.Parse(dictionary2["getReward5"].ToString());
-                    this.result_Json_6012.data.mProgress6 = int.Parse(dictionary2["mProgress6"].ToString());
-                    this.result_Json_6012.data.getReward6 = int.Parse(dictionary2["getReward6"].ToString());
-                    this.result_Json_6012.data.mProgress7 = int.Parse(dictionary2["mProgress7"].ToString());
-                    this.result_Json_6012.data.getReward7 = int.Parse(dictionary2["getReward7"].ToString());
-                    this.result_Json_6012.data.allChallengeProgress = int.Parse(dictionary2["allChallengeProgress"].ToString());
-                    this.result_Json_6012.data.getRewardAll = int.Parse(dictionary2["getRewardAll"].ToString());
+                    this.result_Json_6012.data.mProgress1 = int.Parse(data["mProgress1"].ToString());
+                    this.result_Json_6012.data.getReward1 = int.Parse(data["getReward1"].ToString());
+                    this.result_Json_6012.data.mProgress2 = int.Parse(data["mProgress2"].ToString());
+                    this.result_Json_6012.data.getReward2 = int.Parse(data["getReward2"].ToString());
+                    this.result_Json_6012.data.mProgress3 = int.Parse(data["mProgress3"].ToString());
+                    this.result_Json_6012.data.getReward3 = int.Parse(data["getReward3"].ToString());
+                    this.result_Json_6012.data.mProgress4 = int.Parse(data["mProgress4"].ToString());
+                    this.result_Json_6012.data.getReward4 = int.Parse(data["getReward4"].ToString());
+                    this.result_Json_6012.data.mProgress5 = int.Parse(data["mProgress5"].ToString());
+                    this.result_Json_6012.data.getReward5 = int.Parse(data["getReward5"].ToString());
+                    this.result_Json_6012.data.mProgress6 = int.Parse(data["mProgress6"].ToString());
+                    this.result_Json_6012.data.getReward6 = int.Parse(data["getReward6"].ToString());
+                    this.result_Json_6012.data.mProgress7 = int.Parse(data["mProgress7"].ToString());
+                    this.result_Json_6012.data.getReward7 = int.Parse(data["getReward7"].ToString());
+                    this.result_Json_6012.data.allChallengeProgress = int.Parse(data["allChallengeProgress"].ToString());
+                    this.result_Json_6012.data.getRewardAll = int.Parse(data["getRewardAll"].ToString());
                     this.mFriendEvent.mRF2UI_Control.mDailyMissionEvent.SetSyncDataToServer(0, this.result_Json_6012.data.mProgress1, this.result_Json_6012.data.getReward1);
                     this.mFriendEvent.mRF2UI_Control.mDailyMissionEvent.SetSyncDataToServer(1, this.result_Json_6012.data.mProgress2, this.result_Json_6012.data.getReward2);
                     this.mFriendEvent.mRF2UI_Control.mDailyMissionEvent.SetSyncDataToServer(2, this.result_Json_6012.data.mProgress3, this.result_Json_6012.data.getReward3);
@@ -3221,19 +3221,19 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 this.result_Json_6013.ret = ret;
                 if (this.result_Json_6013.ret == 1)
                 {
-                    this.result_Json_6013.itemIndex = int.Parse(dictionary2["itemIndex"].ToString());
-                    List<object> list15 = (List<object>)dictionary2["itemAmounts"];
-                    this.result_Json_6013.itemAmounts = new int[list15.Count];
-                    Player player26 = Player.Instance();
-                    for (int num66 = 0; num66 < list15.Count; num66++)
+                    this.result_Json_6013.itemIndex = int.Parse(data["itemIndex"].ToString());
+                    List<object> itemAmounts = (List<object>)data["itemAmounts"];
+                    this.result_Json_6013.itemAmounts = new int[itemAmounts.Count];
+                    Player player = Player.Instance();
+                    for (int amountIndex = 0; amountIndex < itemAmounts.Count; amountIndex++)
                     {
-                        int num67 = 408 + num66;
+                        int itemId = 408 + amountIndex;
                         // Only the amount of the item that was used is applied. itemAmounts lists
                         // items from 408 upward.
-                        if (this.result_Json_6013.itemIndex == num67)
+                        if (this.result_Json_6013.itemIndex == itemId)
                         {
-                            player26.SetItem(num67, Convert.ToInt32(list15[num66]));
-                            this.result_Json_6013.itemAmounts[num66] = Convert.ToInt32(list15[num66]);
+                            player.SetItem(itemId, Convert.ToInt32(itemAmounts[amountIndex]));
+                            this.result_Json_6013.itemAmounts[amountIndex] = Convert.ToInt32(itemAmounts[amountIndex]);
                         }
                     }
                     if (this.result_Json_6013.itemIndex >= 408 && this.result_Json_6013.itemIndex <= 410)
@@ -3249,9 +3249,9 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 switch (result_Json_6014.ret)
                 {
                     case 1:
-                        result_Json_6014.isMember = int.Parse(dictionary2["isMember"].ToString());
-                        result_Json_6014.memberEndTime = long.Parse(dictionary2["memberEndTime"].ToString());
-                        result_Json_6014.memberFreeEndTime = long.Parse(dictionary2["memberFreeEndTime"].ToString());
+                        result_Json_6014.isMember = int.Parse(data["isMember"].ToString());
+                        result_Json_6014.memberEndTime = long.Parse(data["memberEndTime"].ToString());
+                        result_Json_6014.memberFreeEndTime = long.Parse(data["memberFreeEndTime"].ToString());
                         RF2UI_Control.instance().MemberShipGrp.SetVip(result_Json_6014.isMember == 1, result_Json_6014.memberEndTime, result_Json_6014.memberFreeEndTime);
                         break;
                 }
@@ -3266,7 +3266,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 switch (result_Json_7000.ret)
                 {
                     case 1:
-                        result_Json_7000.data.result = int.Parse(dictionary2["result"].ToString());
+                        result_Json_7000.data.result = int.Parse(data["result"].ToString());
                         // Result 0 is a failure. Any other result sends the next request code. For
                         // example, 7002 chains to 7003.
                         switch (result_Json_7000.data.result)
@@ -3293,7 +3293,7 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 switch (result_Json_7000.ret)
                 {
                     case 1:
-                        result_Json_7000.data.result = int.Parse(dictionary2["result"].ToString());
+                        result_Json_7000.data.result = int.Parse(data["result"].ToString());
                         switch (result_Json_7000.data.result)
                         {
                             case 0:
@@ -3318,65 +3318,65 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 // tournament is marked closed.
                 if (this.result_Json_7102.ret == 1 || this.result_Json_7102.ret == 2)
                 {
-                    Player player27 = Player.Instance();
-                    this.result_Json_7102.data.myLv = int.Parse(dictionary2["myLv"].ToString());
-                    this.result_Json_7102.data.uExp = int.Parse(dictionary2["uExp"].ToString());
-                    this.result_Json_7102.data.nExp = int.Parse(dictionary2["nExp"].ToString());
-                    this.result_Json_7102.data.tExp = int.Parse(dictionary2["tExp"].ToString());
-                    this.result_Json_7102.data.SC = int.Parse(dictionary2["SC"].ToString());
-                    this.result_Json_7102.data.bucks = int.Parse(dictionary2["bucks"].ToString());
-                    this.result_Json_7102.data.album = int.Parse(dictionary2["album"].ToString());
-                    this.result_Json_7102.data.myScore = float.Parse(dictionary2["myScore"].ToString());
-                    this.result_Json_7102.data.myRank = int.Parse(dictionary2["myRank"].ToString());
-                    this.result_Json_7102.data.worldRank = int.Parse(dictionary2["worldRank"].ToString());
-                    player27.BeforeTournamentRanking = this.mFriendEvent.mRF2UI_Control.CurrentTournament.myRanking;
+                    Player player = Player.Instance();
+                    this.result_Json_7102.data.myLv = int.Parse(data["myLv"].ToString());
+                    this.result_Json_7102.data.uExp = int.Parse(data["uExp"].ToString());
+                    this.result_Json_7102.data.nExp = int.Parse(data["nExp"].ToString());
+                    this.result_Json_7102.data.tExp = int.Parse(data["tExp"].ToString());
+                    this.result_Json_7102.data.SC = int.Parse(data["SC"].ToString());
+                    this.result_Json_7102.data.bucks = int.Parse(data["bucks"].ToString());
+                    this.result_Json_7102.data.album = int.Parse(data["album"].ToString());
+                    this.result_Json_7102.data.myScore = float.Parse(data["myScore"].ToString());
+                    this.result_Json_7102.data.myRank = int.Parse(data["myRank"].ToString());
+                    this.result_Json_7102.data.worldRank = int.Parse(data["worldRank"].ToString());
+                    player.BeforeTournamentRanking = this.mFriendEvent.mRF2UI_Control.CurrentTournament.myRanking;
                     this.mFriendEvent.mRF2UI_Control.CurrentTournament.myRanking = this.result_Json_7102.data.myRank;
                     this.mFriendEvent.mRF2UI_Control.CurrentTournament.myScore = this.result_Json_7102.data.myScore;
                     if (this.result_Json_7102.ret == 2)
                     {
                         this.mFriendEvent.mRF2UI_Control.CurrentTournament.tIsOpen = false;
                     }
-                    List<object> list16 = (List<object>)dictionary2["itemAmounts"];
-                    this.result_Json_7102.data.itemAmount = new int[list16.Count];
-                    for (int num68 = 0; num68 < list16.Count; num68++)
+                    List<object> itemAmounts = (List<object>)data["itemAmounts"];
+                    this.result_Json_7102.data.itemAmount = new int[itemAmounts.Count];
+                    for (int amountIndex = 0; amountIndex < itemAmounts.Count; amountIndex++)
                     {
-                        this.result_Json_7102.data.itemAmount[num68] = Convert.ToInt32(list16[num68]);
+                        this.result_Json_7102.data.itemAmount[amountIndex] = Convert.ToInt32(itemAmounts[amountIndex]);
                     }
-                    this.result_Json_7102.data.myEnergy = int.Parse(dictionary2["myEnergy"].ToString());
-                    this.result_Json_7102.data.myEnergyTime = dictionary2["myEnergyTime"];
-                    if (player27.Rank < this.result_Json_7102.data.myLv - 1)
+                    this.result_Json_7102.data.myEnergy = int.Parse(data["myEnergy"].ToString());
+                    this.result_Json_7102.data.myEnergyTime = data["myEnergyTime"];
+                    if (player.Rank < this.result_Json_7102.data.myLv - 1)
                     {
-                        player27.IsLevelUp = true;
+                        player.IsLevelUp = true;
                         Support.cancelAlarm(0);
                     }
                     else
                     {
-                        player27.IsLevelUp = false;
+                        player.IsLevelUp = false;
                     }
-                    player27.rankMan.SetCurRank(this.result_Json_7102.data.myLv - 1, 0, 0);
-                    player27.CurExp = this.result_Json_7102.data.uExp;
-                    player27.NextExp = this.result_Json_7102.data.nExp;
-                    player27.TotalExp = this.result_Json_7102.data.tExp;
+                    player.rankMan.SetCurRank(this.result_Json_7102.data.myLv - 1, 0, 0);
+                    player.CurExp = this.result_Json_7102.data.uExp;
+                    player.NextExp = this.result_Json_7102.data.nExp;
+                    player.TotalExp = this.result_Json_7102.data.tExp;
                     if ((int)mGame_FishID != 902)
                     {
-                        player27.Coins = this.result_Json_7102.data.SC;
-                        player27.GetTempCoins = (int)player27.Coins;
-                        player27.Bucks = this.result_Json_7102.data.bucks;
-                        player27.GetTempBucks = (int)player27.Bucks;
+                        player.Coins = this.result_Json_7102.data.SC;
+                        player.GetTempCoins = (int)player.Coins;
+                        player.Bucks = this.result_Json_7102.data.bucks;
+                        player.GetTempBucks = (int)player.Bucks;
                     }
                     else
                     {
-                        player27.GetTempCoins = this.result_Json_7102.data.SC;
-                        player27.GetTempBucks = this.result_Json_7102.data.bucks;
+                        player.GetTempCoins = this.result_Json_7102.data.SC;
+                        player.GetTempBucks = this.result_Json_7102.data.bucks;
                     }
-                    for (int num69 = 0; num69 < this.result_Json_7102.data.itemAmount.Length; num69++)
+                    for (int amountIndex = 0; amountIndex < this.result_Json_7102.data.itemAmount.Length; amountIndex++)
                     {
-                        player27.SetItem(408 + num69, this.result_Json_7102.data.itemAmount[num69]);
+                        player.SetItem(408 + amountIndex, this.result_Json_7102.data.itemAmount[amountIndex]);
                     }
-                    this.mFriendEvent.mRF2UI_Control.BattleResult_grp.Exp_Bar_Slider.value = player27.CurExp / player27.NextExp;
-                    this.mFriendEvent.mRF2UI_Control.BattleResult_grp.Exp_Lv.text = (player27.Rank + 1).ToString();
-                    player27.Energy = this.result_Json_7102.data.myEnergy;
-                    player27.EnergyTime = long.Parse(this.result_Json_7102.data.myEnergyTime.ToString());
+                    this.mFriendEvent.mRF2UI_Control.BattleResult_grp.Exp_Bar_Slider.value = player.CurExp / player.NextExp;
+                    this.mFriendEvent.mRF2UI_Control.BattleResult_grp.Exp_Lv.text = (player.Rank + 1).ToString();
+                    player.Energy = this.result_Json_7102.data.myEnergy;
+                    player.EnergyTime = long.Parse(this.result_Json_7102.data.myEnergyTime.ToString());
                     Player.Instance().SetEnergyAlarm();
                     if ((int)mGame_FishID < 900)
                     {
@@ -3392,8 +3392,8 @@ public partial class RF2Facebook_Json : MonoBehaviour
                             }
                         }
                     }
-                    player27.BeforeWorldRanking = player27.WorldRanking;
-                    player27.WorldRanking = this.result_Json_7102.data.worldRank;
+                    player.BeforeWorldRanking = player.WorldRanking;
+                    player.WorldRanking = this.result_Json_7102.data.worldRank;
                 }
                 break;
             }
@@ -3403,68 +3403,68 @@ public partial class RF2Facebook_Json : MonoBehaviour
                 this.result_Json_7402.ret = ret;
                 if (this.result_Json_7402.ret == 1 || this.result_Json_7402.ret == 2)
                 {
-                    Player player28 = Player.Instance();
-                    this.result_Json_7402.data.myLv = int.Parse(dictionary2["myLv"].ToString());
-                    this.result_Json_7402.data.uExp = int.Parse(dictionary2["uExp"].ToString());
-                    this.result_Json_7402.data.nExp = int.Parse(dictionary2["nExp"].ToString());
-                    this.result_Json_7402.data.tExp = int.Parse(dictionary2["tExp"].ToString());
-                    this.result_Json_7402.data.SC = int.Parse(dictionary2["SC"].ToString());
-                    this.result_Json_7402.data.bucks = int.Parse(dictionary2["bucks"].ToString());
-                    this.result_Json_7402.data.album = int.Parse(dictionary2["album"].ToString());
-                    this.result_Json_7402.data.myScore = float.Parse(dictionary2["myScore"].ToString());
-                    this.result_Json_7402.data.myRank = int.Parse(dictionary2["myRank"].ToString());
-                    this.result_Json_7402.data.worldRank = int.Parse(dictionary2["worldRank"].ToString());
-                    this.result_Json_7402.data.rivalRank = int.Parse(dictionary2["rivalRank"].ToString());
-                    this.result_Json_7402.data.rivalPoint = int.Parse(dictionary2["rivalPoint"].ToString());
-                    this.result_Json_7402.data.curRivalPoint = int.Parse(dictionary2["curRivalPoint"].ToString());
-                    player28.BeforeTournamentRanking = this.mFriendEvent.mRF2UI_Control.CurrentTournament.myRanking;
+                    Player player = Player.Instance();
+                    this.result_Json_7402.data.myLv = int.Parse(data["myLv"].ToString());
+                    this.result_Json_7402.data.uExp = int.Parse(data["uExp"].ToString());
+                    this.result_Json_7402.data.nExp = int.Parse(data["nExp"].ToString());
+                    this.result_Json_7402.data.tExp = int.Parse(data["tExp"].ToString());
+                    this.result_Json_7402.data.SC = int.Parse(data["SC"].ToString());
+                    this.result_Json_7402.data.bucks = int.Parse(data["bucks"].ToString());
+                    this.result_Json_7402.data.album = int.Parse(data["album"].ToString());
+                    this.result_Json_7402.data.myScore = float.Parse(data["myScore"].ToString());
+                    this.result_Json_7402.data.myRank = int.Parse(data["myRank"].ToString());
+                    this.result_Json_7402.data.worldRank = int.Parse(data["worldRank"].ToString());
+                    this.result_Json_7402.data.rivalRank = int.Parse(data["rivalRank"].ToString());
+                    this.result_Json_7402.data.rivalPoint = int.Parse(data["rivalPoint"].ToString());
+                    this.result_Json_7402.data.curRivalPoint = int.Parse(data["curRivalPoint"].ToString());
+                    player.BeforeTournamentRanking = this.mFriendEvent.mRF2UI_Control.CurrentTournament.myRanking;
                     this.mFriendEvent.mRF2UI_Control.CurrentTournament.myRanking = this.result_Json_7402.data.myRank;
                     this.mFriendEvent.mRF2UI_Control.CurrentTournament.myScore = this.result_Json_7402.data.myScore;
                     if (this.result_Json_7402.ret == 2)
                     {
                         this.mFriendEvent.mRF2UI_Control.CurrentTournament.tIsOpen = false;
                     }
-                    List<object> list17 = (List<object>)dictionary2["itemAmounts"];
-                    this.result_Json_7402.data.itemAmount = new int[list17.Count];
-                    for (int num70 = 0; num70 < list17.Count; num70++)
+                    List<object> itemAmounts = (List<object>)data["itemAmounts"];
+                    this.result_Json_7402.data.itemAmount = new int[itemAmounts.Count];
+                    for (int amountIndex = 0; amountIndex < itemAmounts.Count; amountIndex++)
                     {
-                        this.result_Json_7402.data.itemAmount[num70] = Convert.ToInt32(list17[num70]);
+                        this.result_Json_7402.data.itemAmount[amountIndex] = Convert.ToInt32(itemAmounts[amountIndex]);
                     }
-                    this.result_Json_7402.data.myEnergy = int.Parse(dictionary2["myEnergy"].ToString());
-                    this.result_Json_7402.data.myEnergyTime = dictionary2["myEnergyTime"];
-                    if (player28.Rank < this.result_Json_7402.data.myLv - 1)
+                    this.result_Json_7402.data.myEnergy = int.Parse(data["myEnergy"].ToString());
+                    this.result_Json_7402.data.myEnergyTime = data["myEnergyTime"];
+                    if (player.Rank < this.result_Json_7402.data.myLv - 1)
                     {
-                        player28.IsLevelUp = true;
+                        player.IsLevelUp = true;
                         Support.cancelAlarm(0);
                     }
                     else
                     {
-                        player28.IsLevelUp = false;
+                        player.IsLevelUp = false;
                     }
-                    player28.rankMan.SetCurRank(this.result_Json_7402.data.myLv - 1, 0, 0);
-                    player28.CurExp = this.result_Json_7402.data.uExp;
-                    player28.NextExp = this.result_Json_7402.data.nExp;
-                    player28.TotalExp = this.result_Json_7402.data.tExp;
+                    player.rankMan.SetCurRank(this.result_Json_7402.data.myLv - 1, 0, 0);
+                    player.CurExp = this.result_Json_7402.data.uExp;
+                    player.NextExp = this.result_Json_7402.data.nExp;
+                    player.TotalExp = this.result_Json_7402.data.tExp;
                     if ((int)mGame_FishID != 902)
                     {
-                        player28.Coins = this.result_Json_7402.data.SC;
-                        player28.GetTempCoins = (int)player28.Coins;
-                        player28.Bucks = this.result_Json_7402.data.bucks;
-                        player28.GetTempBucks = (int)player28.Bucks;
+                        player.Coins = this.result_Json_7402.data.SC;
+                        player.GetTempCoins = (int)player.Coins;
+                        player.Bucks = this.result_Json_7402.data.bucks;
+                        player.GetTempBucks = (int)player.Bucks;
                     }
                     else
                     {
-                        player28.GetTempCoins = this.result_Json_7402.data.SC;
-                        player28.GetTempBucks = this.result_Json_7402.data.bucks;
+                        player.GetTempCoins = this.result_Json_7402.data.SC;
+                        player.GetTempBucks = this.result_Json_7402.data.bucks;
                     }
-                    for (int num71 = 0; num71 < this.result_Json_7402.data.itemAmount.Length; num71++)
+                    for (int amountIndex = 0; amountIndex < this.result_Json_7402.data.itemAmount.Length; amountIndex++)
                     {
-                        player28.SetItem(408 + num71, this.result_Json_7402.data.itemAmount[num71]);
+                        player.SetItem(408 + amountIndex, this.result_Json_7402.data.itemAmount[amountIndex]);
                     }
-                    this.mFriendEvent.mRF2UI_Control.BattleResult_grp.Exp_Bar_Slider.value = player28.CurExp / player28.NextExp;
-                    this.mFriendEvent.mRF2UI_Control.BattleResult_grp.Exp_Lv.text = (player28.Rank + 1).ToString();
-                    player28.Energy = this.result_Json_7402.data.myEnergy;
-                    player28.EnergyTime = long.Parse(this.result_Json_7402.data.myEnergyTime.ToString());
+                    this.mFriendEvent.mRF2UI_Control.BattleResult_grp.Exp_Bar_Slider.value = player.CurExp / player.NextExp;
+                    this.mFriendEvent.mRF2UI_Control.BattleResult_grp.Exp_Lv.text = (player.Rank + 1).ToString();
+                    player.Energy = this.result_Json_7402.data.myEnergy;
+                    player.EnergyTime = long.Parse(this.result_Json_7402.data.myEnergyTime.ToString());
                     Player.Instance().SetEnergyAlarm();
                     if ((int)mGame_FishID < 900)
                     {
@@ -3481,8 +3481,8 @@ public partial class RF2Facebook_Json : MonoBehaviour
                         }
                         this.mFriendEvent.mRF2UI_Control.rival_Manager.UpdatePoint(this.result_Json_7402.data.rivalRank, this.result_Json_7402.data.rivalPoint, this.result_Json_7402.data.curRivalPoint);
                     }
-                    player28.BeforeWorldRanking = player28.WorldRanking;
-                    player28.WorldRanking = this.result_Json_7402.data.worldRank;
+                    player.BeforeWorldRanking = player.WorldRanking;
+                    player.WorldRanking = this.result_Json_7402.data.worldRank;
                 }
                 break;
             }
