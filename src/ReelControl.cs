@@ -436,7 +436,7 @@ public class ReelControl : MonoBehaviour, TouchObject
 
     public void TouchEnded(Touch touch)
     {
-        if (touchBegin && fingerId != touch.fingerId) return;
+        if (fingerId != touch.fingerId) return;
         TouchEndReel();
     }
 
