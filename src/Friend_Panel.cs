@@ -300,6 +300,22 @@ public class Friend_Panel : MonoBehaviour
 		}
 	}
 
+	private void FacebookFriendListChanged(Transform item, int index)
+	{
+		FriendID component = item.GetComponent<FriendID>();
+		Result_3002.Result_3002_Data data = facebookListPacket.GetData[index];
+		component.friendType = Friend_Type.FacebookFriend;
+		component.SetFriendData(data, index + 1);
+		if (data.userIndex == GlobalData.Instance().UserIndexID)
+		{
+			component.gameObject.GetComponent<UISprite>().color = myInfoColor;
+		}
+		else
+		{
+			component.gameObject.GetComponent<UISprite>().color = friendListColor;
+		}
+	}
+
 	public void SetFriendList(int skind)
 	{
 		if (skind == 3001)
@@ -316,8 +332,7 @@ public class Friend_Panel : MonoBehaviour
 			friendTabs[1].SetActive(true);
 			friendTabs[2].SetActive(false);
 			friendList.SetActive(true);
-			// Only the player's rank is set here; the Facebook list itself is not bound to the
-			// draggable panel in this branch.
+			// The player's own row keeps its data and takes its rank among the Facebook friends.
 			for (int i = 0; i < facebookListPacket.GetData.Count; i++)
 			{
 				if (facebookListPacket.GetData[i].userIndex == GlobalData.Instance().UserIndexID)
@@ -327,6 +342,7 @@ public class Friend_Panel : MonoBehaviour
 			}
 			myInfo.gameObject.SetActive(true);
 			friendList.SetActive(true);
+			friendDraggablePanel.Init(facebookListPacket.GetData.Count, FacebookFriendListChanged);
 			SetPageInfo();
 			return;
 		}

@@ -596,6 +596,26 @@ public class FriendTests : SocialTest
     }
 
     [Fact]
+    public void TheFacebookTabListsTheFacebookFriendsWithThePlayersRankAmongThem()
+    {
+        Friends();
+        server.Replies[3002] = Reply("{\"0\":" + Friend(Me, MyNick, 5, 0) + ",\"1\":" + Friend(20, "ann", 9, 10) + "}");
+        server.Replies[3001] = Reply("{\"0\":" + Friend(Me, MyNick, 5, 0) + ",\"1\":" + Friend(40, "bob", 12, 0) + ",\"2\":" + Friend(41, "dee", 3, 0) + "}");
+        Friend_Panel.Instance.OpenFriendPanel();
+        Assert.True(RunUntil(() => FriendRows().Length == 2));
+        Friend_Panel.Instance.OnBtn(new GameObject("185_1_FacebookFriend_deActive"));
+
+        // What the tab asks once signed in to Facebook; the sign-in stand-in never signs in.
+        ui.facebook_json.SetJsonData(3001, true);
+
+        Assert.True(RunUntil(() => FriendRows().Length == 3));
+        Assert.Equal(new[] { "bob", MyNick, "dee" }, FriendRows().Select(row => row.nickName.text));
+        Assert.All(FriendRows(), row => Assert.Equal(Friend_Type.FacebookFriend, row.friendType));
+        Assert.Equal("2", Friend_Panel.Instance.myInfo.rank.text);
+        Assert.False(Friend_Panel.Instance.needFacebookLogin.activeSelf);
+    }
+
+    [Fact]
     public void AFriendsNameShowsTheGearTheFriendFishesWith()
     {
         Friends();
